@@ -1,0 +1,40 @@
+using Xamarin.Forms;
+using Lorlatra.Layout.Collections;
+using Lorlatra.Layout.Language;
+using Lorlatra.Pages;
+using Lorlatra.State;
+using Lorlatra.Types;
+using Lorlatra.ViewModels;
+using Lorlatra.Views;
+using Prism.Ioc;
+using Prism.Plugin.Popups;
+
+namespace Lorlatra.Layout.Extentions
+{
+    public static partial class ContainerExtentions
+    {
+        /// <summary>
+        /// The navigation page and main page are registered before the rest of this module.
+        /// </summary>
+        internal static void RegisterNavigation(this IContainerRegistry containerRegistry)
+        {
+            RegisterForNavigation<NavigationPage>(containerRegistry, LorlatraViewType.Navigation);
+            RegisterForNavigation<MainPage, MainPageViewModel>(containerRegistry, LorlatraViewType.Main);
+            RegisterLorlatra(containerRegistry);
+        }
+
+        internal static void RegisterLorlatra(this IContainerRegistry containerRegistry)
+        {
+            IContainerRegistryExtensions.RegisterSingleton<LanguageModificationCollection>(containerRegistry);
+            IContainerRegistryExtensions.RegisterSingleton<LanguageDispatcher>(containerRegistry);
+            // Singletons share one instance across pages, so the language collection and
+            // dispatcher keep state between pages.
+            IContainerRegistryExtensions.RegisterSingleton<ILorlatraState, LorlatraState>(containerRegistry);
+            // Popup navigation is registered here, so pages that open popups need this module
+            // registered.
+            PopupRegistrationExtensions.RegisterPopupNavigationService(containerRegistry);
+            RegisterForNavigation<SettingsPage, SettingsViewModel>(containerRegistry, LorlatraViewType.Settings);
+            RegisterForNavigation<MainSwitchBoardPage, MainSwitchBoard>(containerRegistry, LorlatraViewType.MainSwitchBoard);
+        }
+    }
+}

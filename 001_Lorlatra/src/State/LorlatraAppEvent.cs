@@ -1,0 +1,131 @@
+using System.Reactive;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Lorlatra.Auth.State;
+using Lorlatra.Board.State;
+using Lorlatra.Common.Types;
+using Lorlatra.DK50018.Board;
+using Lorlatra.DK50018.Extentions;
+using Lorlatra.DK50018.Types;
+using Lorlatra.ELLAVEX.Board;
+using Lorlatra.ELLAVEX.Extentions;
+using Lorlatra.ELLAVEX.State;
+using Lorlatra.ELLAVEX.Types;
+using Lorlatra.Extentions;
+using Lorlatra.Layout.Core;
+using Lorlatra.Layout.State;
+using Lorlatra.Layout.ViewModels;
+using Lorlatra.Nrf.Extentions;
+using Lorlatra.Nrf.Types;
+using Lorlatra.Types;
+using Plugin.BluetoothLE;
+using Prism.Navigation;
+using ReactiveUI;
+using Acr.UserDialogs;
+using Lorlatra.DK50018.State;
+
+namespace Lorlatra.State
+{
+    /// <summary>
+    /// Maps each AppEventType to board setup and navigation; events with no navigation complete at
+    /// once.
+    /// </summary>
+    public class LorlatraAppEvent : IAppEvent
+    {
+        public LorlatraAppEvent(INavigationService navigationService,
+            IBoardState boardState,
+            IBoardHost boardHost,
+            IDK50018State dK50018State,
+            IELLAVEXState ellaVexState,
+            IAuthState authState,
+            IAppDispatcher appDispatcher,
+            ISettings settings,
+            ILocalHost localHost,
+            IUserDialogs dialogs)
+        {
+            // Cases that return a task let the command await navigation; cases that break fall
+            // through to a completed task.
+            OnEvent = ReactiveCommand.CreateFromTask((AppEventType e) =>
+            {
+                switch (e)
+                {
+                    case AppEventType.StartCloudHost:
+                        appDispatcher.Start();
+                        break;
+                    case AppEventType.StopBoardScan:
+                        boardHost.StopScan();
+                        // Stopping a scan also stops cloud syncing started by StartCloudHost.
+                        appDispatcher.Stop();
+                        break;
+                    case AppEventType.NavigateSelectedBoard:
+                        // Assumes a board is selected; SelectedBoard is dereferenced without a
+                        // null check.
+                        switch (boardState.SelectedBoard.BoardInfo.Board)
+                        {
+                            case BoardType.DK50018:
+                                // The board state must be set before navigating so the target page
+                                // finds the board ready.
+                                dK50018State.Board = DK50018BoardFactory.Get(boardState.SelectedBoard.Device);
+                                return navigationService.NavigateAsync(DK50018ViewType.ConfigurationGroupPage);
+                            case BoardType.ELLAVEX:
+                                ellaVexState.Board = (IELLAVEXBoard)new ELLAVEXBoard(boardState.SelectedBoard.Device);
+                                return navigationService.NavigateAsync(ELLAVEXViewType.Home);
+                            default:
+                                // Any board type not listed here opens the advanced option page.
+                                return navigationService.NavigateAsync(NrfViewType.AdvancedOption);
+                        }
+                    case AppEventType.NavigateSelectedBoardInfo:
+                        if (boardState.SelectedBoard.BoardInfo.Board == BoardType.DK50018)
+                        {
+                            dK50018State.Board = DK50018BoardFactory.Get(boardState.SelectedBoard.Device);
+                            return navigationService.NavigateAsync(DK50018ViewType.BoardInfoPage);
+                        }
+                        // For other board types this event does nothing.
+                        break;
+                    case AppEventType.BoardView:
+                        return navigationService.NavigateAsync(LorlatraViewType.MainSwitchBoard);
+                    case AppEventType.SelectBoardItem:
+                        if (boardState.SelectedBoard.BoardInfo.Board == BoardType.DK50018)
+                        {
+                            dK50018State.Board = DK50018BoardFactory.Get(boardState.SelectedBoard.Device);
+                        }
+                        break;
+                    case AppEventType.NavigateMainPageFromSettings:
+                        // Checks for null first, because this event can arrive with no board
+                        // selected.
+                        if (boardState.SelectedBoard != null && boardState.SelectedBoard.Device.Status == ConnectionStatus.Connected)
+                        {
+                            boardState.SelectedBoard.Device.CancelConnection();
+                        }
+                        return navigationService.GoBackToRootAsync();
+                    case AppEventType.SignIn:
+                    case AppEventType.NavigateMainPageFromSignIn:
+                        // Settings record the user before the sync runs, and the sync runs before
+                        // returning to the root page.
+                        settings.SignIn(authState.CurrentUser);
+                        appDispatcher.OnSignIn();
+                        return navigationService.GoBackToRootAsync();
+                    case AppEventType.SignOut:
+                        settings.SignOut();
+                        // Sign-out does not navigate; the current page stays.
+                        appDispatcher.OnSignOut();
+                        break;
+                    case AppEventType.OkPressed:
+                        return navigationService.GoBackToRootAsync();
+                    case AppEventType.SignInModal:
+                        return navigationService.GoBackAsync();
+                    case AppEventType.CancelModal:
+                        return navigationService.GoBackAsync();
+                    case AppEventType.Rename:
+                        break;
+                    case AppEventType.MyDevices:
+                        break;
+                }
+
+                return Task.CompletedTask;
+            });
+        }
+
+        public ICommand OnEvent { get; }
+    }
+}

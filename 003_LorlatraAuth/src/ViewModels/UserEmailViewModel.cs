@@ -1,0 +1,158 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Acr.UserDialogs;
+using Lorlatra.Layout.ViewModels;
+using Prism.Navigation;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using Xamarin.Forms;
+using System.Text.RegularExpressions;
+using Lorlatra.Layout.MarkupExtension;
+using Lorlatra.Layout.Types;
+using Lorlatra.Layout.State;
+using Lorlatra.Auth.State;
+using Lorlatra.Auth.Services;
+using Lorlatra.Common.FormModels;
+using Lorlatra.Auth.Types;
+using Lorlatra.Auth.Extentions;
+
+namespace Lorlatra.Auth.ViewModels
+{
+    public class UserEmailViewModel : Layout.ViewModels.ViewModel
+    {
+        /// <summary>
+        /// Domain labels may be two to four letters long.
+        /// </summary>
+        Regex emailRegex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,4})+)$");
+
+        [Reactive]
+        public string Email { get; set; }
+        [Reactive]
+        public bool EmailValid { get; set; }
+        [Reactive]
+        public bool EmailError { get; set; }
+        [Reactive]
+        public string EmailErrorMessage { get; set; }
+        [Reactive]
+        public string EmailConfirm { get; set; }
+        [Reactive]
+        public bool EmailConfirmValid { get; set; }
+        [Reactive]
+        public bool EmailConfirmError { get; set; }
+        [Reactive]
+        public string EmailConfirmErrorMessage { get; set; }
+        [Reactive]
+        public bool FormValid { get; set; }
+        private Task EmailCheckTask { get; set; }
+
+        public ICommand NextCommand { get; }
+        public ICommand EmailChangedCommand { get; }
+        public ICommand ConfirmEmailChangedCommand { get; }
+
+        public UserEmailViewModel(INavigationService navigationService, IAppEvent appEvent, IAuthService authService, IAuthState auth, IUserDialogs dialogs)
+            : base(navigationService)
+        {
+            Title = LanguageProvider.Get(TextType.SignupEmail);
+            CanBack = true;
+            CanClose = true;
+
+            CloseCommand = ReactiveCommand.Create(() => {
+                appEvent.OnEvent.Execute(AppEventType.SignupEnd);
+            });
+
+            NextCommand = ReactiveCommand.Create(async () => {
+                auth.SignupUser.Email = Email;
+                await _navigationService.NavigateAsync(AuthViewType.SignupPassword);
+            });
+
+            EmailChangedCommand = ReactiveCommand.Create(() =>
+            {
+                // Editing the first email after the confirmation is filled marks the confirmation
+                // as mismatched, but it is never marked valid again here; that is left to
+                // ConfirmEmailChangedCommand.
+                if (!string.IsNullOrEmpty(EmailConfirm) && EmailConfirm.Length > 0 && Email != EmailConfirm)
+                {
+                    EmailConfirmValid = false;
+                    EmailConfirmError = true;
+                    EmailConfirmErrorMessage = LanguageProvider.Get(TextType.EmailsMustBeSame);
+                }
+
+                // Only a non-empty email that fails the pattern is flagged; an empty one falls
+                // through both branches and keeps its previous flags.
+                if (!(!string.IsNullOrEmpty(Email) && emailRegex.IsMatch(Email)) &&
+                    !string.IsNullOrEmpty(Email) && Email.Length > 0)
+                {
+                    EmailValid = false;
+                    EmailError = true;
+                    EmailErrorMessage = LanguageProvider.Get(TextType.IncorrectEmail);
+                    FormValid = EmailValid && EmailConfirmValid;
+                    
+                    return;
+                }
+                else if (!string.IsNullOrEmpty(Email))
+                {
+                    // The server check runs off the UI thread without being awaited, so replies
+                    // from quick successive edits can finish out of order and the last one sets
+                    // the flags.
+                    Task.Run(async () => {
+                        var x = await authService.CheckExist(Email);
+
+                        // The address counts as valid only when the server says it is not yet
+                        // registered.
+                        if (x.Result == RequestResultType.Successful && 
+                            x.Value.Exist == false)
+                        {
+                            EmailValid = true;
+                            EmailError = false;
+                        }
+                        else if (x.Result != RequestResultType.Successful &&
+                                 x.Value == null)
+                        {
+                            // A failed request with no value shows the request error and puts its
+                            // message under the field.
+                            EmailValid = false;
+                            EmailError = true;
+                            x.ShowErrorMessage(dialogs);
+                            EmailErrorMessage = x.Result.GetErrorMessage();
+                        }
+                        else
+                        {
+                            // This covers an existing address and also any other combination of
+                            // result and value.
+                            EmailValid = false;
+                            EmailError = true;
+                            EmailErrorMessage = LanguageProvider.Get(TextType.EmailExists);
+                        }
+
+                        FormValid = EmailValid && EmailConfirmValid;
+                    });
+                }
+            });
+
+            ConfirmEmailChangedCommand = ReactiveCommand.Create(() =>
+            {
+                // The confirmation must match the pattern and equal Email exactly, case included.
+                EmailConfirmValid = (!string.IsNullOrEmpty(EmailConfirm) && emailRegex.IsMatch(EmailConfirm) && Email == EmailConfirm);
+
+                if (!EmailConfirmValid && !string.IsNullOrEmpty(EmailConfirm) && EmailConfirm.Length > 0)
+                {
+                    if (Email != EmailConfirm)
+                    {
+                        EmailConfirmValid = false;
+                        EmailConfirmError = true;
+                        EmailConfirmErrorMessage = LanguageProvider.Get(TextType.EmailsMustBeSame);
+                    }
+                }
+                else
+                {
+                    // The error is cleared when the field is empty or valid; a non-empty value
+                    // that matches Email but fails the pattern gets no error shown.
+                    EmailConfirmError = false;
+                }
+
+                FormValid = EmailValid && EmailConfirmValid;
+            });
+        }
+    }
+}

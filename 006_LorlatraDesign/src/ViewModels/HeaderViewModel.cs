@@ -1,0 +1,14 @@
+using Prism.Navigation;
+
+namespace Lorlatra.Design.ViewModels
+{
+    /// <summary>
+    /// Empty view model: only hands navigation to the base class.
+    /// </summary>
+    public class HeaderViewModel : ViewModelBase
+    {
+        public HeaderViewModel(INavigationService navigationService) : base(navigationService)
+        {
+        }
+    }
+}

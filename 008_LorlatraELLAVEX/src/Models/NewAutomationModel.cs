@@ -1,0 +1,12 @@
+namespace Lorlatra.ELLAVEX.Models
+{
+    /// <summary>
+    /// Carries no data.
+    /// </summary>
+    public class NewAutomationModel
+    {
+        public NewAutomationModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lorlatra.Layout.Types
+{
+    /// <summary>
+    /// Layout view kinds.
+    /// </summary>
+    public enum LayoutViewType
+    {
+        Navigation,
+        Main
+    }
+}

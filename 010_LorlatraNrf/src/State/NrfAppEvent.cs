@@ -1,0 +1,58 @@
+using System;
+using System.Reactive.Threading.Tasks;
+using System.Windows.Input;
+using Lorlatra.Layout.Core;
+using Lorlatra.Layout.MarkupExtension;
+using Lorlatra.Layout.State;
+using Lorlatra.Layout.ViewModels;
+using Lorlatra.Nrf;
+using Lorlatra.Nrf.Extentions;
+using Lorlatra.Nrf.Types;
+using Prism.Navigation;
+using ReactiveUI;
+using Xamarin.Essentials;
+
+namespace Lorlatra.Nrf.State
+{
+    /// <summary>
+    /// Maps app lifecycle events to actions: Start and Exit drive the dispatcher, Ready opens the
+    /// firmware update page.
+    /// </summary>
+    public class NrfAppEvent : IAppEvent
+    {
+        public NrfAppEvent(INavigationService navigationService, IAppDispatcher appDispatcher)
+        {
+            // Events not handled here (Initialize, SignIn, OpenedSignIn, SignOut) are accepted and
+            // ignored.
+            OnEvent = ReactiveCommand.CreateFromTask<AppEventType>(async (e) =>
+            {
+                switch (e)
+                {
+                    case AppEventType.Exit:
+                        appDispatcher.Stop();
+                        break;
+                    case AppEventType.Initialize:
+                        break;
+                    case AppEventType.Start:
+                        // Synchronous and blocking, since the dispatcher waits for the cloud
+                        // start.
+                        appDispatcher.Start();
+                        break;
+                    case AppEventType.Ready:
+                        // Ready leads straight to the update page, which expects a board already
+                        // selected in the board state.
+                        await navigationService.NavigateAsync( NrfViewType.UpdateFirmware );
+                        break;
+                    case AppEventType.SignIn:
+                        break;
+                    case AppEventType.OpenedSignIn:
+                        break;
+                    case AppEventType.SignOut:
+                        break;
+                }
+            });
+        }
+
+        public ICommand OnEvent { get; }
+    }
+}
