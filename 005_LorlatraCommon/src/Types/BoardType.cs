@@ -13,6 +13,8 @@ namespace Lorlatra.Common.Types
 
     ELLAVEXLN = 4,
 
-    ELLAVEXRB = 5
+    ELLAVEXRB = 5,
+
+    PrototypeDr = 6
   }
 }

@@ -22,6 +22,9 @@ namespace Lorlatra.Design.Theme
             }
         }
 
+        /// <summary>
+        /// Default Constructor
+        /// </summary>
         public ControlsStyles()
         {
             // Loads the styles from the paired XAML; without this call the dictionary stays empty.

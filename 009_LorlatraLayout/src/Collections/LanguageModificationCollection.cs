@@ -56,7 +56,7 @@ namespace Lorlatra.Layout.Collections
                 {
                     var result = await CloudHost.GetAsync<List<LanguageModificationModel>>(CloudConfiguration.LANGUAGE_MODIFICATIONS);
 
-                    if (result.Result == Common.Models.RestResult.Ok)
+                    if (result.Result == Types.RequestResultType.Success)
                     {
                         // Old records are removed one by one before the new ones go in; if
                         // insertion fails partway the store is left incomplete.

@@ -9,6 +9,7 @@ using Plugin.Permissions.Abstractions;
 using Lorlatra.Layout.Types;
 using Lorlatra.Layout.MarkupExtension;
 using Acr.UserDialogs;
+using TextType = Lorlatra.Layout.Types.TextType;
 
 namespace Lorlatra.Layout.Extentions
 {

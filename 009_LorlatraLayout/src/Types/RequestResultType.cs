@@ -11,6 +11,7 @@ namespace Lorlatra.Layout.Types
         Timeout,
         Internal,
         NoInternet,
-        ServerError
+        ServerError,
+        Error
     }
 }

@@ -56,8 +56,8 @@ namespace Lorlatra.Layout.Core.Settings
 
         public ThemeType GetTheme()
         {
-            // Stored as an int; when nothing is stored the default is Light.
-            return (ThemeType)Preferences.Get(THEME, (int)ThemeType.Light);
+            // Stored as an int; when nothing is stored the default is White.
+            return (ThemeType)Preferences.Get(THEME, (int)ThemeType.White);
         }
         public void SetTheme(ThemeType theme)
         {

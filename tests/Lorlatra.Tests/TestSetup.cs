@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using Xunit;
+
+namespace Lorlatra.Tests
+{
+    /// <summary>
+    /// Keeps the phone stand-in's preferences in a fresh folder for each test run.
+    /// </summary>
+    public static class TestSetup
+    {
+        [ModuleInitializer]
+        public static void UseTemporaryPreferences()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "lorlatra-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("LORLATRA_PREFERENCES", folder);
+        }
+    }
+
+    /// <summary>
+    /// Tests that share the phone's static state (preferences, language, Xamarin.Forms' platform)
+    /// run one after another.
+    /// </summary>
+    [CollectionDefinition("Phone", DisableParallelization = true)]
+    public class PhoneCollection
+    {
+    }
+}
