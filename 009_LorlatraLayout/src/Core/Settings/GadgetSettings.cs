@@ -14,6 +14,7 @@ namespace Lorlatra.Layout.Core.Settings
         private const string USER_NAME = "UserName";
         private const string USER_EMAIL = "UserEmail";
         private const string THEME = "Theme";
+        private const string HOST_API = "HostApi";
 
         public Guid GadgetId
         {
@@ -29,7 +30,10 @@ namespace Lorlatra.Layout.Core.Settings
             }
         }
 
-        public string HostApi => GadgetEnvironment.HostApi;
+        /// <summary>
+        /// A stored address (set by the phone stand-in) replaces the built-in one.
+        /// </summary>
+        public string HostApi => Preferences.Get(HOST_API, GadgetEnvironment.HostApi);
 
         public string UserToken
         {
