@@ -1,0 +1,67 @@
+using System.Linq;
+using Lorlatra.Design.Theme;
+using PhoneHost;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Lorlatra.Tests
+{
+    /// <summary>
+    /// The Layout and Design apps as the phone stand-in starts them.
+    /// </summary>
+    [Collection("Phone")]
+    public class StartTests
+    {
+        [Fact]
+        public void LayoutStartsOnItsMainPage()
+        {
+            using var phone = Phone.Start("Layout");
+            Assert.Contains("Welcome to Layout.Main!", phone.Screen);
+            Assert.IsType<NavigationPage>(phone.App.MainPage);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void DesignGalleryOpensEachPageAndGoesBack()
+        {
+            using var phone = Phone.Start("Design");
+            string main = phone.Screen;
+            phone.Send("tap " + Number(phone, "Light Theme: Sliders"));
+            Assert.Contains("SlidersPage", phone.Screen);
+            phone.Send("back");
+            Assert.Equal(main, phone.Screen);
+
+            phone.Send("tap " + Number(phone, "Setting Page"));
+            Assert.Contains("modal: SettingsPage", phone.Screen);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void DesignThemeButtonsSwitchTheTheme()
+        {
+            using var phone = Phone.Start("Design");
+            phone.Send("tap " + Number(phone, "Dark Theme: Buttons"));
+            Assert.Contains(DarkBlueTheme.Instance, phone.App.Resources.MergedDictionaries);
+            Assert.DoesNotContain(WhiteTheme.Instance, phone.App.Resources.MergedDictionaries);
+
+            phone.Send("back");
+            phone.Send("tap " + Number(phone, "Light Theme: Buttons"));
+            Assert.Contains(WhiteTheme.Instance, phone.App.Resources.MergedDictionaries);
+            Assert.DoesNotContain(DarkBlueTheme.Instance, phone.App.Resources.MergedDictionaries);
+        }
+
+        [Fact]
+        public void DesignSliderShowsTheValueItIsMovedTo()
+        {
+            using var phone = Phone.Start("Design");
+            phone.Send("tap " + Number(phone, "Light Theme: Sliders"));
+            var slider = phone.Items.Last(item => item.Kind == "slider");
+            phone.Send($"slide {slider.Number} 11.6");
+            Assert.Equal(12.0, ((Slider)slider.Target).Value);
+            Assert.Contains(phone.Items, item => item.Kind == "label" && item.Text == "12");
+        }
+
+        private static int Number(Phone phone, string text) =>
+            phone.Items.First(item => item.Text.Contains(text)).Number;
+    }
+}
