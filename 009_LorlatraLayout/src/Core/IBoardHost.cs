@@ -11,6 +11,7 @@ namespace Lorlatra.Layout.Core
     {
         ObservableCollection<ScanResultViewModel> ScanResults { get; }
         bool ShowMyDevices { get; set; }
+        bool IsScanning { get; }
         Task StartScan();
         void StopScan();
     }

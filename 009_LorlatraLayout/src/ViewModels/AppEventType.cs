@@ -28,6 +28,27 @@ namespace Lorlatra.Layout.ViewModels
         BoardInfoAddedFromNfc,
         AccountSignOut,
         MainNavigatedTo,
-        ConnectToBoard
+        ConnectToBoard,
+        SignIn,
+        NavigateSelectedBoardInfo,
+        SelectBoardItem,
+        NavigateMainPageFromSettings,
+        OkPressed,
+        SignInModal,
+        CancelModal,
+        Rename,
+        MyDevices,
+        Close,
+        ScanningCanceled,
+        Navigating,
+        CloseConfig,
+        Application,
+        NavFlyOut,
+        AdjustOutputSettingsClose,
+        ResetApp,
+        CloseMenu,
+        NavigateBack,
+        Initialize,
+        OpenedSignIn
     }
 }
