@@ -38,19 +38,19 @@ namespace Lorlatra.Auth
         protected override void OnSleep()
         {
             base.OnSleep();
-            OnEvent(AppEventType.OnSleep);
+            OnEvent(AppEventType.Sleep);
         }
 
         protected override void OnStart()
         {
             base.OnStart();
-            OnEvent(AppEventType.OnStart);
+            OnEvent(AppEventType.Start);
         }
 
         protected override void OnResume()
         {
             base.OnResume();
-            OnEvent(AppEventType.OnResume);
+            OnEvent(AppEventType.Resume);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using Lorlatra.Board.Core.Devices;
 using Lorlatra.Board.Extentions;
 using Lorlatra.Board.Host;
 using Lorlatra.Board.State;

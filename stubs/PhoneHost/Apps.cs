@@ -14,6 +14,8 @@ namespace PhoneHost
         {
             ["Layout"] = typeof(Lorlatra.Layout.App),
             ["Design"] = typeof(Lorlatra.Design.App),
+            ["Auth"] = typeof(Lorlatra.Auth.App),
+            ["Nrf"] = typeof(Lorlatra.Nrf.App),
             // ["Auth"] = typeof(Lorlatra.Auth.App), ["Board"] = typeof(Lorlatra.Board.App), ["DK50018"] = typeof(Lorlatra.DK50018.App),
             // ["Nrf"] = typeof(Lorlatra.Nrf.App), ["Lorlatra"] = typeof(Lorlatra.App), ["Droid"] = ... once those modules build.
         };

@@ -83,6 +83,8 @@ namespace PhoneHost
                 folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".lorlatra-phone", "preferences");
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("LORLATRA_PREFERENCES", folder);   // Xamarin.Essentials' stand-in keeps Preferences there
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("XDG_DATA_HOME")))   // the App's LocalApplicationData (LiteDB, firmware files)
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(folder, "appdata")).FullName);
             var version = appAssembly?.GetName().Version;
             if (version != null && Environment.GetEnvironmentVariable("LORLATRA_APP_VERSION") == null)
                 Environment.SetEnvironmentVariable("LORLATRA_APP_VERSION", $"{version.Major}.{version.Minor}.{Math.Max(0, version.Build)}");

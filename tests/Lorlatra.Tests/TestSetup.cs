@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorlatra.Tests
 {
     /// <summary>
-    /// Keeps the phone stand-in's preferences in a fresh folder for each test run.
+    /// Keeps the phone stand-in's preferences and app data in a fresh folder for each test run.
     /// </summary>
     public static class TestSetup
     {
@@ -15,6 +15,7 @@ namespace Lorlatra.Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), "lorlatra-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("LORLATRA_PREFERENCES", folder);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(folder, "appdata")).FullName);
         }
     }
 

@@ -29,7 +29,6 @@ namespace Lorlatra.Auth.State
 
         public void OnSignIn()
         {
-            throw new NotSupportedException();
         }
 
         public void OnSignOut()

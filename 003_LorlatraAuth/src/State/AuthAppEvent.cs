@@ -13,13 +13,13 @@ using System.Threading.Tasks;
 namespace Lorlatra.Auth.State
 {
     /// <summary>
-    /// Maps app events: start and resume connect, sleep disconnects, and every other event goes to
-    /// the main page.
+    /// Maps app events: start and resume connect, sleep disconnects, a sign-in keeps the user in the
+    /// settings, and every other event goes to the main page.
     /// </summary>
     public class AuthAppEvent : IAppEvent
     {
         public System.Windows.Input.ICommand OnEvent { get; }
-        public AuthAppEvent(INavigationService navigation, IAppDispatcher appDispatcher)
+        public AuthAppEvent(INavigationService navigation, IAppDispatcher appDispatcher, ISettings settings, IAuthState auth)
         {
             OnEvent = ReactiveCommand.Create<AppEventType, Task>(async e =>
             {
@@ -32,6 +32,11 @@ namespace Lorlatra.Auth.State
                     case AppEventType.Sleep:
                         appDispatcher.Stop();
                         break;
+                    case AppEventType.AccountSignedIn:
+                    case AppEventType.SignIn:
+                        settings.SignIn(auth.CurrentUser);
+                        appDispatcher.OnSignIn();
+                        goto default;
                     // Close and SignIn both arrive here, so both end on the Main page.
                     default:
                         {

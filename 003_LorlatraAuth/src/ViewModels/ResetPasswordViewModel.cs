@@ -11,6 +11,7 @@ using Prism.Navigation;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Xamarin.Forms;
+using TextType = Lorlatra.Layout.Types.TextType;
 using System.Text.RegularExpressions;
 using Lorlatra.Common.FormModels;
 using Lorlatra.Common.Types;
@@ -54,22 +55,27 @@ namespace Lorlatra.Auth.ViewModels
                 {
                     // A successful request with a null value falls to the error-message branch
                     // below.
-                    if (result.Result == RequestResultType.Successful && result.Value != null)
+                    if (result.Result == RequestResultType.Success && result.Value != null)
                     {
-                        if (result.Value.EmailResetResult == EmailResetResult.Toomanyrequests)
+                        if (result.Value.EmailResetResult == EmailResetResult.ResetIsAlreadyRequested)
                         {
                             await dialogs.AlertAsync(LanguageProvider.Get(TextType.Toomanyrequests), LanguageProvider.Get(TextType.Warning),
                                      LanguageProvider.Get(TextType.Ok));
                         }
-                        else if (result.Value.EmailResetResult == EmailResetResult.EmailNotFound)
+                        else if (result.Value.EmailResetResult == EmailResetResult.UserDoesNotExist)
                         {
                             await dialogs.AlertAsync(LanguageProvider.Get(TextType.EmailNotFound), LanguageProvider.Get(TextType.Warning),
                                      LanguageProvider.Get(TextType.Ok));
                         }
+                        else if (result.Value.EmailResetResult == EmailResetResult.NewEmailWasSent)
+                        {
+                            await dialogs.AlertAsync(LanguageProvider.Get(TextType.YouWillReceiveAnEmailToChangeYourPassword), "",
+                                     LanguageProvider.Get(TextType.Ok));
+                        }
                         else
                         {
-                            // Any reset result other than the two handled values lands here, and
-                            // the page still goes back after the alert.
+                            // The server and mail errors land here, and the page still goes back
+                            // after the alert.
                             await dialogs.AlertAsync(LanguageProvider.Get(TextType.UnknownError), LanguageProvider.Get(TextType.UnknownError),
                                      LanguageProvider.Get(TextType.Ok));
                         }

@@ -17,6 +17,7 @@ using Prism.Navigation;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Xamarin.Forms;
+using TextType = Lorlatra.Layout.Types.TextType;
 
 namespace Lorlatra.Auth.ViewModels
 {
@@ -77,7 +78,7 @@ namespace Lorlatra.Auth.ViewModels
 
                 if (result != null)
                 {
-                    if (result.Result == RequestResultType.Successful)
+                    if (result.Result == RequestResultType.Success)
                     {
                         // The call can succeed as a request while the login itself fails, and that
                         // case is reported as incorrect credentials.
@@ -86,7 +87,7 @@ namespace Lorlatra.Auth.ViewModels
                             auth.CurrentUser = result.Value;
                             // The user is stored before the Authenticated event fires, so handlers
                             // of that event can read it.
-                            appEvent.OnEvent.Execute(AppEventType.Authenticated);
+                            appEvent.OnEvent.Execute(AppEventType.AccountSignedIn);
                         }
                         else
                         {

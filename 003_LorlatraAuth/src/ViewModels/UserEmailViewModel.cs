@@ -7,6 +7,7 @@ using Prism.Navigation;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Xamarin.Forms;
+using TextType = Lorlatra.Layout.Types.TextType;
 using System.Text.RegularExpressions;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.Types;
@@ -58,7 +59,7 @@ namespace Lorlatra.Auth.ViewModels
             CanClose = true;
 
             CloseCommand = ReactiveCommand.Create(() => {
-                appEvent.OnEvent.Execute(AppEventType.SignupEnd);
+                appEvent.OnEvent.Execute(AppEventType.RegistrationCanceled);
             });
 
             NextCommand = ReactiveCommand.Create(async () => {
@@ -100,13 +101,13 @@ namespace Lorlatra.Auth.ViewModels
 
                         // The address counts as valid only when the server says it is not yet
                         // registered.
-                        if (x.Result == RequestResultType.Successful && 
+                        if (x.Result == RequestResultType.Success && 
                             x.Value.Exist == false)
                         {
                             EmailValid = true;
                             EmailError = false;
                         }
-                        else if (x.Result != RequestResultType.Successful &&
+                        else if (x.Result != RequestResultType.Success &&
                                  x.Value == null)
                         {
                             // A failed request with no value shows the request error and puts its
@@ -122,7 +123,7 @@ namespace Lorlatra.Auth.ViewModels
                             // result and value.
                             EmailValid = false;
                             EmailError = true;
-                            EmailErrorMessage = LanguageProvider.Get(TextType.EmailExists);
+                            EmailErrorMessage = LanguageProvider.Get(TextType.EmailAlreadyExists);
                         }
 
                         FormValid = EmailValid && EmailConfirmValid;

@@ -99,7 +99,7 @@ namespace Lorlatra.Auth.ViewModels
             });
             PrivacyPolicyHyperLinkCommand = ReactiveCommand.Create(async () =>
             {
-                await Launcher.OpenAsync(LanguageProvider.Get(TextType.PrivatePolicyLink));
+                await Launcher.OpenAsync(LanguageProvider.Get(TextType.PrivacyPolicytLink));
             });
             TermsOfServiceHyperLinkCommand = ReactiveCommand.Create(async () =>
             {
@@ -119,7 +119,7 @@ namespace Lorlatra.Auth.ViewModels
                     {
                         PasswordConfirmValid = false;
                         PasswordConfirmError = true;
-                        PasswordConfirmErrorMessage = LanguageProvider.Get(TextType.ErrorPasswordDontMatch);
+                        PasswordConfirmErrorMessage = LanguageProvider.Get(TextType.PasswordsDoNotMatch);
                     }
                 }
                 // Length alone sets validity first; the rule checks below can only lower it.
@@ -188,7 +188,7 @@ namespace Lorlatra.Auth.ViewModels
                     {
                         PasswordConfirmValid = false;
                         PasswordConfirmError = true;
-                        PasswordConfirmErrorMessage = LanguageProvider.Get(TextType.ErrorPasswordDontMatch);
+                        PasswordConfirmErrorMessage = LanguageProvider.Get(TextType.PasswordsDoNotMatch);
                     }
                 }
                 else

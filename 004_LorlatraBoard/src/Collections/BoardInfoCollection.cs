@@ -76,7 +76,7 @@ namespace Lorlatra.Board.Collections
                 return model;
             }
 
-            if (CloudHost.Status != CloudStatusType.Online)
+            if (CloudHost.Status != CloudStatusType.On)
             {
                 IsDirty = true;
                 return model;
@@ -109,7 +109,7 @@ namespace Lorlatra.Board.Collections
                 return model;
             }
 
-            if (CloudHost.Status != CloudStatusType.Online)
+            if (CloudHost.Status != CloudStatusType.On)
             {
                 IsDirty = true;
                 return model;
@@ -142,7 +142,7 @@ namespace Lorlatra.Board.Collections
                 return removed;
             }
 
-            if (CloudHost.Status != CloudStatusType.Online)
+            if (CloudHost.Status != CloudStatusType.On)
             {
                 IsDirty = true;
                 return removed;

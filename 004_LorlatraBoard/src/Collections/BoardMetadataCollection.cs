@@ -31,7 +31,7 @@ namespace Lorlatra.Board.Collections
         public async Task<BoardMetadataModel> AddAsync(BoardMetadataModel model)
         {
             // Nothing is stored locally, so signed-out, offline or failed calls lose the data.
-            if (Settings.Authenticated == true && CloudHost.Status == CloudStatusType.Online)
+            if (Settings.Authenticated == true && CloudHost.Status == CloudStatusType.On)
             {
                 const string endpoint = "boards/addMetadata?userToken=";
                 var url = endpoint + Settings.UserToken;

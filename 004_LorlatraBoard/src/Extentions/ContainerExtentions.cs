@@ -7,7 +7,6 @@ using Xamarin.Forms;
 namespace Lorlatra.Board.Extentions
 {
     using Common.Types;
-    using Navigation;
     using State;
     using Types;
     using Collections;
@@ -19,7 +18,7 @@ namespace Lorlatra.Board.Extentions
         internal static void RegisterNavigation(this IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<NavigationPage>(BoardViewType.Navigation);
-            containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>(BoardViewType.Main);
+            containerRegistry.RegisterForNavigation<MainPage, ViewModels.MainPageViewModel>(BoardViewType.Main);
             containerRegistry.RegisterBoard();
         }
 
@@ -30,6 +29,7 @@ namespace Lorlatra.Board.Extentions
         public static void RegisterBoard(this IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterSingleton<IBoardState, BoardState>();
+            containerRegistry.RegisterSingleton<Layout.Core.INfc, Host.Nfc>();
 
             containerRegistry.RegisterSingleton<BoardInfoCollection>();
             containerRegistry.RegisterSingleton<BoardMetadataCollection>();

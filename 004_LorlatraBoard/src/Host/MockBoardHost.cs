@@ -20,6 +20,8 @@ namespace Lorlatra.Board.Host
 
         public bool ShowMyDevices { get; set; }
 
+        public bool IsScanning => Timer.Enabled;
+
         public MockBoardHost()
         {
             ScanResults = new ObservableCollection<ScanResultViewModel>();

@@ -3,7 +3,7 @@ using Plugin.BluetoothLE.Server;
 namespace Lorlatra.Board.Mock;
 
 /// <summary>
-/// Simulated device; only the status observables work, the rest throws.
+/// Simulated device; connecting, disconnecting and the status observables work, the rest throws.
 /// </summary>
 public class DebugDevice : IDevice
 {
@@ -33,16 +33,15 @@ public class DebugDevice : IDevice
 
     public void CancelConnection()
     {
-        throw new NotImplementedException();
+        Status = ConnectionStatus.Disconnected;
     }
 
     /// <summary>
-    /// Throws, so BoardState.SelectedBoard fails for a debug device that is connectable but not
-    /// connected.
+    /// Connects at once, so BoardState.SelectedBoard can select a debug device.
     /// </summary>
     public void Connect(ConnectionConfig config = null)
     {
-        throw new NotImplementedException();
+        Status = ConnectionStatus.Connected;
     }
 
     public IObservable<IGattService> DiscoverServices()

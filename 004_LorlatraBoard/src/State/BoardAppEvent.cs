@@ -3,7 +3,8 @@ using Lorlatra.Board.Types;
 namespace Lorlatra.Board.State;
 
 /// <summary>
-/// Every app event except a cancelled scan sends the user back to the main page.
+/// Every app event except a cancelled scan and the App's start, sleep and resume sends the user
+/// back to the main page.
 /// </summary>
 public class BoardAppEvent : IAppEvent
 {
@@ -11,7 +12,7 @@ public class BoardAppEvent : IAppEvent
     {
         OnEvent = ReactiveCommand.CreateFromTask<AppEventType>(async (AppEventType e) =>
         {
-            if (e != AppEventType.ScanningCanceled)
+            if (e != AppEventType.ScanningCanceled && e != AppEventType.Start && e != AppEventType.Sleep && e != AppEventType.Resume)
             {
                 await navigationService.NavigateAsync(BoardViewType.Main);
             }

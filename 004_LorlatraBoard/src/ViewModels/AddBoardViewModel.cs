@@ -14,6 +14,7 @@ using Lorlatra.Layout.Types;
 using Lorlatra.Layout.ViewModels;
 using Prism.Navigation;
 using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
 
 namespace Lorlatra.Board.ViewModels
 {
@@ -57,7 +58,7 @@ namespace Lorlatra.Board.ViewModels
                 if (existed != null) // Update
                 {
 
-                    if (await dialogs.ConfirmAsync(LanguageProvider.Get(TextType.PageBoardUpdateTitle), LanguageProvider.Get(TextType.PageBoardChangeDescription), LanguageProvider.Get(TextType.DialogYes), LanguageProvider.Get(TextType.DialogNo)))
+                    if (await dialogs.ConfirmAsync(LanguageProvider.Get(TextType.PageBoardUpdateTitle), LanguageProvider.Get(TextType.PageBoardChangeDescription), LanguageProvider.Get(TextType.Yes), LanguageProvider.Get(TextType.No)))
                     {
                         PromptResult input = await dialogs.PromptAsync(LanguageProvider.Get(TextType.PageBoardsTitle), LanguageProvider.Get(TextType.PageBoardEditDescription), inputType: InputType.Default);
 
@@ -77,7 +78,7 @@ namespace Lorlatra.Board.ViewModels
                                 boardState.BoardInfo = await boardsCollection.UpdateAsync(existed);
                                 // The update event is raised before Synchronize so listeners see
                                 // the change even if the sync takes time or throws.
-                                appEvent.OnEvent.Execute(AppEventType.BoardUpdated);
+                                appEvent.OnEvent.Execute(AppEventType.BoardInfoUpdated);
                                 await boardsCollection.Synchronize();
 
                                 await dialogs.AlertAsync(LanguageProvider.Get(TextType.PageBoardMessageUpdated), LanguageProvider.Get(TextType.MessageInformation));
@@ -123,12 +124,15 @@ namespace Lorlatra.Board.ViewModels
             });
         }
 
-        public override void OnNavigatedTo(INavigationParameters parameters)
+        public override async void OnNavigatedTo(INavigationParameters parameters)
         {
             base.OnNavigatedTo(parameters);
             // The scan starts on every visit so the list fills while the page is open.
-            _boardHost.StartScan();
+            await _boardHost.StartScan();
+            IsScanning = _boardHost.IsScanning;
         }
+
+        [Reactive] public bool IsScanning { get; private set; }
 
         public ICommand ItemSelected { get; }
         public ObservableCollection<ScanResultViewModel> Devices { get; }

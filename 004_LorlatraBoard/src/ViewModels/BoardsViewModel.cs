@@ -30,6 +30,7 @@ using Prism.Navigation;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Xamarin.Forms;
+using TextType = Lorlatra.Layout.Types.TextType;
 
 namespace Lorlatra.Board.ViewModels
 {
@@ -63,7 +64,8 @@ namespace Lorlatra.Board.ViewModels
             IBoardState boardState,
             BoardInfoCollection boardsCollection,
             IBoardHost boardHost,
-            IUserDialogs dialogs
+            IUserDialogs dialogs,
+            INfc nfc
 
             ) : base(navigationService)
         {
@@ -105,7 +107,7 @@ namespace Lorlatra.Board.ViewModels
             {
                 if (!IsBusy)
                 {
-                    appEvent.OnEvent.Execute(AppEventType.BoardGetSwitchOpen);
+                    appEvent.OnEvent.Execute(AppEventType.OpenMainSwitchBoard);
                 }
                 
             });
@@ -118,7 +120,7 @@ namespace Lorlatra.Board.ViewModels
                     {
                         if (!CrossNFC.Current.IsAvailable)
                         {
-                            await dialogs.AlertAsync(LanguageProvider.Get(TextType.PageBoardMessageNfcNotAvailable));
+                            await dialogs.AlertAsync(LanguageProvider.Get(TextType.NfcIsNotAvailable));
                         } 
                         else
                         {
@@ -143,7 +145,7 @@ namespace Lorlatra.Board.ViewModels
                                 {
                                     try
                                     {
-                                        CrossNFC.Current.StartListening();
+                                        await nfc.EnableAsync();
                                         NfcIsStarted = true;
                                         dialogs.Toast(LanguageProvider.Get(TextType.PageBoardMessageNfcStart), TimeSpan.FromSeconds(1));
                                     }
@@ -172,7 +174,7 @@ namespace Lorlatra.Board.ViewModels
                     {
                         if (!CrossNFC.Current.IsAvailable)
                         {
-                            await dialogs.AlertAsync(LanguageProvider.Get(TextType.PageBoardMessageNfcNotAvailable));
+                            await dialogs.AlertAsync(LanguageProvider.Get(TextType.NfcIsNotAvailable));
                         }
                         if (!NfcIsEnabled)
                         {
@@ -187,7 +189,7 @@ namespace Lorlatra.Board.ViewModels
                         {
                             try
                             {
-                                CrossNFC.Current.StopListening();
+                                await nfc.DisableAsync();
                                 NfcIsStarted = false;
                                 dialogs.Toast(LanguageProvider.Get(TextType.PageBoardMessageNfcStopped), TimeSpan.FromSeconds(1));
                             }
@@ -214,7 +216,7 @@ namespace Lorlatra.Board.ViewModels
                         var scanResult = scanResultstest[0];
                         boardState.SelectedBoard = scanResult;
 
-                        appEvent.OnEvent.Execute(AppEventType.BoardConnect);
+                        appEvent.OnEvent.Execute(AppEventType.BoardSelected);
                     }
                     else
                     {
@@ -245,7 +247,7 @@ namespace Lorlatra.Board.ViewModels
                         boardState.BoardInfo.HasLock = scanResult.BoardInfo.HasLock;
 
                         
-                        appEvent.OnEvent.Execute(AppEventType.BoardConnect);
+                        appEvent.OnEvent.Execute(AppEventType.BoardSelected);
                     }
                     else
                     {
@@ -335,7 +337,7 @@ namespace Lorlatra.Board.ViewModels
 
                                             boardState.BoardInfo = await boardsCollection.AddAsync(bim);
 
-                                            appEvent.OnEvent.Execute(AppEventType.BoardOpen);
+                                            appEvent.OnEvent.Execute(AppEventType.BoardInfoAddedFromNfc);
                                             await InitBoardGroups();
                                             await StartScan();
                                         }
@@ -348,7 +350,7 @@ namespace Lorlatra.Board.ViewModels
                                     if (scanResult != null)
                                     {
                                         boardState.SelectedBoard = scanResult;
-                                        appEvent.OnEvent.Execute(AppEventType.BoardConnect);
+                                        appEvent.OnEvent.Execute(AppEventType.BoardSelected);
                                     }
                                     else
                                     {

@@ -35,7 +35,7 @@ public class EditBoardViewModel : Layout.ViewModels.ViewModel
                     // The updated record returned by the collection becomes the current board
                     // before the event fires, so handlers see the new name.
                     boardState.BoardInfo = await boardsCollection.UpdateAsync(x);
-                    appEvent.OnEvent.Execute(AppEventType.BoardUpdated);
+                    appEvent.OnEvent.Execute(AppEventType.BoardInfoUpdated);
                     // Reloads before syncing so the screen shows the local change without waiting
                     // for the sync.
                     Boards = await _boardsCollection.GetListAsync();
@@ -60,7 +60,7 @@ public class EditBoardViewModel : Layout.ViewModels.ViewModel
                 // The deleted record is still handed to the board state so the removal event can
                 // tell which board went.
                 boardState.BoardInfo = x;
-                appEvent.OnEvent.Execute(AppEventType.BoardRemoved);
+                appEvent.OnEvent.Execute(AppEventType.BoardInfoRemoved);
                 Boards = await _boardsCollection.GetListAsync();
                 await _boardsCollection.Synchronize();
             }

@@ -17,7 +17,7 @@ public class ScanViewModel : Layout.ViewModels.ViewModel
     
     public ScanViewModel(INavigationService navigationService, IBoardState boardState, IAppEvent appEvent,  BoardInfoCollection boardCollection, ILocalHost localHost, IBoardHost boardHost) : base(navigationService)
     {
-        Title = Layout.MarkupExtension.LanguageProvider.Get(Layout.Types.TextType.ScanForBoards);
+        Title = Layout.MarkupExtension.LanguageProvider.Get(Layout.Types.TextType.ScanBoards);
         CanBack = true;
         _boardHost = boardHost;
         _boardCollection = boardCollection;
@@ -43,6 +43,7 @@ public class ScanViewModel : Layout.ViewModels.ViewModel
     {
         base.OnAppearing();
         await _boardHost.StartScan();
+        IsScanning = _boardHost.IsScanning;
     }
 
     [Reactive]

@@ -7,10 +7,8 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Lorlatra.ELLAVEX.Extentions;
-using Lorlatra.DK50032;
 using Lorlatra.Layout.Models;
 using Lorlatra.Layout.Types;
-using Lorlatra.Utils;
 
 using Plugin.BluetoothLE;
 
@@ -99,7 +97,7 @@ namespace Lorlatra.ELLAVEX.Board
                 {
                     return new CvResult<ushort>()
                     {
-                        Result = CvResultType.Ok,
+                        Result = CvResultType.Success,
                         Value = result.Data.GetInt()
                     };
                 }
@@ -152,7 +150,7 @@ namespace Lorlatra.ELLAVEX.Board
                 {
                     return new CvResult<byte>()
                     {
-                        Result = CvResultType.Ok,
+                        Result = CvResultType.Success,
                         Value = result.Data[0]
                     };
                 }
@@ -202,7 +200,7 @@ namespace Lorlatra.ELLAVEX.Board
                 {
                     return new CvResult<byte>()
                     {
-                        Result = CvResultType.Ok,
+                        Result = CvResultType.Success,
                         Value = result.Data[0]
                     };
                 }
@@ -253,7 +251,7 @@ namespace Lorlatra.ELLAVEX.Board
                 {
                     return new CvResult<bool>()
                     {
-                        Result = CvResultType.Ok,
+                        Result = CvResultType.Success,
                         Value = Convert.ToBoolean(result.Data[0])
                     };
                 }
@@ -324,7 +322,9 @@ namespace Lorlatra.ELLAVEX.Board
             await this.Init();
 
             // A fresh list for each call. The subscription appends to it only while readResult
-            // already holds a value.
+            // holds a value, so readResult is filled first: every reply then goes to the list
+            // instead of ending the wait as the reply to a single read.
+            this.readResult = new byte[0];
             this.ReadResult = new List<byte[]>();
             this.tokenSource = new CancellationTokenSource();
             var status = await this.MacrosCharacteristicWriteAsync(model);
@@ -380,7 +380,7 @@ namespace Lorlatra.ELLAVEX.Board
             this.tokenSource = new CancellationTokenSource();
             var status = await this.WriteAsync(new CvPack
             {
-                ActionType = CvActionType.Reading,
+                ActionType = CvActionType.Read,
                 StartAddress = startAddress,
                 Values = new byte[count]
             });
@@ -523,7 +523,8 @@ namespace Lorlatra.ELLAVEX.Board
                         else if (this.ReadResult != null)
                         {
                             this.ReadResult.Add(x.Data);
-                            if (x.Data != null && x.Data.Length == 1 && x.Data.Length == 0)
+                            // A single packet-end byte (0) closes the list.
+                            if (x.Data != null && x.Data.Length == 1 && x.Data[0] == 0)
                             {
                                 this.tokenSource?.Cancel();
                             }

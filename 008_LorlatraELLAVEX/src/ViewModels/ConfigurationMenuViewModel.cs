@@ -4,13 +4,16 @@ using Lorlatra.ELLAVEX.Settings;
 using Lorlatra.ELLAVEX.State;
 using Lorlatra.ELLAVEX.Types;
 using Lorlatra.Layout.Core;
+using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.Models;
 using Lorlatra.Layout.State;
+using Lorlatra.Layout.Types;
 using Lorlatra.Layout.ViewModels;
 using Prism.Navigation;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;
+using System.Linq;
 using System.Windows.Input;
 
 namespace Lorlatra.ELLAVEX.ViewModels
@@ -68,9 +71,12 @@ namespace Lorlatra.ELLAVEX.ViewModels
             });
 
             AutomationOnTheDevice = ReactiveCommand.Create(async () => {
-                // Reads the automations stored on the device; this command does not check or set
-                // IsBusy, so it can run alongside a navigation.
-                await ellaVexState.Board.ReadMacros(12, true);
+                // Reads the automations stored on the device and shows how many there are and
+                // their sections; this command does not check or set IsBusy, so it can run
+                // alongside a navigation. Replies that are not macros come back as null.
+                var macros = (await ellaVexState.Board.ReadMacrosList()).Where(x => x != null).ToList();
+                Status = LanguageProvider.Get(TextType.AutomationsOnTheDevice) + ": " + macros.Count;
+                Action = string.Join(", ", macros.Select(x => x.Section));
             });
         }
 

@@ -1,4 +1,3 @@
-using Lorlatra.Board.Messages;
 using Lorlatra.Board.State;
 using Lorlatra.ELLAVEX.Extentions;
 using Lorlatra.ELLAVEX.Resources;
@@ -6,7 +5,6 @@ using Lorlatra.ELLAVEX.Settings;
 using Lorlatra.ELLAVEX.State;
 using Lorlatra.ELLAVEX.Types;
 using Lorlatra.Layout.Core;
-using Lorlatra.Layout.Extensions;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.Models;
 using Lorlatra.Layout.State;
@@ -70,7 +68,7 @@ namespace Lorlatra.ELLAVEX.ViewModels
             {
                 if (IsBusy == false)
                 {
-                    navigationService.NavigateAsync(NrfViewType.Firmware);
+                    navigationService.NavigateAsync(NrfViewType.UpdateFirmware);
                 }
             });
 

@@ -35,15 +35,15 @@ namespace Lorlatra.ELLAVEX.ViewModels
             });
 
             FindTheAnswersLinkCommand = ReactiveCommand.Create(async () => {
-                await Launcher.OpenAsync(LanguageProvider.Get(TextType.FindYourAnswersHere));
+                await Launcher.OpenAsync(LanguageProvider.Get(TextType.FindTheAnswersLink));
             });
 
             PrivacyPolicyHyperLinkCommand = ReactiveCommand.Create(async () => {
-                await Launcher.OpenAsync(LanguageProvider.Get(TextType.PrivacyPolicyHyperLink));
+                await Launcher.OpenAsync(LanguageProvider.Get(TextType.PrivacyPolicytLink));
             });
 
             TermsOfServiceHyperLinkCommand = ReactiveCommand.Create(async () => {
-                await Launcher.OpenAsync(LanguageProvider.Get(TextType.TermsOfServiceHyperLink));
+                await Launcher.OpenAsync(LanguageProvider.Get(TextType.TermsOfServiceLink));
             });
         }
 

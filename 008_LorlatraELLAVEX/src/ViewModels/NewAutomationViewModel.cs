@@ -29,6 +29,11 @@ namespace Lorlatra.ELLAVEX.ViewModels
         private IBoardState _state;
 
         /// <summary>
+        /// Id of the saved automation being edited; empty for a new one.
+        /// </summary>
+        private Guid editId;
+
+        /// <summary>
         /// Create new instance
         /// </summary>
         /// <param name="navigationService">navigationService</param>
@@ -155,6 +160,7 @@ namespace Lorlatra.ELLAVEX.ViewModels
                         // change the model being saved.
                         MacrosModel  model = new MacrosModel()
                         {
+                            Id = this.editId,
                             Section = this.Section,
                             Name = this.Name,
                             Actions = this.ListOfCommands.ToList(),
@@ -167,7 +173,15 @@ namespace Lorlatra.ELLAVEX.ViewModels
                         {
                             // This key has to match the one SavedAutomationsViewModel reads, or
                             // the saved automation will not show up in the list.
-                            localhost.Insert(model, "ELLAVEX_Macros");
+                            // An automation opened for editing replaces its stored record.
+                            if (this.editId == Guid.Empty)
+                            {
+                                localhost.Insert(model, "ELLAVEX_Macros");
+                            }
+                            else
+                            {
+                                localhost.Update(model, "ELLAVEX_Macros");
+                            }
                             ret = true;
                         }
 
@@ -208,6 +222,29 @@ namespace Lorlatra.ELLAVEX.ViewModels
                     }
                 }
             });
+        }
+
+        /// <summary>
+        /// A saved automation handed on under "model" (Edit in the saved automation menu) fills
+        /// the fields, and saving then replaces its stored record.
+        /// </summary>
+        public override void OnNavigatedTo(INavigationParameters parameters)
+        {
+            base.OnNavigatedTo(parameters);
+            var model = parameters.GetValue<MacrosModel>("model");
+            if (model != null)
+            {
+                editId = model.Id;
+                Name = model.Name;
+                Section = model.Section;
+                AddInvertedMacros = model.HasInvertedMacros;
+                ListOfCommands.Clear();
+                foreach (var action in model.Actions)
+                {
+                    ListOfCommands.Add(action);
+                }
+                NumOfActions = ListOfCommands.Count;
+            }
         }
 
         /// <summary>

@@ -43,8 +43,8 @@ namespace Lorlatra.ELLAVEX.ViewModels
         public byte Output { get; set; }
 
         /// <summary>
-        /// Lowercase copies hold the values last read from the board, so Save can tell which fields
-        /// the user changed and can roll back on failure.
+        /// Lowercase copies hold the values last read from or saved to the board, so Save can tell
+        /// which fields the user changed and can roll back on failure.
         /// </summary>
         private byte sensitivity { get; set; }
 
@@ -131,8 +131,8 @@ namespace Lorlatra.ELLAVEX.ViewModels
                           }
 
                           // One failed write makes the save count as failed, and the fields are
-                          // reset to the last values read, even where some writes already reached
-                          // the board.
+                          // reset to the last values read or saved, even where some writes already
+                          // reached the board.
                           if (Error)
                           {
                               Address = address;
@@ -148,6 +148,11 @@ namespace Lorlatra.ELLAVEX.ViewModels
                               ellaVexState.Settings.Output = this.Output;
                               ellaVexState.Settings.Sensitivity = this.Sensitivity;
                               ellaVexSettings.SetSettings(Sensitivity, Address, Output);
+                              // The board now holds these values: the next save compares with
+                              // them and a failed one rolls back to them.
+                              address = Address;
+                              output = Output;
+                              sensitivity = Sensitivity;
                               Status = LanguageProvider.Get(TextType.BM_SETTINGS_SAVED);
                           }
 
@@ -176,19 +181,19 @@ namespace Lorlatra.ELLAVEX.ViewModels
 
             var sensitivityRes = await ELLAVEXState.Board.ReadSencetivity();
             // A failed read leaves both the visible value and its copy as they were.
-            if (sensitivityRes.Result == CvResultType.Ok)
+            if (sensitivityRes.Result == CvResultType.Success)
             {
                 sensitivity = Sensitivity = sensitivityRes.Value;
             }
 
             var addressRes = await ELLAVEXState.Board.ReadAddress();
-            if (addressRes.Result == CvResultType.Ok)
+            if (addressRes.Result == CvResultType.Success)
             {
                 address = Address = addressRes.Value;
             }
 
             var inputCountRes = await ELLAVEXState.Board.ReadInputCount();
-            if (inputCountRes.Result == CvResultType.Ok)
+            if (inputCountRes.Result == CvResultType.Success)
             {
                 output = Output = inputCountRes.Value;
             }

@@ -93,11 +93,11 @@ namespace Lorlatra.Nrf.Collections
             {
                 IsBusy = true;
 
-                if (CloudHost.Status == CloudStatusType.Connected)
+                if (CloudHost.Status == CloudStatusType.On)
                 {
                     var result = await CloudHost.GetAsync<List<FirmwareModel>>("firmware/");
 
-                    if (result.Result == RequestResultType.Ok)
+                    if (result.Result == RequestResultType.Success)
                     {
                         if (!Directory.Exists(FirmwarePath))
                         {
@@ -133,7 +133,7 @@ namespace Lorlatra.Nrf.Collections
                             {
                                 var endpoint = $"firmware/download/{firmware.Id.ToString()}";
 
-                                if (await CloudHost.Download(endpoint, firmwareFile) == RequestResultType.Ok)
+                                if (await CloudHost.Download(endpoint, firmwareFile) == RequestResultType.Success)
                                 {
                                     LocalHost.Insert(firmware, "NRF_Firmwares");
                                 }
@@ -179,9 +179,9 @@ namespace Lorlatra.Nrf.Collections
                     var endpoint = $"firmware/getfirmware";
 
                     var downloadResult = await CloudHost.PostAsync<Guid, FirmwareModel>(firmware.Id, endpoint);
-                    if (downloadResult.Result == RequestResultType.Ok)
+                    if (downloadResult.Result == RequestResultType.Success)
                     {
-                        result.Result = RequestResultType.Ok;
+                        result.Result = RequestResultType.Success;
                         result.Value = null;
 
                         if (firmware.Modified < downloadResult.Value.Modified)
@@ -214,9 +214,9 @@ namespace Lorlatra.Nrf.Collections
                     var endpoint = $"firmware/getfirmware";
 
                     var downloadResult = await CloudHost.PostAsync<Guid, FirmwareModel>(firmware.Id, endpoint);
-                    if (downloadResult.Result == RequestResultType.Ok)
+                    if (downloadResult.Result == RequestResultType.Success)
                     {
-                        result.Result = RequestResultType.Ok;
+                        result.Result = RequestResultType.Success;
                         result.Value = null;
 
                         if (firmware.Modified < downloadResult.Value.Modified)
@@ -247,13 +247,15 @@ namespace Lorlatra.Nrf.Collections
         /// </summary>
         private async Task<RequestResult<List<FirmwareModel>>> TrySynchronizeCollection()
         {
+            var result = new RequestResult<List<FirmwareModel>> { Result = RequestResultType.Unknown };
+
             if (!IsBusy)
             {
                 IsBusy = true;
 
-                var result = await CloudHost.GetAsync<List<FirmwareModel>>("firmware/");
+                result = await CloudHost.GetAsync<List<FirmwareModel>>("firmware/");
 
-                if (result.Result == RequestResultType.Ok)
+                if (result.Result == RequestResultType.Success)
                 {
                     IsBusy = false;
                     IsDirty = false;
@@ -272,12 +274,12 @@ namespace Lorlatra.Nrf.Collections
                 }
             }
 
-            // After the last retry, or when the collection is busy, the result is null yet IsDirty
-            // is cleared.
-            IsDirty = false;
+            // After the last retry, or when the collection is busy, the last result comes back
+            // without a list and the collection stays dirty.
+            IsDirty = true;
             IsBusy = false;
 
-            return null;
+            return result;
         }
 
         /// <summary>
@@ -290,7 +292,7 @@ namespace Lorlatra.Nrf.Collections
             {
                 IsBusy = true;
 
-                if (CloudHost.Status == CloudStatusType.Connected)
+                if (CloudHost.Status == CloudStatusType.On)
                 {
                     if (!Directory.Exists(FirmwarePath))
                     {
@@ -316,7 +318,7 @@ namespace Lorlatra.Nrf.Collections
                     {
                         var endpoint = $"firmware/download/{firmware.Id.ToString()}";
 
-                        if (await CloudHost.Download(endpoint, firmwareFile) == RequestResultType.Ok)
+                        if (await CloudHost.Download(endpoint, firmwareFile) == RequestResultType.Success)
                         {
                             LocalHost.Insert(firmware, "NRF_Firmwares");
                         }

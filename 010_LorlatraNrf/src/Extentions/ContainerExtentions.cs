@@ -35,12 +35,12 @@ namespace Lorlatra.Nrf.Extentions
 		/// </summary>
 		private static void RegisterForNavigation<TView>(this IContainerRegistry containerRegistry, NrfViewType view) where TView : Page
 		{
-			LayoutExtentions.RegisterForNavigation<TView>(containerRegistry, Common.Types.ModuleType.NRF, view.ToString());
+			LayoutExtentions.RegisterForNavigation<TView>(containerRegistry, Common.Types.ModuleType.Nrf, view.ToString());
 		}
 
 		private static void RegisterForNavigation<TView, TViewModel>(this IContainerRegistry containerRegistry, NrfViewType view) where TView : Page where TViewModel : class
 		{
-			LayoutExtentions.RegisterForNavigation<TView, TViewModel>(containerRegistry, Common.Types.ModuleType.NRF, view.ToString());
+			LayoutExtentions.RegisterForNavigation<TView, TViewModel>(containerRegistry, Common.Types.ModuleType.Nrf, view.ToString());
 		}
 	}
 }

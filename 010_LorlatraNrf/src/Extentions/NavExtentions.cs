@@ -9,7 +9,7 @@ namespace Lorlatra.Nrf.Extentions
     {
 		#region Properties
 
-		static Common.Types.ModuleType Module { get { return Common.Types.ModuleType.NRF; } }
+		static Common.Types.ModuleType Module { get { return Common.Types.ModuleType.Nrf; } }
 
 		#endregion
 

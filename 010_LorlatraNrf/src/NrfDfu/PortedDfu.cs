@@ -1,9 +1,17 @@
+using System;
+using System.IO;
+using System.Reactive.Linq;
+using System.Threading;
+using Lorlatra.Nrf.NrfDfu.Dfu;
 using Plugin.BluetoothLE;
+using ReactiveUI;
 
 namespace Lorlatra.Nrf.NrfDfu
 {
     /// <summary>
-    /// Implements IDfu without performing an update: StartDFU returns false.
+    /// Runs the project's own secure DFU (DfuUpdate: enter, search, discover, runner) on the
+    /// phone's adapter, as 002's DFUAndroid does: the schedules' init, progress and completion come
+    /// out as this IDfu's events, each step's name as OnNotify and a failed step as OnError.
     /// </summary>
     public class PortedDfu : IDfu
     {
@@ -17,9 +25,34 @@ namespace Lorlatra.Nrf.NrfDfu
 
         public event OnChange2 OnComplete;
 
+        public PortedDfu()
+        {
+            DfuSchedule.OnInitChange += a => OnInitChange?.Invoke(a);
+            DfuSchedule.OnProgressChanged += a => OnProgressChanged?.Invoke(a);
+            DfuSchedule.OnComplete += a => OnComplete?.Invoke(a);
+        }
+
         public bool StartDFU(string pathToFile, IDevice device)
         {
-            return false;
+            try
+            {
+                var data = File.ReadAllBytes(pathToFile);
+                if (!device.IsConnected())
+                {
+                    device.Connect();
+                    Thread.Sleep(1500);
+                }
+
+                new DfuUpdate().Update(CrossBleAdapter.Current, device, data).ObserveOn(RxApp.MainThreadScheduler).Subscribe(
+                    args => OnNotify?.Invoke(args.Name),
+                    ex => OnError?.Invoke(ex.Message));
+            }
+            catch (Exception e)
+            {
+                OnError?.Invoke(e.Message);
+            }
+
+            return true;
         }
     }
 }

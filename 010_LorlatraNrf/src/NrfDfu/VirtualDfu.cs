@@ -1,12 +1,21 @@
+using System;
+using System.IO;
+using Lorlatra.Nrf.NrfDfu.Application;
 using Plugin.BluetoothLE;
+using Xamarin.Forms;
 
 namespace Lorlatra.Nrf.NrfDfu
 {
     /// <summary>
-    /// Implements IDfu without performing an update: StartDFU returns false.
+    /// The emulator's IDfu: there is no board to flash, so StartDFU unpacks the package and, on a
+    /// main-thread timer, reports its init packet and then its firmware as sent in 180-byte packets
+    /// every 10 ms (as DfuSchedule and DfuRunner send them), then completes with 100. A package
+    /// DfuArchive cannot read raises OnError and returns false.
     /// </summary>
     public class VirtualDfu : IDfu
     {
+        private const Int32 PACKET = 180;
+
         public event OnChange2 OnProgressChanged;
 
         public event OnChange3 OnNotify;
@@ -19,7 +28,35 @@ namespace Lorlatra.Nrf.NrfDfu
 
         public bool StartDFU(string pathToFile, IDevice device)
         {
-            return false;
+            var file = new DfuArchive().Unzip(File.ReadAllBytes(pathToFile));
+            if (file == null)
+            {
+                OnError?.Invoke("Invalid File");
+                return false;
+            }
+
+            Int32 init = 0, firmware = 0;
+            Device.StartTimer(TimeSpan.FromMilliseconds(10), () =>
+            {
+                if (init < file.InitData.Length)
+                {
+                    init = Math.Min(init + PACKET, file.InitData.Length);
+                    OnInitChange?.Invoke(init * 100 / file.InitData.Length);
+                    return true;
+                }
+
+                firmware = Math.Min(firmware + PACKET, file.Firmware.Length);
+                OnProgressChanged?.Invoke(firmware * 100 / file.Firmware.Length);
+                if (firmware < file.Firmware.Length)
+                {
+                    return true;
+                }
+
+                OnComplete?.Invoke(100);
+                return false;
+            });
+
+            return true;
         }
     }
 }

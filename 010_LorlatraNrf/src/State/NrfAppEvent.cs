@@ -15,20 +15,20 @@ using Xamarin.Essentials;
 namespace Lorlatra.Nrf.State
 {
     /// <summary>
-    /// Maps app lifecycle events to actions: Start and Exit drive the dispatcher, Ready opens the
-    /// firmware update page.
+    /// Maps app lifecycle events to actions: Start and Sleep drive the dispatcher, BoardSelected
+    /// opens the firmware update page.
     /// </summary>
     public class NrfAppEvent : IAppEvent
     {
         public NrfAppEvent(INavigationService navigationService, IAppDispatcher appDispatcher)
         {
-            // Events not handled here (Initialize, SignIn, OpenedSignIn, SignOut) are accepted and
-            // ignored.
+            // Events not handled here (Initialize, SignIn, OpenedSignIn, AccountSignOut) are
+            // accepted and ignored.
             OnEvent = ReactiveCommand.CreateFromTask<AppEventType>(async (e) =>
             {
                 switch (e)
                 {
-                    case AppEventType.Exit:
+                    case AppEventType.Sleep:
                         appDispatcher.Stop();
                         break;
                     case AppEventType.Initialize:
@@ -38,16 +38,16 @@ namespace Lorlatra.Nrf.State
                         // start.
                         appDispatcher.Start();
                         break;
-                    case AppEventType.Ready:
-                        // Ready leads straight to the update page, which expects a board already
-                        // selected in the board state.
+                    case AppEventType.BoardSelected:
+                        // A selected board leads straight to the update page, which expects it in
+                        // the board state.
                         await navigationService.NavigateAsync( NrfViewType.UpdateFirmware );
                         break;
                     case AppEventType.SignIn:
                         break;
                     case AppEventType.OpenedSignIn:
                         break;
-                    case AppEventType.SignOut:
+                    case AppEventType.AccountSignOut:
                         break;
                 }
             });

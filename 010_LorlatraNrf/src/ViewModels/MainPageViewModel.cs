@@ -24,7 +24,7 @@ namespace Lorlatra.Nrf.ViewModels
 
             ScanBoardsCommand = ReactiveCommand.Create(async () =>
             {
-                await navigationService.NavigateAsync(BoardViewType.ScanBoard);
+                await navigationService.NavigateAsync(BoardViewType.Scan);
             });
         }
 

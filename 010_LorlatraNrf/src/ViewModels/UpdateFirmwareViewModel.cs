@@ -12,10 +12,12 @@ using Lorlatra.Layout.Types;
 using Lorlatra.Layout.ViewModels;
 using Lorlatra.Nrf.Collections;
 using Lorlatra.Nrf.NrfDfu;
+using Plugin.BluetoothLE;
 using Prism.Navigation;
+using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Xamarin.Forms;
-using static Lorlatra.Nrf.NrfDfu.DfuService;
+using TextType = Lorlatra.Layout.Types.TextType;
 
 namespace Lorlatra.Nrf.ViewModels
 {
@@ -71,7 +73,7 @@ namespace Lorlatra.Nrf.ViewModels
             // the other.
             OutProgress = true;
 
-            Title = LanguageProvider.Get(TextType.UpdateFirmwareTitle);
+            Title = LanguageProvider.Get(TextType.FirmwareUpdate);
             CanBack = true;
 
             _state = state;
@@ -108,7 +110,7 @@ namespace Lorlatra.Nrf.ViewModels
 
                     if ( SelectedFirmware != null )
                     {
-                        Status = LanguageProvider.Get( TextType.UpdateFirmwareDownload );
+                        Status = LanguageProvider.Get( TextType.DownloadingFirmware );
 
                         // A false result means the file could not be fetched, so the user is asked
                         // to connect to the internet.
@@ -149,7 +151,7 @@ namespace Lorlatra.Nrf.ViewModels
 
                 // Only an internet failure gets the response's own error message; a null list
                 // otherwise falls back to the connect-internet status.
-                if (response.Result == RequestResultType.InternetConnection)
+                if (response.Result == RequestResultType.NoInternet)
                 {
                     response.ShowErrorMessage( dialogs );
                 }

@@ -7,6 +7,7 @@ namespace Lorlatra.Nrf.Views
     public partial class MainPage : ContentPage
     {
         /// <summary>
+        /// Loads the page layout defined in XAML.
         /// The page sets no BindingContext; ScanBoardsCommand resolves against whatever context is
         /// assigned.
         /// </summary>

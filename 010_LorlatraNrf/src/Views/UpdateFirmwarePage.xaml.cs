@@ -1,3 +1,4 @@
+using Lorlatra.Nrf.NrfDfu.Dfu;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -7,6 +8,7 @@ namespace Lorlatra.Nrf.Views
     public partial class UpdateFirmwarePage : ContentPage
     {
         /// <summary>
+        /// Loads the page layout defined in XAML.
         /// Code-behind only loads XAML; state and commands come from the bound view model.
         /// </summary>
         public UpdateFirmwarePage()

@@ -23,7 +23,7 @@ namespace Lorlatra.Nrf.NrfDfu.Parsers
 
             return new byte[]
             {
-                (byte)DfuCommandType.Prn,
+                (byte)DfuCommandType.PRN,
                 number[0],
                 number[1]
             };
@@ -39,7 +39,7 @@ namespace Lorlatra.Nrf.NrfDfu.Parsers
         {
             // Expects the same 11-byte layout as the CRC response: result, offset at byte 3, CRC
             // at byte 7.
-            if (packet == null || packet.Length < 11 || packet[0] != HEADER || packet[1] != (byte)DfuCommandType.Prn)
+            if (packet == null || packet.Length < 11 || packet[0] != HEADER || packet[1] != (byte)DfuCommandType.PRN)
                 return null;
 
             return new PrnResponse
