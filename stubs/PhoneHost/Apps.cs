@@ -16,6 +16,7 @@ namespace PhoneHost
             ["Design"] = typeof(Lorlatra.Design.App),
             ["Auth"] = typeof(Lorlatra.Auth.App),
             ["Nrf"] = typeof(Lorlatra.Nrf.App),
+            ["Board"] = typeof(Lorlatra.Board.App),
             // ["Auth"] = typeof(Lorlatra.Auth.App), ["Board"] = typeof(Lorlatra.Board.App), ["DK50018"] = typeof(Lorlatra.DK50018.App),
             // ["Nrf"] = typeof(Lorlatra.Nrf.App), ["Lorlatra"] = typeof(Lorlatra.App), ["Droid"] = ... once those modules build.
         };

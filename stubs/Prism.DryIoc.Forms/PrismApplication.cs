@@ -8,7 +8,7 @@ using Xamarin.Forms;
 
 namespace Prism
 {
-    /// <summary>Lets a platform project add its own registrations before the App's.</summary>
+    /// <summary>Lets a platform project add its own registrations after the App's.</summary>
     public interface IPlatformInitializer
     {
         void RegisterTypes(IContainerRegistry containerRegistry);
@@ -31,8 +31,9 @@ namespace Prism
             container.RegisterInstance(typeof(Application), this);
             container.RegisterSingleton(typeof(INavigationService), typeof(PageNavigationService));
             container.RegisterSingleton(typeof(IPageDialogService), typeof(PageDialogService));
-            initializer?.RegisterTypes(container);
             RegisterTypes(container);
+            // The platform's registrations come last, so they win over the App's.
+            initializer?.RegisterTypes(container);
             // The first resolve closes the registrations (see ServiceProviderContainer).
             NavigationService = container.Resolve<INavigationService>();
             OnInitialized();

@@ -79,9 +79,10 @@ namespace Lorlatra.Droid.NrfDfu
                 DfuProgressListener.OnErrorHappened += this.OnError;
                 DfuProgressListener.OnDfuUpdateCompleted += this.OnComplete;
 
+                // A simulated board has no native device; its own name and id stand for it.
                 BluetoothDevice dev = _device.NativeDevice as BluetoothDevice;
-                deviceName = dev.Name;
-                deviceAddress = dev.Address;
+                deviceName = dev?.Name ?? _device.Name;
+                deviceAddress = dev?.Address ?? _device.Uuid.ToString();
                 dataObjectDelay = 500;
 
                 filePath = pathToFile;

@@ -94,7 +94,7 @@ public class DebugDevice : IDevice
         throw new NotImplementedException();
     }
 
-    public object NativeDevice => throw new NotImplementedException();
+    public object NativeDevice => null;
 
     public DeviceFeatures Features => throw new NotImplementedException();
 }

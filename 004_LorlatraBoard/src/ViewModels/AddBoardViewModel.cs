@@ -124,10 +124,11 @@ namespace Lorlatra.Board.ViewModels
             });
         }
 
-        public override async void OnNavigatedTo(INavigationParameters parameters)
+        public override async void OnAppearing()
         {
-            base.OnNavigatedTo(parameters);
-            // The scan starts on every visit so the list fills while the page is open.
+            base.OnAppearing();
+            // The scan starts on every visit so the list fills while the page is open; on
+            // appearing, as the boards page it came from stops the scan on disappearing.
             await _boardHost.StartScan();
             IsScanning = _boardHost.IsScanning;
         }

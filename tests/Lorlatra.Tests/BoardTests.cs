@@ -1,0 +1,325 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reactive.Subjects;
+using System.Text;
+using System.Threading.Tasks;
+using Lorlatra.Board.Collections;
+using Lorlatra.Board.Host;
+using Lorlatra.Board.Mock;
+using Lorlatra.Board.Models;
+using Lorlatra.Board.State;
+using Lorlatra.Board.ViewModels;
+using Lorlatra.Common.Models;
+using Lorlatra.Common.Types;
+using Lorlatra.Layout.Board;
+using Lorlatra.Layout.Core;
+using Lorlatra.Layout.Core.Settings;
+using Lorlatra.Layout.MarkupExtension;
+using Lorlatra.Layout.Types;
+using Lorlatra.Stubs;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PhoneHost;
+using Plugin.BluetoothLE;
+using Plugin.BluetoothLE.Server;
+using Prism.Ioc;
+using Xamarin.Forms;
+using Xunit;
+using TextType = Lorlatra.Layout.Types.TextType;
+
+namespace Lorlatra.Tests
+{
+    /// <summary>
+    /// 004 Board: scanning, adding (scan, NFC), renaming, removing and opening boards, kept in step
+    /// with the cloud (J6-J9), on the Board App with its simulated DK50018 boards.
+    /// </summary>
+    [Collection("Phone")]
+    public class BoardTests
+    {
+        /// <summary>The simulated boards' address (manufacturer data 77 77 01 13 00 1B 25 FA 3B 89 E0 24).</summary>
+        static readonly Guid MockBoard = Id(0x25, 0xFA, 0x3B, 0x89, 0xE0, 0x24);
+        static readonly HttpClient Http = new HttpClient();
+
+        public BoardTests()
+        {
+            // The app keeps its database in LocalApplicationData.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lorlatra-board-" + Guid.NewGuid().ToString("N"))).FullName);
+            new GadgetSettings().SignOut();
+        }
+
+        [Fact]
+        public void ScanAndAddBoardPagesListTheSimulatedBoardsAsTheyComeAndGo()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            phone.Send("tap " + Number(phone, "Scan Boards"));
+            WaitFor(phone, () => Rows(phone) == 3);
+            Assert.Contains(phone.Items, i => i.Kind == "busy");
+            WaitFor(phone, () => Rows(phone) == 2);
+
+            phone.Send("back");
+            phone.Send("tap " + Number(phone, "Board List"));
+            phone.Send("tap " + Number(phone, "plus.png"));
+            WaitFor(phone, () => Rows(phone) > 0);
+            Assert.Contains(phone.Items, i => i.Kind == "busy");
+            phone.Send("toggle " + phone.Items.First(i => i.Kind == "checkbox").Number);
+            Assert.False(Resolve<IBoardHost>(phone).ShowMyDevices);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task AddsAScannedBoardLocallyAndInTheCloudAndAsksToRenameASavedOne()
+        {
+            using var cloud = CloudServer.Start();
+            var token = await SignIn(cloud);
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            phone.Send("tap " + Number(phone, "Board List"));
+            phone.Send("tap " + Number(phone, "plus.png"));
+            WaitFor(phone, () => Rows(phone) > 0);
+
+            phone.Send("tap " + FirstRow(phone));
+            phone.Send("ok");
+            Assert.Contains(LanguageProvider.Get(TextType.PageBoardMessageMissingName), phone.Screen);
+            phone.Send("ok");
+            Assert.Empty(Resolve<BoardInfoCollection>(phone).GetList());
+
+            phone.Send("tap " + FirstRow(phone));
+            phone.Send("Board A");
+            WaitFor(phone, () => phone.Screen.Contains(LanguageProvider.Get(TextType.PageBoardMessageSaved)));
+            phone.Send("ok");
+            var saved = Resolve<BoardInfoCollection>(phone).GetList().Single();
+            Assert.Equal(("Board A", MockBoard, BoardType.DK50018), (saved.Name, saved.BoardId, saved.Type));
+            Assert.NotEqual(Guid.Empty, saved.CloudId);
+            Assert.Equal(saved.CloudId, (Guid)(await CloudBoards(cloud, token)).Single()["CloudId"]);
+
+            phone.Send("back");
+            phone.Send("tap " + FirstRow(phone));
+            Assert.Contains(LanguageProvider.Get(TextType.PageBoardChangeDescription), phone.Screen);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void AddsTheBoardOfAnNfcTagOnlyWhileListeningAndRefusesOtherTags()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            phone.Send("tap " + Number(phone, "Board List"));
+            Assert.Contains("not listening", phone.Send("nfc 0001130001AABBCCDDEEFF"));
+
+            phone.Send("tap " + Number(phone, "NFC"));
+            phone.Send("nfc 0001130001");
+            Assert.Contains(LanguageProvider.Get(TextType.PageBoardMessageNfcNotSupportedInfo), phone.Screen);
+            phone.Send("ok");
+
+            phone.Send("tap " + Number(phone, "NFC"));
+            phone.Send("nfc 0001130001AABBCCDDEEFF");
+            WaitFor(phone, () => phone.DialogOpen);
+            phone.Send("Tag Board");
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Board.Views.MainPage);
+            var saved = Resolve<BoardInfoCollection>(phone).GetList().Single();
+            Assert.Equal(("Tag Board", Id(0xAA, 0xBB, 0xCC, 0xDD, 0xEE, 0xFF), BoardType.DK50018), (saved.Name, saved.BoardId, saved.Type));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task RenamesAndRemovesSavedBoardsLocallyAndInTheCloudAskingToUnlockALockedOne()
+        {
+            using var cloud = CloudServer.Start();
+            var token = await SignIn(cloud);
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            var boards = Resolve<BoardInfoCollection>(phone);
+            await boards.AddAsync(new BoardInfoModel { Name = "Plain", BoardId = Guid.NewGuid(), Type = BoardType.DK50018 });
+            await boards.AddAsync(new BoardInfoModel { Name = "Locked", BoardId = Guid.NewGuid(), Type = BoardType.DK50018, HasLock = true, Locked = true });
+            Assert.True(await boards.Synchronize());
+
+            phone.Send("tap " + Number(phone, "Board List"));
+            phone.Send("tap " + Number(phone, "edit.png"));
+            var edit = (EditBoardViewModel)CurrentPage(phone).BindingContext;
+            phone.Send("tap " + RowButton(phone, "Plain", edit.EditCommand));
+            phone.Send("ok Renamed");
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Board.Views.MainPage);
+            phone.Send("back");
+            phone.Send("tap " + RowButton(phone, "Locked", edit.RemoveCommand));
+            Assert.Contains(LanguageProvider.Get(TextType.ListBoardUnLockFirst), phone.Screen);
+            phone.Send("ok");
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Board.Views.MainPage);
+
+            phone.Send("back");
+            Assert.Equal(new[] { "Renamed" }, phone.Items.Where(i => i.Kind == "row").Select(i => i.Text.Split(' ')[0]));
+            WaitFor(phone, () => CloudBoards(cloud, token).Result.Select(b => (string)b["Name"]).SequenceEqual(new[] { "Renamed" }));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task OpensASavedBoardFoundInTheScanAndMarksItsNewFirmware()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Mine", BoardId = MockBoard, Type = BoardType.DK50018 });
+            phone.Send("tap " + Number(phone, "Board List"));
+            var list = (BoardsViewModel)CurrentPage(phone).BindingContext;
+            WaitFor(phone, () => list.BoardGroups.Single().Items.Single().Online);
+            // The simulated board runs 0.1.11 and the cloud offers 0.1.12.
+            Assert.True(list.BoardGroups.Single().Items.Single().IsLastFirmware);
+
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "tap" && i.Text.Contains("Mine")).Number);
+            var state = Resolve<IBoardState>(phone);
+            Assert.True(state.SelectedBoard.IsConnected);
+            Assert.Equal("Mine", state.BoardInfo.Name);
+            Assert.IsType<Lorlatra.Board.Views.MainPage>(CurrentPage(phone));
+
+            phone.Send("back");
+            Assert.False(state.SelectedBoard.IsConnected);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task SynchronizePushesNewPullsMissingDropsRemovedAndSignedOutPurgesUserRows()
+        {
+            using var cloud = CloudServer.Start();
+            var token = await SignIn(cloud);
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            var boards = Resolve<BoardInfoCollection>(phone);
+            var local = Resolve<ILocalHost>(phone);
+            await Http.PostAsync(cloud.Address + "boards/add?userToken=" + token, Json(new BoardInfoModel { Name = "Cloud" }));
+            local.Insert(new BoardInfoModel { Name = "New" }, "BoardsModule_Boards");
+            local.Insert(new BoardInfoModel { Name = "Removed", CloudId = Guid.NewGuid(), UserId = Guid.NewGuid() }, "BoardsModule_Boards");
+
+            Assert.True(await boards.Synchronize());
+            Assert.Equal(new[] { "Cloud", "New" }, boards.GetList().Select(b => b.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "Cloud", "New" }, (await CloudBoards(cloud, token)).Select(b => (string)b["Name"]).OrderBy(n => n));
+
+            new GadgetSettings().SignOut();
+            await boards.AddAsync(new BoardInfoModel { Name = "Guest" });
+            Assert.True(await boards.Synchronize());
+            Assert.Equal("Guest", boards.GetList().Single().Name);
+        }
+
+        /// <summary>
+        /// BluetoothBoardHost over a test double of the adapter: only Lorlatra advertisements, in 1 s
+        /// batches, boards silent for 5 s dropped; my devices shows unlocked and saved locked boards,
+        /// new devices only unlocked unsaved ones.
+        /// </summary>
+        [Fact]
+        public async Task BluetoothHostFiltersBuffersAndDropsSilentBoards()
+        {
+            var radio = CrossBleAdapter.Current;
+            var adapter = new AdapterDouble();
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            try
+            {
+                CrossBleAdapter.Current = adapter;
+                await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Saved", BoardId = Id(2, 2, 2, 2, 2, 2) });
+                var host = Resolve<BluetoothBoardHost>(phone);
+                await host.StartScan();
+
+                adapter.Advertise(Board(1, locked: false), Board(1, locked: false), Board(2, locked: true), Board(3, locked: true), Other());
+                Assert.Empty(host.ScanResults);
+                phone.Send("wait 1300");
+                Assert.Equal(new[] { Id(1, 1, 1, 1, 1, 1), Id(2, 2, 2, 2, 2, 2) }, host.ScanResults.Select(r => r.Uuid).OrderBy(g => g.ToString()));
+
+                for (var i = 0; i < 6; i++)
+                {
+                    adapter.Advertise(Board(1, locked: false));
+                    phone.Send("wait 1000");
+                }
+                Assert.Equal(Id(1, 1, 1, 1, 1, 1), host.ScanResults.Single().Uuid);
+
+                host.ShowMyDevices = false;
+                adapter.Advertise(Board(1, locked: false), Board(2, locked: true), Board(4, locked: false));
+                phone.Send("wait 1300");
+                Assert.Equal(new[] { Id(1, 1, 1, 1, 1, 1), Id(4, 4, 4, 4, 4, 4) }, host.ScanResults.Select(r => r.Uuid).OrderBy(g => g.ToString()));
+                host.StopScan();
+                Assert.False(adapter.Scanning);
+            }
+            finally
+            {
+                CrossBleAdapter.Current = radio;
+            }
+        }
+
+        static T Resolve<T>(Phone phone) => ((Prism.PrismApplicationBase)phone.App).Container.Resolve<T>();
+
+        static Page CurrentPage(Phone phone) => ((NavigationPage)phone.App.MainPage).CurrentPage;
+
+        static int Number(Phone phone, string text) => phone.Items.First(i => i.Text.Contains(text)).Number;
+
+        static int Rows(Phone phone) => phone.Items.Count(i => i.Kind == "row");
+
+        static int FirstRow(Phone phone) => phone.Items.First(i => i.Kind == "row").Number;
+
+        static int RowButton(Phone phone, string name, System.Windows.Input.ICommand command) =>
+            phone.Items.First(i => i.Target is Button b && b.Command == command && ((BoardInfoModel)b.BindingContext).Name == name).Number;
+
+        static void WaitFor(Phone phone, Func<bool> condition)
+        {
+            for (var i = 0; i < 60 && !condition(); i++)
+                phone.Send("wait 250");
+            Assert.True(condition());
+        }
+
+        /// <summary>The board id of an address, as the scan and the NFC tag give it.</summary>
+        static Guid Id(params byte[] address) => (Guid)(MacAddress)address;
+
+        static async Task<string> SignIn(CloudServerInstance cloud)
+        {
+            var account = new { FirstName = "Ann", LastName = "Smith", Email = Guid.NewGuid().ToString("N") + "@example.com", Password = "Secret-123" };
+            await Http.PostAsync(cloud.Address + "signup/create", Json(account));
+            var answer = await Http.PostAsync(cloud.Address + "signin", Json(new { account.Email, account.Password }));
+            var token = (string)JObject.Parse(await answer.Content.ReadAsStringAsync())["AccessToken"];
+            new GadgetSettings().SignIn(new UserInfoModel { AccessToken = token, UserName = account.FirstName, UserEmail = account.Email });
+            return token;
+        }
+
+        static async Task<List<JObject>> CloudBoards(CloudServerInstance cloud, string token) =>
+            JArray.Parse(await Http.GetStringAsync(cloud.Address + "boards/list?userToken=" + token)).Cast<JObject>().ToList();
+
+        static StringContent Json(object value) => new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
+
+        static IScanResult Board(byte address, bool locked) =>
+            new ScanDouble(new DebugDevice("DK50018", Guid.NewGuid()), new byte[] { 0x77, 0x77, (byte)(locked ? 1 : 0), 0x01, 0x13, 0x00, 0x1B, address, address, address, address, address, address });
+
+        static IScanResult Other() => new ScanDouble(new DebugDevice("Speaker", Guid.NewGuid()), new byte[] { 0x4C, 0x00, 0x02, 0x15 });
+
+        sealed class ScanDouble : IScanResult, IAdvertisementData
+        {
+            public ScanDouble(IDevice device, byte[] data) { Device = device; ManufacturerData = data; }
+            public int Rssi => -50;
+            public IDevice Device { get; }
+            public IAdvertisementData AdvertisementData => this;
+            public string LocalName => Device.Name;
+            public bool IsConnectable => true;
+            public IReadOnlyList<byte[]> ServiceData => null;
+            public byte[] ManufacturerData { get; }
+            public Guid[] ServiceUuids => null;
+            public int TxPower => 0;
+        }
+
+        /// <summary>The phone's radio as a test double: Scan hands on what Advertise is given while subscribed.</summary>
+        sealed class AdapterDouble : IAdapter
+        {
+            readonly Subject<IScanResult> results = new Subject<IScanResult>();
+            public bool Scanning => results.HasObservers;
+            public void Advertise(params IScanResult[] scans) { foreach (var scan in scans) results.OnNext(scan); }
+            public IObservable<IScanResult> Scan(ScanConfig config = null) => results;
+            public string DeviceName => "Test";
+            public IAdvertiser Advertiser => null;
+            public AdapterFeatures Features => AdapterFeatures.None;
+            public AdapterStatus Status => AdapterStatus.PoweredOn;
+            public bool IsScanning => Scanning;
+            public IObservable<IGattServer> CreateGattServer() => throw new NotSupportedException();
+            public IObservable<IEnumerable<IDevice>> GetConnectedDevices(Guid? serviceUuid = null) => throw new NotSupportedException();
+            public IObservable<IDevice> GetKnownDevice(Guid deviceId) => throw new NotSupportedException();
+            public IObservable<IEnumerable<IDevice>> GetPairedDevices() => throw new NotSupportedException();
+            public void OpenSettings() { }
+            public void SetAdapterState(bool enable) { }
+            public void StopScan() { }
+            public IObservable<IDevice> WhenDeviceStateRestored() => throw new NotSupportedException();
+            public IObservable<AdapterStatus> WhenStatusChanged() => throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.Bluetooth;
+using Lorlatra.Droid.NrfDfu;
+using Plugin.BluetoothLE;
+using Xunit;
+
+namespace Lorlatra.Tests
+{
+    /// <summary>
+    /// 002 Droid: the Android firmware update, MDfu over the Nordic DFU library (its stand-in in stubs/).
+    /// </summary>
+    [Collection("Phone")]
+    public class DroidTests
+    {
+        [Fact]
+        public async Task MDfuStartsTheDfuServiceAndItsListenerRaisesTheUpdateEvents()
+        {
+            var path = Path.GetTempFileName();
+            using (var zip = new ZipArchive(File.Create(path), ZipArchiveMode.Create))
+            using (var image = zip.CreateEntry("app.bin").Open())
+                image.Write(new byte[1000], 0, 1000);
+            var (init, progress, complete) = (new List<int>(), new List<int>(), new List<int>());
+            var dfu = new MDfu();
+            dfu.OnInitChange += init.Add;
+            dfu.OnProgressChanged += progress.Add;
+            dfu.OnComplete += complete.Add;
+
+            // Started off the test's synchronization context, the listener hears the service on its thread, in order.
+            Assert.True(await Task.Run(() => dfu.StartDFU(path, DispatchProxy.Create<IDevice, AndroidBoard>())));
+            Assert.True(SpinWait.SpinUntil(() => complete.Count == 1, 5000));
+            Assert.Equal(new[] { 15, 30, 45, 57, 77, 85, 100 }, init);
+            Assert.Equal(Enumerable.Range(1, 50).Select(i => 2 * i), progress); // 1000 bytes in 20-byte packets
+        }
+
+        /// <summary>A board as Plugin.BluetoothLE hands it out on Android, with Android's device as its native one.</summary>
+        public class AndroidBoard : DispatchProxy
+        {
+            protected override object Invoke(MethodInfo method, object[] args) =>
+                method.Name == "get_NativeDevice" ? new BluetoothDevice("25:FA:3B:89:E0:24", "DK50018") : null;
+        }
+    }
+}
