@@ -17,8 +17,10 @@ namespace PhoneHost
             ["Auth"] = typeof(Lorlatra.Auth.App),
             ["Nrf"] = typeof(Lorlatra.Nrf.App),
             ["Board"] = typeof(Lorlatra.Board.App),
+            ["DK50018"] = typeof(Lorlatra.DK50018.App),
+            ["Lorlatra"] = typeof(Lorlatra.App),
             // ["Auth"] = typeof(Lorlatra.Auth.App), ["Board"] = typeof(Lorlatra.Board.App), ["DK50018"] = typeof(Lorlatra.DK50018.App),
-            // ["Nrf"] = typeof(Lorlatra.Nrf.App), ["Lorlatra"] = typeof(Lorlatra.App), ["Droid"] = ... once those modules build.
+            // ["Nrf"] = typeof(Lorlatra.Nrf.App), ["Droid"] = ... once those modules build.
         };
 
         public static IEnumerable<string> Names => Known.Keys;

@@ -42,17 +42,20 @@ namespace Lorlatra.State
 
         public void Start()
         {
-            // Blocks the caller until cloud start completes, so anything after Start sees a
-            // started host.
+            // Blocks the caller until cloud start, the first collection pass and the text
+            // overrides complete, so anything after Start sees a started host.
             Task.Run(async () =>
             {
                 await CloudDispatcher.Start();
+                await CollectionsDispatcher.Start();
+                await LanguageDispatcher.Synchronize();
             }).Wait();
         }
         
         public void Stop()
         {
             CloudDispatcher.Stop();
+            CollectionsDispatcher.Stop();
         }
 
         public void OnSignIn()

@@ -49,15 +49,15 @@ namespace Lorlatra.State
             {
                 switch (e)
                 {
-                    case AppEventType.StartCloudHost:
+                    case AppEventType.Start:
                         appDispatcher.Start();
                         break;
-                    case AppEventType.StopBoardScan:
+                    case AppEventType.Sleep:
                         boardHost.StopScan();
-                        // Stopping a scan also stops cloud syncing started by StartCloudHost.
+                        // Stopping a scan also stops cloud syncing started by Start.
                         appDispatcher.Stop();
                         break;
-                    case AppEventType.NavigateSelectedBoard:
+                    case AppEventType.BoardSelected:
                         // Assumes a board is selected; SelectedBoard is dereferenced without a
                         // null check.
                         switch (boardState.SelectedBoard.BoardInfo.Board)
@@ -66,23 +66,23 @@ namespace Lorlatra.State
                                 // The board state must be set before navigating so the target page
                                 // finds the board ready.
                                 dK50018State.Board = DK50018BoardFactory.Get(boardState.SelectedBoard.Device);
-                                return navigationService.NavigateAsync(DK50018ViewType.ConfigurationGroupPage);
-                            case BoardType.ELLAVEX:
+                                return navigationService.NavigateAsync(DK50018ViewType.DK50018);
+                            case BoardType.ELLAVEXLN: case BoardType.ELLAVEXRB:
                                 ellaVexState.Board = (IELLAVEXBoard)new ELLAVEXBoard(boardState.SelectedBoard.Device);
-                                return navigationService.NavigateAsync(ELLAVEXViewType.Home);
+                                return navigationService.NavigateAsync(ELLAVEXViewType.ELLAVEX);
                             default:
-                                // Any board type not listed here opens the advanced option page.
-                                return navigationService.NavigateAsync(NrfViewType.AdvancedOption);
+                                // Any board type not listed here opens the firmware update page.
+                                return navigationService.NavigateAsync(NrfViewType.UpdateFirmware);
                         }
                     case AppEventType.NavigateSelectedBoardInfo:
                         if (boardState.SelectedBoard.BoardInfo.Board == BoardType.DK50018)
                         {
                             dK50018State.Board = DK50018BoardFactory.Get(boardState.SelectedBoard.Device);
-                            return navigationService.NavigateAsync(DK50018ViewType.BoardInfoPage);
+                            return navigationService.NavigateAsync(DK50018ViewType.DK50018);
                         }
                         // For other board types this event does nothing.
                         break;
-                    case AppEventType.BoardView:
+                    case AppEventType.OpenMainSwitchBoard:
                         return navigationService.NavigateAsync(LorlatraViewType.MainSwitchBoard);
                     case AppEventType.SelectBoardItem:
                         if (boardState.SelectedBoard.BoardInfo.Board == BoardType.DK50018)
@@ -99,13 +99,13 @@ namespace Lorlatra.State
                         }
                         return navigationService.GoBackToRootAsync();
                     case AppEventType.SignIn:
-                    case AppEventType.NavigateMainPageFromSignIn:
+                    case AppEventType.AccountSignedIn:
                         // Settings record the user before the sync runs, and the sync runs before
                         // returning to the root page.
                         settings.SignIn(authState.CurrentUser);
                         appDispatcher.OnSignIn();
                         return navigationService.GoBackToRootAsync();
-                    case AppEventType.SignOut:
+                    case AppEventType.AccountSignOut:
                         settings.SignOut();
                         // Sign-out does not navigate; the current page stays.
                         appDispatcher.OnSignOut();

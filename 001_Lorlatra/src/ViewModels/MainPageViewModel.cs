@@ -4,7 +4,6 @@ using Lorlatra.Auth.State;
 using Lorlatra.Auth.Types;
 using Lorlatra.Board.Extentions;
 using Lorlatra.Board.Models;
-using Lorlatra.Board.Services;
 using Lorlatra.Board.Types;
 using Lorlatra.Common.FormModels;
 using Lorlatra.Extentions;
@@ -38,12 +37,46 @@ namespace Lorlatra.ViewModels
         ISettings _settings;
         IAppEvent _appEvent;
 
+        public MainPageViewModel(INavigationService navigationService, ISettings settings, IAppEvent appEvent, IAuthState auth)
+            : base(navigationService)
+        {
+            _settings = settings;
+            _appEvent = appEvent;
+
+            UseCommand = ReactiveCommand.Create(async () => {
+                await navigationService.NavigateAsync(BoardViewType.Boards);
+            });
+
+            CreateCommand = ReactiveCommand.Create(async () => {
+                auth.SignupUser = new UserSignupForm();
+                await navigationService.NavigateAsync(AuthViewType.SignupName);
+            });
+
+            SignInCommand = ReactiveCommand.Create(async () => {
+                await navigationService.NavigateAsync(AuthViewType.SignIn);
+            });
+
+            DevicesCommand = ReactiveCommand.Create(async () => {
+                await navigationService.NavigateAsync(BoardViewType.Boards);
+            });
+
+            // Sign-out stays on this page, so the view follows the new state here.
+            SignOutCommand = ReactiveCommand.Create(() => {
+                _appEvent.OnEvent.Execute(AccountSignOut);
+                UpdateView();
+            });
+
+            OpenMenuCommand = ReactiveCommand.Create(async () => {
+                await navigationService.NavigateAsync(LorlatraViewType.Settings);
+            });
+        }
+
         public override void OnNavigatedTo(INavigationParameters parameters)
         {
             base.OnNavigatedTo(parameters);
             // Raises the main-page event before the view is refreshed, so anything listening sees
             // the navigation first.
-            _appEvent.OnEvent.Execute(GoToMainPage);
+            _appEvent.OnEvent.Execute(MainNavigatedTo);
             UpdateView();
             // Records the running app version so other screens can read it, such as the version
             // line in settings.
@@ -58,10 +91,10 @@ namespace Lorlatra.ViewModels
         /// </summary>
         private void SetText(object sender, System.EventArgs e)
         {
-            SignInText = LanguageProvider.Get(SignIn);
+            SignInText = LanguageProvider.Get(Layout.Types.TextType.SignIn);
             UseAppWithoutAccText = LanguageProvider.Get(UseAppWithoutAcc);
             CreateAccountText = LanguageProvider.Get(CreateAccount);
-            MyDevicesText = LanguageProvider.Get(MyDevices);
+            MyDevicesText = LanguageProvider.Get(Layout.Types.TextType.MyDevices);
             SignOutText = LanguageProvider.Get(SignOut);
         }
 

@@ -11,8 +11,6 @@ using Acr.UserDialogs;
 using ReactiveUI;
 using Xamarin.Essentials;
 #region
-using Lorlatra.Service;
-using Lorlatra.Styles;
 using Lorlatra.Layout.Models;
 using Lorlatra.Layout.Core;
 using Lorlatra.Layout.State;
@@ -56,7 +54,7 @@ namespace Lorlatra.ViewModels
             CanBack = true;
             CanClose = true;
             CloseCommand = ReactiveCommand.Create(() => {
-                appEvent.OnEvent.Execute(Layout.ViewModels.AppEventType.GoToBoardPage);
+                appEvent.OnEvent.Execute(Layout.ViewModels.AppEventType.BoardClose);
             });
 
             InitAddresses();
@@ -68,7 +66,7 @@ namespace Lorlatra.ViewModels
                 {
                     IsBusy = true;
                     Addresses[i].IsSelected = !Addresses[i].IsSelected;
-                    Addresses[i].CommandType = Addresses[i].IsSelected ? AddressCommandType.SetSwitchOnLong : AddressCommandType.SetSwitchOffLong;
+                    Addresses[i].CommandType = Addresses[i].IsSelected ? AddressCommandType.Green : AddressCommandType.Red;
                     AddressType addressType = (AddressType)i;
                     // If this call throws, IsBusy stays true and every later tap is ignored; the
                     // flag is already inverted locally at that point.
@@ -110,7 +108,7 @@ namespace Lorlatra.ViewModels
                 // because the ceiling is 2048.
                 for (int i = 0; i < 16; i++)
                 {
-                    Addresses[i].IsSelected = values[i] == AddressCommandType.SetSwitchOnLong;
+                    Addresses[i].IsSelected = values[i] == AddressCommandType.Green;
                     Addresses[i].CommandType = values[i];
                     Addresses[i].Enabled = addr.Value + i <= 2048;
                     Addresses[i].Name = (addr.Value + i).ToString();

@@ -105,24 +105,24 @@ namespace Lorlatra.ViewModels
             {
                 Name = "English",
                 Flag = "EN.png",
-                IsSelected = cfg.Current == English,
-                Type = English
+                IsSelected = cfg.Current == EN,
+                Type = EN
             });
 
             Items.Add(new LanguageItem
             {
                 Name = "Dutch",
                 Flag = "NL.png",
-                IsSelected = cfg.Current == Dutch,
-                Type = Dutch
+                IsSelected = cfg.Current == NL,
+                Type = NL
             });
 
             Items.Add(new LanguageItem
             {
                 Name = "Français",
                 Flag = "FR.png",
-                IsSelected = cfg.Current == French,
-                Type = LanguageType.French
+                IsSelected = cfg.Current == FR,
+                Type = LanguageType.FR
             });
 
 
@@ -130,8 +130,8 @@ namespace Lorlatra.ViewModels
             {
                 Name = "Deutsche",
                 Flag = "DE.png",
-                IsSelected = cfg.Current == German,
-                Type = LanguageType.German
+                IsSelected = cfg.Current == DE,
+                Type = LanguageType.DE
             });
         }
 

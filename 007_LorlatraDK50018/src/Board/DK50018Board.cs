@@ -41,11 +41,11 @@ namespace Lorlatra.DK50018.Board
 
             if (await Proxy.WriteAsync(result))
             {
-                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Successful, Value = true };
+                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Success, Value = true };
             }
             else
             {
-                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Unsuccessful, Value = false };
+                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Error, Value = false };
             }
         }
         public async Task<byte[]> readDevicePreset()
@@ -111,23 +111,23 @@ namespace Lorlatra.DK50018.Board
                     if (firstPart.SequenceEqual(Types.PresetCVValues.Preset0ModifiedFirstPart) &&
                         secondPart.SequenceEqual(Types.PresetCVValues.Preset0ModifiedSecondPart))
                     {
-                        return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Successful, Value = Types.PresetType.Preset0 };
+                        return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Success, Value = Types.PresetType.Preset0 };
                     }
                     else
                     {
                         // Custom values that don't match Preset0 are reported as a successful read
                         // with no preset.
-                        return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Successful, Value = null };
+                        return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Success, Value = null };
                     }
                 }
                 else
                 {
-                    return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Successful, Value = Types.PresetTypeExtensions.GetPresetFromNumber(activePreset[0]) };
+                    return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Success, Value = Types.PresetTypeExtensions.GetPresetFromNumber(activePreset[0]) };
                 }                
             }
             else
             {
-                return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Unsuccessful };
+                return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Error };
             }
 
 
@@ -244,11 +244,11 @@ namespace Lorlatra.DK50018.Board
 
             if (await Proxy.WriteAsync(address))
             {
-                return new CvResult<PresetType>() { Result = Layout.Models.CvResultType.Successful, Value = preset };
+                return new CvResult<PresetType>() { Result = Layout.Models.CvResultType.Success, Value = preset };
             }
             else
             {
-                return new CvResult<PresetType>() { Result = Layout.Models.CvResultType.Unsuccessful };
+                return new CvResult<PresetType>() { Result = Layout.Models.CvResultType.Error };
             }
         }
 
@@ -278,7 +278,7 @@ namespace Lorlatra.DK50018.Board
         {
             // Reset
             var resetResult = await Reset();
-            if (resetResult.Result != Layout.Models.CvResultType.Successful)
+            if (resetResult.Result != Layout.Models.CvResultType.Success)
             {
                 return false;
             }
@@ -344,11 +344,11 @@ namespace Lorlatra.DK50018.Board
             if (result != null && result.Length != 0)
             {
                 // Any nonzero value in CV 255 counts as locked.
-                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Successful, Value = (result[0] != 0) ? true : false };
+                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Success, Value = (result[0] != 0) ? true : false };
             }
             else
             {
-                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Unsuccessful, Value = false };
+                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Error, Value = false };
             }
         }
 
@@ -358,11 +358,11 @@ namespace Lorlatra.DK50018.Board
 
             if (result != null && result.Length != 0)
             {
-                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Successful, Value = (result[0] != 0) ? true : false };
+                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Success, Value = (result[0] != 0) ? true : false };
             }
             else
             {
-                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Unsuccessful, Value = false };
+                return new CvResult<bool>() { Result = Layout.Models.CvResultType.Error, Value = false };
             }
         }
     }

@@ -105,7 +105,7 @@ namespace Lorlatra.DK50018.Board
 
             try
             {
-                byte[] data = value;
+                byte[] data = (byte[])value;
 
                 var result = await PresetCharacteristic.Write(data).Timeout(TimeSpan.FromSeconds(2));
 
@@ -132,7 +132,7 @@ namespace Lorlatra.DK50018.Board
 
             try
             {
-                byte[] data = model;
+                byte[] data = (byte[])model;
 
                 var result = await CommandCharacteristic.Write(data);
 

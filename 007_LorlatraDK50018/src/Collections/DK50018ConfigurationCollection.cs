@@ -50,11 +50,11 @@ namespace Lorlatra.DK50018.Collections
             LocalHost.Insert(model, "DK50018_Configurations");
             if (Settings.Authenticated)
             {
-                if (CloudHost.Status == CloudStatusType.Available)
+                if (CloudHost.Status == CloudStatusType.On)
                 {
                     var url = $"dk50018/add?userToken=" + Settings.UserToken;
                     var result = await CloudHost.PostAsync(model, url);
-                    if (result.Result == RequestResultType.Successful)
+                    if (result.Result == RequestResultType.Success)
                     {
                         // The cloud response replaces the model, so the stored copy picks up any
                         // fields the server sets.
@@ -102,11 +102,11 @@ namespace Lorlatra.DK50018.Collections
             LocalHost.Update(model, "DK50018_Configurations");
             if (Settings.Authenticated)
             {
-                if (CloudHost.Status == CloudStatusType.Available)
+                if (CloudHost.Status == CloudStatusType.On)
                 {
                     var url = $"dk50018/update?userToken=" + Settings.UserToken;
                     var result = await CloudHost.PostAsync(model, url);
-                    if (result.Result == RequestResultType.Successful)
+                    if (result.Result == RequestResultType.Success)
                     {
                         model = result.Value;
                         LocalHost.Update(model, "DK50018_Configurations");
@@ -132,11 +132,11 @@ namespace Lorlatra.DK50018.Collections
             var removed = LocalHost.Remove<ConfigurationModel>(model.Id, "DK50018_Configurations");
             if (Settings.Authenticated)
             {
-                if (CloudHost.Status == CloudStatusType.Available)
+                if (CloudHost.Status == CloudStatusType.On)
                 {
                     var url = $"dk50018/remove?userToken=" + Settings.UserToken;
                     var result = await CloudHost.PostAsync(model, url);
-                    if (result.Result != RequestResultType.Successful)
+                    if (result.Result != RequestResultType.Success)
                     {
                         IsDirty = true;
                     }
@@ -207,7 +207,7 @@ namespace Lorlatra.DK50018.Collections
 
                     var url = $"dk50018/list?userToken=" + Settings.UserToken;
                     var result = await CloudHost.GetAsync<List<ConfigurationModel>>(url);
-                    if (result.Result == RequestResultType.Successful)
+                    if (result.Result == RequestResultType.Success)
                     {
                         List<ConfigurationModel> cloudConfigs = result.Value;
                         
@@ -260,7 +260,7 @@ namespace Lorlatra.DK50018.Collections
                 {
                     var url = $"dk50018/add?userToken=" + Settings.UserToken;
                     var result = await CloudHost.PostAsync(localConfig, url);
-                    if (result.Result == RequestResultType.Successful)
+                    if (result.Result == RequestResultType.Success)
                     {
                         LocalHost.Update(result.Value, "DK50018_Configurations");
                     }

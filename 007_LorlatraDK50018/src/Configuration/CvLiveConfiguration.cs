@@ -207,7 +207,7 @@ namespace Lorlatra.DK50018.Configuration
         // values one after another from there.
         output.Add(new CvPack
         {
-          ActionType = CvActionType.WriteCv,
+          ActionType = CvActionType.Write,
           StartAddress = (byte)values[i][0].Key,
           Values = valuesArray
         });

@@ -1,4 +1,3 @@
-using Lorlatra.Layout.Interfaces;
 using Lorlatra.Layout.Models;
 using Lorlatra.DK50018.Configuration;
 using Lorlatra.DK50018.Models;

@@ -48,7 +48,7 @@ namespace Lorlatra.DK50018.Extentions
             containerRegistry.RegisterForNavigation<SwitchBoardPage, SwitchBoardViewModel>(DK50018ViewType.SwitchBoard);
             containerRegistry.RegisterForNavigation<OutputsBindingsPage, OutputsBindingsViewModel>(DK50018ViewType.OutputsBindings);
             containerRegistry.RegisterForNavigation<AddressConfigurationPage, AddressConfigurationViewModel>(DK50018ViewType.AddressConfiguration);
-            containerRegistry.RegisterForNavigation<ConfigurationActionsPage, ConfigurationActionsViewModel>(DK50018ViewType.ConfigurationActions);
+            containerRegistry.RegisterForNavigation<FENROREN.Views.ConfigurationActionsPage, ConfigurationActionsViewModel>(DK50018ViewType.ConfigurationActions);
             containerRegistry.RegisterForNavigation<SignalParametersPage, SignalParametersViewModel>(DK50018ViewType.SignalParameters);
             containerRegistry.RegisterForNavigation<SwitchConfigurationPage, SwitchConfigurationViewModel>(DK50018ViewType.SwitchConfiguration);
             containerRegistry.RegisterForNavigation<PresetSignalPage, PresetSignalViewModel>(DK50018ViewType.PresetSignal);

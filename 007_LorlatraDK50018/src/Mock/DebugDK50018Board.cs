@@ -1,10 +1,12 @@
 using Lorlatra.DK50018.Board;
 using Lorlatra.DK50018.Configuration;
+using Lorlatra.DK50018.Extentions;
 using Lorlatra.DK50018.Models;
 using Lorlatra.DK50018.Types;
 using Lorlatra.Layout.Models;
 using Prism.Navigation;
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Lorlatra.DK50018.Mock {
@@ -14,11 +16,15 @@ namespace Lorlatra.DK50018.Mock {
     /// </summary>
     public class DebugDK50018Board : IDK50018Board {
         /// <summary>
+        /// The board's CVs, indexed by CV number.
+        /// </summary>
+        private byte[] CVs { get; } = new byte[256];
+
+        /// <summary>
         /// Sixteen address slots, indexed by the AddressType value. A value of 16 or more throws in
         /// SetAddress.
         /// </summary>
         private AddressCommandType[] Addresses { get; } = new AddressCommandType[16];
-        private BoardAddress BoardAddress { get; set; } = new BoardAddress { Value = 1 };
         private ConfigurationModel Configuration { get; set; }
 
         private PresetType PresetType { get; set; }
@@ -31,12 +37,32 @@ namespace Lorlatra.DK50018.Mock {
             }
         }
 
-        public Task<BoardAddress> GetBoardAddress () {
-            return Task.FromResult(BoardAddress);
+        public DebugDK50018Board () {
+            Reset();
         }
 
+        /// <summary>
+        /// Read from the same CVs as DK50018Board does: CV 1, CV 105/106 and CV 29.
+        /// </summary>
+        public Task<BoardAddress> GetBoardAddress () {
+            return Task.FromResult(new BoardAddress {
+                ShortAddress = CVs[1],
+                LongAddress = (CVs[106] << 8) + CVs[105],
+                AddressType = ((ConfigurationData)CVs[29]).AddressType
+            });
+        }
+
+        /// <summary>
+        /// Read from the same CVs as DK50018Board does: CV 1, CV 17/18 and CV 29.
+        /// </summary>
         public Task<DecoderAddress> GetDecoderAddress () {
-            throw new NotSupportedException();
+            return Task.FromResult(new DecoderAddress {
+                ShortAddress = CVs[1],
+                LongAddress = (CVs[18] << 8) + CVs[17],
+                LongAddressLow = CVs[18],
+                LongAddressHight = CVs[17],
+                AddressType = ((ConfigurationData)CVs[29]).AddressType
+            });
         }
 
         /// <summary>
@@ -51,10 +77,17 @@ namespace Lorlatra.DK50018.Mock {
         }
 
         /// <summary>
-        /// Returns a default result with no preset value set.
+        /// Like DK50018Board: CV 47, and for 0 the CV 49 to 253 block compared with the Preset0
+        /// image, reporting no preset when it differs.
         /// </summary>
         public Task<CvResult<PresetType?>> GetCurrentPreset () {
-            return Task.FromResult(new CvResult<PresetType?>());
+            PresetType? preset = CVs[47].GetPresetFromNumber();
+            if (CVs[47] == 0 &&
+                !(CVs.Skip(49).Take(56).SequenceEqual(PresetCVValues.Preset0ModifiedFirstPart) &&
+                  CVs.Skip(107).Take(147).SequenceEqual(PresetCVValues.Preset0ModifiedSecondPart))) {
+                preset = null;
+            }
+            return Task.FromResult(new CvResult<PresetType?> { Result = CvResultType.Success, Value = preset });
         }
 
         /// <summary>
@@ -65,8 +98,20 @@ namespace Lorlatra.DK50018.Mock {
             return Task.FromResult(Addresses);
         }
 
+        /// <summary>
+        /// Back to the factory CVs: the addresses and timings of a new preset configuration, then
+        /// Preset0. The lock in CV 255 is kept.
+        /// </summary>
         public Task<CvResult<bool>> Reset () {
+            WriteCVs(ConfigurationFactory.CreatePreset());
+            SetPreset(PresetType.Preset0);
             return Task.FromResult(new CvResult<bool>() { Result = CvResultType.Success, Value = true });
+        }
+
+        private void WriteCVs (ConfigurationModel configuration) {
+            foreach (var cv in configuration.ToCvConfiguration()) {
+                CVs[(int)cv.Key] = cv.Value;
+            }
         }
 
         public Task SetAddress (AddressType address, AddressCommandType commandType) {
@@ -74,31 +119,54 @@ namespace Lorlatra.DK50018.Mock {
             return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// Writes CV 106 and CV 105 only, as DK50018Board does.
+        /// </summary>
         public Task SetBoardAddress (BoardAddress config) {
-            BoardAddress = config;
+            CVs[106] = (byte)(config.LongAddress >> 8);
+            CVs[105] = (byte)config.LongAddress;
             return Task.CompletedTask;
         }
 
         public Task SetDecoderAddress (DecoderAddress config) {
-            throw new NotSupportedException();
+            CVs[29] = (byte)new ConfigurationData { AddressType = config.AddressType };
+            CVs[17] = (byte)config.LongAddressHight;
+            CVs[18] = (byte)config.LongAddressLow;
+            CVs[1] = (byte)config.ShortAddress;
+            return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// Resets the board and writes the configuration's CVs, as DK50018Board does.
+        /// </summary>
         public Task<bool> SetConfiguration (ConfigurationModel configuration) {
+            Reset();
+            WriteCVs(configuration);
             this.Configuration = configuration;
             return Task.FromResult(true);
         }
 
         /// <summary>
-        /// The index argument is ignored; this stores the configuration the same way
-        /// SetConfiguration does.
+        /// Writes the CVs of the kind i picks, without a reset, as DK50018Board does.
         /// </summary>
         public Task<bool> SetLiveConfiguration (ConfigurationModel configuration, int i) {
+            foreach (var cv in configuration.ToCvConfigurationLive(i)) {
+                CVs[(int)cv.Key] = cv.Value;
+            }
             this.Configuration = configuration;
             return Task.FromResult(true);
         }
 
+        /// <summary>
+        /// Writes CV 47; Preset0 also brings back its CV 49 to 253 image, the board address apart.
+        /// </summary>
         public Task<CvResult<PresetType>> SetPreset (PresetType preset) {
             PresetType = preset;
+            CVs[47] = preset.GetNumberOfThePreset();
+            if (preset == PresetType.Preset0) {
+                PresetCVValues.Preset0ModifiedFirstPart.CopyTo(CVs, 49);
+                PresetCVValues.Preset0ModifiedSecondPart.CopyTo(CVs, 107);
+            }
             return Task.FromResult(PresetResult);
         }
 
@@ -107,27 +175,34 @@ namespace Lorlatra.DK50018.Mock {
         }
 
         public Task SetSwitchAddress (AddressType addressType, AddressCommandType addressCommandType) {
-            throw new NotSupportedException();
+            return SetAddress(addressType, addressCommandType);
         }
 
         public Task<bool> SetCVValue(CvValue cvValue)
         {
-            throw new NotSupportedException();
+            CVs[cvValue.Address] = cvValue.Value;
+            return Task.FromResult(true);
         }
 
+        /// <summary>
+        /// Any nonzero value in CV 255 counts as locked.
+        /// </summary>
         public Task<CvResult<bool>> GetLockStatus()
         {
-            throw new NotSupportedException();
+            return Task.FromResult(new CvResult<bool> { Result = CvResultType.Success, Value = CVs[255] != 0 });
         }
 
+        /// <summary>
+        /// CV 49 to 253, 205 bytes.
+        /// </summary>
         public Task<byte[]> getTempPresetAsync()
         {
-            throw new NotSupportedException();
+            return Task.FromResult(CVs.Skip(49).Take(205).ToArray());
         }
 
         public Task<CvResult<bool>> GetProtocolType()
         {
-            throw new NotSupportedException();
+            return Task.FromResult(new CvResult<bool> { Result = CvResultType.Success, Value = CVs[48] != 0 });
         }
     }
 }

@@ -1,9 +1,9 @@
 using Lorlatra.Layout.CloudHost;
 using Lorlatra.Layout.Core;
 using Lorlatra.Layout.Core.Collections;
-using Lorlatra.Layout.Core.Logger;
 using Lorlatra.Nrf.Collections;
 using System;
+using System.Threading.Tasks;
 
 namespace Lorlatra.DK50018.State {
     /// <summary>
@@ -25,25 +25,29 @@ namespace Lorlatra.DK50018.State {
         }
 
         /// <summary>
-        /// Blocks the calling thread until the cloud dispatcher has started.
+        /// Blocks the calling thread until the cloud dispatcher has started and the first
+        /// collection pass has ended.
         /// </summary>
         public void Start () {
             CloudDispatcher.Start().Wait();
+            Task.Run(() => CollectionsDispatcher.Start()).Wait();
         }
 
         public void Stop () {
             CloudDispatcher.Stop();
+            CollectionsDispatcher.Stop();
         }
 
         /// <summary>
-        /// Sign-in and sign-out are not supported by this app and throw if called.
+        /// Sign-in and sign-out synchronize the configurations with the account; each waits for the
+        /// pass to end.
         /// </summary>
         public void OnSignIn () {
-            throw new NotSupportedException();
+            Task.Run(() => CollectionsDispatcher.OnSignIn()).Wait();
         }
 
         public void OnSignOut () {
-            throw new NotSupportedException();
+            Task.Run(() => CollectionsDispatcher.OnSignOut()).Wait();
         }
     }
 }

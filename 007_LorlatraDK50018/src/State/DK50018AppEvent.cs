@@ -1,5 +1,7 @@
 using Acr.UserDialogs;
+using Lorlatra.Board.Collections;
 using Lorlatra.Board.Extentions;
+using Lorlatra.Board.Models;
 using Lorlatra.Board.State;
 using Lorlatra.Board.Types;
 using Lorlatra.Common.Types;
@@ -12,6 +14,7 @@ using Lorlatra.DK50018.Types;
 using Prism.Navigation;
 using ReactiveUI;
 using System;
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 
@@ -26,28 +29,39 @@ namespace Lorlatra.DK50018.State {
             IAppDispatcher appDispatcher,
             IBoardState boardState,
             IDK50018State dK50018State,
-            IUserDialogs dialogs) {
+            IUserDialogs dialogs,
+            BoardInfoCollection boardsCollection) {
 
             OnEvent = ReactiveCommand.CreateFromTask<AppEventType>(async e => {
                 
                 switch (e) {
-                    case AppEventType.OnStart:
+                    case AppEventType.Start:
                     // Start and load share one path, so the dispatcher's Start can run more than
                     // once.
-                    case AppEventType.OnLoad: {
+                    case AppEventType.Resume: {
                         appDispatcher.Start();
                         break;
                     }
-                    case AppEventType.OnStop: {
+                    case AppEventType.Sleep: {
                         appDispatcher.Stop();
                         break;
                     }
 
-                    case AppEventType.OnSelectDevice: {
+                    case AppEventType.BoardSelected: {
                         // The board screen opens only for a DK50018. It needs dK50018State.Board
                         // to be set first, because that screen reads the board from shared state.
                         if (boardState.SelectedBoard.BoardInfo.Board == BoardType.DK50018) {
                             dK50018State.Board = DK50018BoardFactory.Get(boardState.SelectedBoard.Device);
+                            // The scan hands on the scanned board only; the board screen also reads
+                            // its saved record, or a new unsaved one for a board not in the list.
+                            boardState.BoardInfo = boardsCollection.GetList().FirstOrDefault(x => x.BoardId == boardState.SelectedBoard.Uuid)
+                                ?? new BoardInfoModel {
+                                    BoardId = boardState.SelectedBoard.Uuid,
+                                    Type = boardState.SelectedBoard.BoardInfo.Board,
+                                    Name = boardState.SelectedBoard.Name,
+                                    Locked = boardState.SelectedBoard.BoardInfo.Locked,
+                                    HasLock = boardState.SelectedBoard.BoardInfo.HasLock
+                                };
                             await navigationService.NavigateAsync(DK50018ViewType.DK50018);
                         } else {
                             // Any other board type stays on the current page and only shows an
@@ -57,8 +71,13 @@ namespace Lorlatra.DK50018.State {
                         break;
                     }
 
-                    case AppEventType.OnSignOut:
-                        await navigationService.NavigateAsync(BoardViewType.BoardList);
+                    case AppEventType.AccountSignedIn:
+                        appDispatcher.OnSignIn();
+                        break;
+
+                    case AppEventType.AccountSignOut:
+                        appDispatcher.OnSignOut();
+                        await navigationService.NavigateAsync(BoardViewType.Boards);
                         break;
                 }
             });

@@ -6,6 +6,7 @@ using Lorlatra.DK50018.ViewModels.Items;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.State;
 using Lorlatra.Layout.Types;
+using TextType = Lorlatra.Layout.Types.TextType;
 using Lorlatra.Layout.ViewModels;
 using Prism.Navigation;
 using ReactiveUI;
@@ -30,7 +31,7 @@ namespace Lorlatra.DK50018.ViewModels
         {
             _dK50018State = dK50018State;
 
-            Title = LanguageProvider.Get(TextType.Bcu_AddresConfiguration);
+            Title = LanguageProvider.Get(TextType.AddressConfiguration);
             CanBack = true;
             CanClose = true;
             CloseCommand = ReactiveCommand.Create(() =>

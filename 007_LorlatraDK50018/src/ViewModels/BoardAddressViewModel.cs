@@ -4,6 +4,7 @@ using Lorlatra.DK50018.Types;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.State;
 using Lorlatra.Layout.Types;
+using TextType = Lorlatra.Layout.Types.TextType;
 using Lorlatra.Layout.ViewModels;
 using Prism.Navigation;
 using ReactiveUI;

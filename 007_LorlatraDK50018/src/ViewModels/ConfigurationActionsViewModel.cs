@@ -1,10 +1,10 @@
 using System;
+using System.Linq;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using ReactiveUI;
 using Prism.Navigation;
-using IViewModel = Lorlatra.Layout.ViewModels.IViewModel;
 using IDK50018State = Lorlatra.DK50018.State.IDK50018State;
 using IAppEvent = Lorlatra.Layout.State.IAppEvent;
 using DK50018ViewType = Lorlatra.DK50018.Types.DK50018ViewType;
@@ -29,6 +29,62 @@ namespace Lorlatra.DK50018.ViewModels
     public class ConfigurationActionsViewModel : Layout.ViewModels.ViewModel
     {
         private IDK50018State _dK50018State;
+
+        public ConfigurationActionsViewModel(INavigationService navigationService, IAppEvent appEvent, IUserDialogs dialogs,
+            DK50018ConfigurationCollection configCollection, IDK50018State dK50018State) : base(navigationService)
+        {
+            _dK50018State = dK50018State;
+            CanBack = true;
+            CanClose = true;
+            CanPreview = true;
+            CloseCommand = ReactiveCommand.Create(() =>
+            {
+                appEvent.OnEvent.Execute(AppEventType.Navigating);
+            });
+
+            // Writes the configuration to the board again.
+            ConfigureCommand = ReactiveCommand.Create(async () =>
+            {
+                if (!IsBusy)
+                {
+                    IsBusy = true;
+                    var result = await _dK50018State.Board.SetConfiguration(_dK50018State.EditConfiguration);
+                    Status = LanguageProvider.Get(result ? TextType.Success : TextType.Error);
+                    IsBusy = false;
+                }
+            });
+
+            // A configuration built from a whole preset (its entries are Custom items) is edited on
+            // the output or signal page that made it; the others on the preset configuration page.
+            EditCommand = ReactiveCommand.Create(async () =>
+            {
+                var config = _dK50018State.EditConfiguration;
+                if (config.AddressOutputs.Any(x => x.PresetItem == PresetItemType.Custom))
+                {
+                    await NavExtentions.NavigateAsync(navigationService, DK50018ViewType.OutputConfiguration, new NavigationParameters { { "AdressOutput", config.AddressOutputs } });
+                }
+                else if (config.Signals.Any(x => x.PresetItem == PresetItemType.Custom))
+                {
+                    await NavExtentions.NavigateAsync(navigationService, DK50018ViewType.SignalParameters, new NavigationParameters { { "Signals", config.Signals } });
+                }
+                else
+                {
+                    await NavExtentions.NavigateAsync(navigationService, DK50018ViewType.PresetConfiguration);
+                }
+            });
+
+            RemoveCommand = ReactiveCommand.Create(async () =>
+            {
+                await configCollection.DeleteAsync(_dK50018State.EditConfiguration);
+                appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationRemoved);
+                await navigationService.GoBackAsync();
+            });
+
+            PreviewCommand = ReactiveCommand.Create(async () =>
+            {
+                await NavExtentions.NavigateAsync(navigationService, DK50018ViewType.OutputsBindings);
+            });
+        }
 
         /// <summary>
         /// The back command is rebuilt on every visit, because the previous page can differ between

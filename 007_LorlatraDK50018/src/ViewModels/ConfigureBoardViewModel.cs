@@ -5,7 +5,6 @@ using ReactiveUI;
 using Prism.AppModel;
 using Prism.Events;
 using Prism.Navigation;
-using IViewModel = Lorlatra.Layout.ViewModels.IViewModel;
 using IDK50018State = Lorlatra.DK50018.State.IDK50018State;
 using IAppEvent = Lorlatra.Layout.State.IAppEvent;
 using LanguageProvider = Lorlatra.Layout.MarkupExtension.LanguageProvider;

@@ -1,7 +1,7 @@
 using Acr.UserDialogs;
+using Lorlatra.DK50018.Collections;
 using DLToolkit.Forms.Controls;
 using Lorlatra.DK50018.Configuration;
-using Lorlatra.DK50018.Exceptions;
 using Lorlatra.DK50018.Extentions;
 using Lorlatra.DK50018.Models;
 using Lorlatra.DK50018.State;
@@ -10,10 +10,12 @@ using Lorlatra.DK50018.ViewModels.Items;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.State;
 using Lorlatra.Layout.Types;
+using TextType = Lorlatra.Layout.Types.TextType;
 using Lorlatra.Layout.ViewModels;
 using Prism.Navigation;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using System;
 using System.Collections.Generic;
 using System.Reactive.Disposables;
 using System.Windows.Input;
@@ -35,6 +37,98 @@ namespace Lorlatra.DK50018.ViewModels
         private bool IsNavigated { get; set; }
 
         IDK50018State _dK50018State;
+
+        public CustomConfigurationViewModel(INavigationService navigationService, IAppEvent appEvent, IUserDialogs dialogs,
+            DK50018ConfigurationCollection configCollection, IDK50018State dK50018State) : base(navigationService)
+        {
+            _dK50018State = dK50018State;
+            Title = LanguageProvider.Get(TextType.CustomConfiguration);
+            CanBack = true;
+            CanClose = true;
+            CloseCommand = ReactiveCommand.Create(() =>
+            {
+                appEvent.OnEvent.Execute(AppEventType.Close);
+            });
+
+            Addresses = new List<ListItemViewModel>();
+            AddressGroups = new List<ListItemViewModel>();
+            Signals = new List<ListItemViewModel>();
+            InitAddresses();
+            InitAddressGroups();
+            InitSignals();
+
+            // Only changes made once the screen shows the configuration are written back to it.
+            this.WhenAnyValue(x => x.UseLongAddress).Subscribe(x =>
+            {
+                UpdateMaxAddress(x);
+                if (IsNavigated)
+                    _dK50018State.EditConfiguration.AddressType = x ? BoardAddressType.Long : BoardAddressType.Short;
+            });
+            this.WhenAnyValue(x => x.StartAddress).Subscribe(x =>
+            {
+                if (IsNavigated)
+                {
+                    _dK50018State.EditConfiguration.StartAddress = x;
+                    UpdateAddresses(x);
+                }
+            });
+
+            AddressSelectedCommand = ReactiveCommand.Create<int>(i =>
+            {
+                navigationService.NavigateAsync(DK50018ViewType.AddressConfiguration, new NavigationParameters { { "AddressId", i } });
+            });
+            SignalSelectedCommand = ReactiveCommand.Create<int>(i =>
+            {
+                navigationService.NavigateAsync(DK50018ViewType.SignalConfiguration, new NavigationParameters { { "SignalId", i } });
+            });
+            PreviewOutputs = ReactiveCommand.Create(() =>
+            {
+                navigationService.NavigateAsync(DK50018ViewType.OutputsBindings);
+            });
+
+            // Same steps as the preset configuration: name, store, then write to the board.
+            SaveAndConfigure = ReactiveCommand.CreateFromTask(async () =>
+            {
+                if (IsBusy == false)
+                {
+                    IsBusy = true;
+                    var config = _dK50018State.EditConfiguration;
+                    var prompt = await dialogs.PromptAsync(new PromptConfig { Title = LanguageProvider.Get(TextType.EntryDialogNewPresetTitle),
+                        Placeholder = LanguageProvider.Get(TextType.Name), Text = config.Name });
+                    if (prompt.Ok)
+                    {
+                        if (string.IsNullOrEmpty(prompt.Text))
+                        {
+                            await dialogs.AlertAsync(LanguageProvider.Get(TextType.NameIsEmpty), LanguageProvider.Get(TextType.Name));
+                        }
+                        else
+                        {
+                            config.Name = prompt.Text;
+                            if (config.Id == System.Guid.Empty)
+                            {
+                                await configCollection.AddAsync(config);
+                                appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationAdded);
+                            }
+                            else
+                            {
+                                await configCollection.UpdateAsync(config);
+                                appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationUpdated);
+                            }
+
+                            if (await dK50018State.Board.SetConfiguration(config))
+                                await navigationService.NavigateAsync(DK50018ViewType.ConfigurationActions);
+                            else
+                                await dialogs.AlertAsync(LanguageProvider.Get(TextType.BoardAddedFailed));
+                        }
+                    }
+                    IsBusy = false;
+                }
+            });
+            CancelCommand = ReactiveCommand.Create(() =>
+            {
+                navigationService.GoBackAsync();
+            });
+        }
 
         [Reactive]
         public bool UseLongAddress { get; set; }

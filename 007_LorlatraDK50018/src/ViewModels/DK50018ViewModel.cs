@@ -59,7 +59,7 @@ namespace Lorlatra.DK50018.ViewModels
             {
                 if (!IsBusy)
                 {
-                    navigationService.NavigateAsync(NrfViewType.UpdateIntro);
+                    navigationService.NavigateAsync(NrfViewType.UpdateFirmware);
                 }
             });
 

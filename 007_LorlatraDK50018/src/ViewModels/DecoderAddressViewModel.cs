@@ -1,7 +1,5 @@
 using DLToolkit.Forms.Controls;
-using Lorlatra.DK50018.Commands;
 using Lorlatra.DK50018.Configuration;
-using Lorlatra.DK50018.Exceptions;
 using Lorlatra.DK50018.Extentions;
 using Lorlatra.DK50018.Models;
 using Lorlatra.DK50018.State;
@@ -19,12 +17,11 @@ using System.Reactive.Disposables;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Lorlatra.Layout.ViewModels;
-using Lorlatra.Layout.Events;
 using Lorlatra.Layout.State;
-using Lorlatra.DK50018.Messages;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.Types;
-using Lorlatra.Layout.Warpper;
+using ReactiveUI;
+using TextType = Lorlatra.Layout.Types.TextType;
 
 namespace Lorlatra.DK50018.ViewModels
 {
@@ -40,6 +37,64 @@ namespace Lorlatra.DK50018.ViewModels
         private bool IsNavigated { get; set; }
 
         private IDK50018State _dK50018State;
+
+        public DecoderAddressViewModel(INavigationService navigationService, IAppEvent appEvent, IDK50018State dK50018State) : base(navigationService)
+        {
+            _dK50018State = dK50018State;
+
+            Title = LanguageProvider.Get(TextType.DecoderAddress);
+            CanClose = true;
+            CanBack = true;
+            CloseCommand = ReactiveCommand.Create(() =>
+            {
+                appEvent.OnEvent.Execute(AppEventType.Close);
+            });
+
+            ConfigureDevice = ReactiveCommand.Create(async () =>
+            {
+                if (IsBusy)
+                {
+                    return;
+                }
+
+                IsBusy = true;
+                Status = "";
+                Action = LanguageProvider.Get(TextType.WriteDecoderAddress);
+
+                try
+                {
+                    await _dK50018State.Board.SetDecoderAddress(_decoderAddress);
+                    Status = LanguageProvider.Get(TextType.Bcu_BoardSendSucces);
+                    await navigationService.GoBackAsync();
+                }
+                catch
+                {
+                    Status = LanguageProvider.Get(TextType.Bcu_BoardSendFailure);
+                }
+                IsBusy = false;
+            });
+
+            CancelCommand = ReactiveCommand.Create(async () =>
+            {
+                if (IsBusy)
+                {
+                    return;
+                }
+                IsBusy = true;
+                await navigationService.GoBackAsync();
+                IsBusy = false;
+            });
+
+            // Addresses up to 127 are short and anything above long, as DecoderAddress splits them.
+            this.WhenAnyValue(x => x.DecoderAddress).Subscribe(address =>
+            {
+                if (IsNavigated)
+                {
+                    _decoderAddress.AddressType = address <= 127 ? BoardAddressType.Short : BoardAddressType.Long;
+                    _decoderAddress.Value = address;
+                }
+            });
+        }
 
         /// <summary>
         /// async void, since the navigation override returns void; an exception thrown by the board

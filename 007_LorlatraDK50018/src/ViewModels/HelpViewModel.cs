@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using Lorlatra.Layout.MarkupExtension;
-using Lorlatra.Nrf.Services;
 using Xamarin.Essentials;
 using Lorlatra.Nrf.Types;
 using Lorlatra.Nrf.Extentions;
@@ -9,7 +8,6 @@ using Lorlatra.Board.State;
 using Lorlatra.DK50018.Types;
 using Lorlatra.Layout.State;
 using Prism.Events;
-using Lorlatra.Layout.Events;
 using Prism.Navigation;
 using Lorlatra.Layout.ViewModels;
 
@@ -23,7 +21,7 @@ namespace Lorlatra.DK50018.ViewModels
     {
         public HelpViewModel(INavigationService navigationService, IAppEvent appEvent) : base(navigationService)
         {
-            Title = LanguageProvider.Get(Layout.Types.TextType.Overview_HelpButton);
+            Title = LanguageProvider.Get(Layout.Types.TextType.Help);
 
             CanBack = true;
             CanClose = true;
@@ -42,17 +40,17 @@ namespace Lorlatra.DK50018.ViewModels
 
             FindTheAnswersLinkCommand = ReactiveUI.ReactiveCommand.Create(async () =>
             {
-                await Launcher.OpenAsync(LanguageProvider.Get(Layout.Types.TextType.FinAnswersLink));
+                await Launcher.OpenAsync(LanguageProvider.Get(Layout.Types.TextType.FindTheAnswersLink));
             });
 
             PrivacyPolicyHyperLinkCommand = ReactiveUI.ReactiveCommand.Create(async () =>
             {
-                await Launcher.OpenAsync(LanguageProvider.Get(Layout.Types.TextType.PrivacyPolicyHyperLink));
+                await Launcher.OpenAsync(LanguageProvider.Get(Layout.Types.TextType.PrivacyPolicytLink));
             });
 
             TermsOfServiceHyperLinkCommand = ReactiveUI.ReactiveCommand.Create(async () =>
             {
-                await Launcher.OpenAsync(LanguageProvider.Get(Layout.Types.TextType.TermsOfServiceHyperLink));
+                await Launcher.OpenAsync(LanguageProvider.Get(Layout.Types.TextType.TermsOfServiceLink));
             });
         }
 

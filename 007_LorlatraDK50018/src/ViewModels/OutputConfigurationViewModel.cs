@@ -11,7 +11,6 @@ using Lorlatra.DK50018.Dictionaries;
 using Lorlatra.DK50018.Extentions;
 using Lorlatra.DK50018.Helpers;
 using Lorlatra.DK50018.Models;
-using Lorlatra.DK50018.Resources;
 using Lorlatra.DK50018.State;
 using Lorlatra.DK50018.Types;
 using Lorlatra.Layout.MarkupExtension;
@@ -150,7 +149,7 @@ namespace Lorlatra.DK50018.ViewModels
                 {
                     foreach (var adresOut in savedOutputList)
                     {
-                        var AdressOutput = _dK50018State.EditConfiguration.GetByOutput(adresOut.Output);
+                        var AdressOutput = _dK50018State.EditConfiguration.GetByOutput((int)adresOut.Output);
                         if (AdressOutput != null)
                         {
                             _dK50018State.EditConfiguration.AddressOutputs.Remove(AdressOutput);
@@ -165,7 +164,7 @@ namespace Lorlatra.DK50018.ViewModels
                 {
                     foreach (var adresOut in savedOutputList)
                     {
-                        var AdressOutput = _dK50018State.EditConfiguration.GetByOutput(adresOut.Output);
+                        var AdressOutput = _dK50018State.EditConfiguration.GetByOutput((int)adresOut.Output);
                         if (AdressOutput != null)
                         {
                             _dK50018State.EditConfiguration.AddressOutputs.Remove(AdressOutput);
@@ -178,7 +177,7 @@ namespace Lorlatra.DK50018.ViewModels
                 {
                     foreach (var outputPreset in savedOutputList)
                     {
-                        var AdressOutput = _dK50018State.EditConfiguration.GetByOutput(outputPreset.Output);
+                        var AdressOutput = _dK50018State.EditConfiguration.GetByOutput((int)outputPreset.Output);
                         if (AdressOutput != null)
                         {
                             _dK50018State.EditConfiguration.AddressOutputs.Remove(AdressOutput);
@@ -208,7 +207,7 @@ namespace Lorlatra.DK50018.ViewModels
                         if (string.IsNullOrEmpty(result.Text))
                         {
                             await dialogs.AlertAsync(
-                                                    LanguageProvider.Get(TextType.NameEmpty),
+                                                    LanguageProvider.Get(TextType.NameIsEmpty),
                                                     LanguageProvider.Get(TextType.Text));
                         }
                         else
@@ -219,12 +218,12 @@ namespace Lorlatra.DK50018.ViewModels
                             if (config.Id == Guid.Empty)
                             {
                                 await configCollection.AddAsync(config);
-                                appEvent.OnEvent.Execute(AppEventType.ConfigurationAdded);
+                                appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationAdded);
                             }
                             else
                             {
                                 await configCollection.UpdateAsync(config);
-                                appEvent.OnEvent.Execute(AppEventType.ConfigurationEdited);
+                                appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationUpdated);
                             }
                             // The configuration is stored locally before it is written to the
                             // board. If the board write fails, the stored copy stays and only an
@@ -445,7 +444,7 @@ namespace Lorlatra.DK50018.ViewModels
                 foreach (var savedOutput in savedOutputList)
                 {
                     // Removing before adding keeps a single entry for each output.
-                    var AdressOutput = _dK50018State.EditConfiguration.GetByOutput(savedOutput.Output);
+                    var AdressOutput = _dK50018State.EditConfiguration.GetByOutput((int)savedOutput.Output);
                     if (AdressOutput != null)
                     {
                         _dK50018State.EditConfiguration.AddressOutputs.Remove(AdressOutput);
@@ -553,7 +552,7 @@ namespace Lorlatra.DK50018.ViewModels
             if (parameters.ContainsKey("OutputId"))
             {
                 OutputId = parameters.GetValue<int>("OutputId");
-                Title = $"{LanguageProvider.Get(TextType.OutputTitle)} {OutputId + 1}";               
+                Title = $"{LanguageProvider.Get(TextType.Output)} {OutputId + 1}";               
             }
             #endregion
 
@@ -612,7 +611,7 @@ namespace Lorlatra.DK50018.ViewModels
             {
                 foreach(var adresOut in savedOutputList)
                 {
-                    var AdressOutput = _dK50018State.EditConfiguration.GetByOutput(adresOut.Output);
+                    var AdressOutput = _dK50018State.EditConfiguration.GetByOutput((int)adresOut.Output);
                     if (AdressOutput != null)
                     {
                         _dK50018State.EditConfiguration.AddressOutputs.Remove(AdressOutput);

@@ -20,7 +20,7 @@ namespace Lorlatra.DK50018.ViewModels
             Type = type;
             // The enum value is zero-based while the label is one-based; an output with value 0 is
             // shown as "<label> 1".
-            Name = String.Format("{0} {1}", LanguageProvider.Get(Layout.Types.TextType.DeviceModule_OutputType), (int)type + 1);
+            Name = String.Format("{0} {1}", LanguageProvider.Get(Layout.Types.TextType.Output), (int)type + 1);
         }
     }
 }

@@ -9,7 +9,6 @@ using Lorlatra.DK50018.State;
 using Lorlatra.DK50018.Collections;
 using Lorlatra.DK50018.Extentions;
 using ReactiveUI;
-using Lorlatra.DK50018.Resources;
 using Lorlatra.DK50018.Models;
 using Lorlatra.DK50018.Dictionaries;
 using DynamicData;

@@ -31,7 +31,7 @@ namespace Lorlatra.DK50018.ViewModels
         {
             FirmwareCollection = firmwareCollection;
 
-            Title = LanguageProvider.Get(TextType.AboutPage);
+            Title = LanguageProvider.Get(TextType.About);
             CanBack = true;
             CanClose = true;
 

@@ -10,7 +10,6 @@ namespace Lorlatra.DK50018.ViewModels
   using Lorlatra.DK50018.ViewModels.Items;
   using Lorlatra.Layout.Extentions;
   using Lorlatra.Layout.Models;
-  using Lorlatra.Layout.Services;
   using Lorlatra.Layout.State;
   using Lorlatra.Layout.Types;
   using Lorlatra.Layout.ViewModels;
@@ -45,7 +44,7 @@ namespace Lorlatra.DK50018.ViewModels
       INavigationService navigationService,
       IUserDialogs dialogs,
       DK50018ConfigurationCollection configCollection,
-      IAppEvent appEvent)
+      IAppEvent appEvent) : base(navigationService)
     {
       ConfigItems = new ObservableCollection<PresetItemViewModel>();
       NewItems = new ObservableCollection<PresetItemViewModel>();
@@ -103,7 +102,7 @@ namespace Lorlatra.DK50018.ViewModels
             // An empty name shows an alert and stops there; nothing is saved or sent.
             if(string.IsNullOrEmpty(prompt.Text))
             {
-              await dialogs.AlertAsync(Get(TextType.EmptyName), Get(TextType.Name));
+              await dialogs.AlertAsync(Get(TextType.NameIsEmpty), Get(TextType.Name));
             }
             else
             {
@@ -114,12 +113,12 @@ namespace Lorlatra.DK50018.ViewModels
               if (config.Id == System.Guid.Empty)
               {
                 await configCollection.AddAsync(config);
-                appEvent.OnEvent.Execute(AppEventType.ConfigAdded);
+                appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationAdded);
               }
               else
               {
                 await configCollection.UpdateAsync(config);
-                appEvent.OnEvent.Execute(AppEventType.ConfigUpdated);
+                appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationUpdated);
               }
 
               // The board is written only after the local save, so a board failure still leaves
@@ -248,7 +247,7 @@ namespace Lorlatra.DK50018.ViewModels
         var protocolResult = await _dK50018State.Board.GetProtocolType();
         // When the read does not return Ok, ProtocolROCO and IsBaseAddressZ21Roco keep whatever
         // values they already had.
-        if(protocolResult.Result == CvResultType.Ok)
+        if(protocolResult.Result == CvResultType.Success)
         {
           // A true value from the board means the non-ROCO variant, so ProtocolROCO is set to the
           // inverse.
@@ -334,6 +333,8 @@ namespace Lorlatra.DK50018.ViewModels
 
     private void UpadateAvailable()
     {
+      NewItems.Clear();
+      NewItems.AddRange(PresetFactory.DefaultItems);
     }
   }
 }

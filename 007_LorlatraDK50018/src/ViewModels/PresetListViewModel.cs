@@ -91,7 +91,7 @@ namespace Lorlatra.DK50018.ViewModels
                     IsBusy = true;
 
                     Status = "";
-                    Action = $"{LanguageProvider.Get(TextType.Functions_SetPreset)} {item.Type.GetNumberOfThePreset()}";
+                    Action = $"{LanguageProvider.Get(TextType.SetPreset)} {item.Type.GetNumberOfThePreset()}";
 
                     var address = await dK50018State.Board.GetBoardAddress();
                     // Highest board address that still leaves room for every address the preset
@@ -131,7 +131,7 @@ namespace Lorlatra.DK50018.ViewModels
 
                     var cvResult = await dK50018State.Board.SetPreset(item.Type);
 
-                    if (cvResult.Result == CvResultType.Ok)
+                    if (cvResult.Result == CvResultType.Success)
                     {
                         Status = LanguageProvider.Get(TextType.AppCloud_UploadSuccessful);
                         SetTimer(true, true);
@@ -144,7 +144,7 @@ namespace Lorlatra.DK50018.ViewModels
                         // Remembered so AdjustCVs can pick the right editing page and pass the
                         // preset on.
                         cvResultAllOutputs = cvResult.Value;
-                        IsEdit = false;
+                        IsEdit = true;
 
                     }
                     else
@@ -164,10 +164,10 @@ namespace Lorlatra.DK50018.ViewModels
                     IsBusy = true;
 
                     Status = "";
-                    Action = LanguageProvider.Get(TextType.Functions_GetCurrentPreset);
+                    Action = LanguageProvider.Get(TextType.GetCurrentPreset);
                     var result = await dK50018State.Board.GetCurrentPreset();
 
-                    if (result.Result == CvResultType.Ok)
+                    if (result.Result == CvResultType.Success)
                     {
                         // A successful read with no value means the board has no preset set, so
                         // the list is opened for a fresh choice instead of showing a selection.
@@ -182,7 +182,7 @@ namespace Lorlatra.DK50018.ViewModels
 
                             cvResultAllOutputs = result.Value.Value;
 
-                            IsEdit = false;
+                            IsEdit = true;
                         }
                         else
                         {

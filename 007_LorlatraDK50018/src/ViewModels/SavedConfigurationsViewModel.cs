@@ -35,7 +35,7 @@ namespace Lorlatra.DK50018.ViewModels
         {
             _configCollection = configCollection;
 
-            Title = LanguageProvider.Get(TextType.SavedConfigurations_Title);
+            Title = LanguageProvider.Get(TextType.SavedConfigurations);
             CanBack = true;
             CanClose = true;
 

@@ -3,7 +3,10 @@ using Lorlatra.DK50018.Models;
 using Lorlatra.DK50018.ViewModels.Items;
 using Prism.Navigation;
 using Prism.Services.Dialogs;
+using System;
 using System.Collections.Generic;
+using Lorlatra.DK50018.Dictionaries;
+using ReactiveUI;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Lorlatra.DK50018.Types;
@@ -28,6 +31,72 @@ namespace Lorlatra.DK50018.ViewModels
         private IDK50018State _dK50018State;
         private PresetType adjustPresetType;
         private IList<SignalModel> savedOutputList;
+
+        public SignalConfigurationViewModel(INavigationService navigationService, IAppEvent appEvent, IDK50018State dK50018State) : base(navigationService)
+        {
+            _dK50018State = dK50018State;
+            CanBack = true;
+            CanClose = true;
+            CloseCommand = ReactiveCommand.Create(() =>
+            {
+                appEvent.OnEvent.Execute(AppEventType.Close);
+            });
+
+            Outputs = new List<ListItemViewModel>();
+            SignalTypes = new List<SignalTypeModel>();
+            InitOutputs();
+            InitSignals();
+
+            // Like the address configuration, a tap changes the edit configuration at once: the
+            // tapped output's group of four is given to this signal or taken from it.
+            OutputSelectedCommand = ReactiveCommand.Create<int>(i =>
+            {
+                var group = OutputTypes.Items[i].GetGroup();
+                var signal = _dK50018State.EditConfiguration.Signals.FirstOrDefault(x => x.AddressGroup == (AddressGroupType)SignalId && x.OutputGroup == group);
+                if (signal != null)
+                    _dK50018State.EditConfiguration.Signals.Remove(signal);
+                else
+                    _dK50018State.EditConfiguration.Signals.Add(new SignalModel { PresetItem = PresetItemType.Custom, SignalType = SelectedType.Type, AddressGroup = (AddressGroupType)SignalId, OutputGroup = group });
+                UpdateView();
+            });
+
+            RemoveCommand = ReactiveCommand.Create(() =>
+            {
+                foreach (var item in _dK50018State.EditConfiguration.GetSignals(SignalId))
+                    _dK50018State.EditConfiguration.Signals.Remove(item);
+                navigationService.GoBackAsync();
+            });
+
+            ParametersCommand = ReactiveCommand.Create(() =>
+            {
+                navigationService.NavigateAsync(DK50018ViewType.SignalParameters, new NavigationParameters { { "Signals", _dK50018State.EditConfiguration.Signals } });
+            });
+
+            SaveCommand = ReactiveCommand.Create(() =>
+            {
+                navigationService.GoBackAsync();
+            });
+
+            // Puts back the signals and the type the screen was opened with.
+            CancelCommand = ReactiveCommand.Create(() =>
+            {
+                foreach (var item in _dK50018State.EditConfiguration.GetSignals(SignalId))
+                    _dK50018State.EditConfiguration.Signals.Remove(item);
+                foreach (var item in OldSignals)
+                {
+                    item.SignalType = OldSignalType;
+                    _dK50018State.EditConfiguration.Signals.Add(item);
+                }
+                navigationService.GoBackAsync();
+            });
+
+            this.WhenAnyValue(x => x.SelectedType).Subscribe(x =>
+            {
+                if (IsNavigated && x != null)
+                    foreach (var item in _dK50018State.EditConfiguration.GetSignals(SignalId))
+                        item.SignalType = x.Type;
+            });
+        }
 
         private void InitOutputs()
         {

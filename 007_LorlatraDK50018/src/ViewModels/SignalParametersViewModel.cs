@@ -84,7 +84,7 @@ namespace Lorlatra.DK50018.ViewModels
 		{
 			_dK50018State = dK50018State;
 
-			Title = GetLanguage(131);
+			Title = Get(Layout.Types.TextType.SignalParameters);
 			CanBack = true;
 			CanClose = true;
 
@@ -176,8 +176,8 @@ namespace Lorlatra.DK50018.ViewModels
 
 					PromptResult res = await dialogs.PromptAsync(new PromptConfig()
 					{
-						Title = GetLanguage(157),
-						Placeholder = GetLanguage(83),
+						Title = Get(Layout.Types.TextType.Configuration),
+						Placeholder = Get(Layout.Types.TextType.ConfigurationName),
 						Text = config.Name
 					});
 
@@ -187,7 +187,7 @@ namespace Lorlatra.DK50018.ViewModels
 						// still cleared below.
 						if (string.IsNullOrEmpty(res.Text))
 						{
-							await dialogs.AlertAsync(GetLanguage(100), GetLanguage(83));
+							await dialogs.AlertAsync(Get(Layout.Types.TextType.NameIsEmpty), Get(Layout.Types.TextType.ConfigurationName));
 						}
 						else
 						{
@@ -198,12 +198,12 @@ namespace Lorlatra.DK50018.ViewModels
 							if (config.Id == Guid.Empty)
 							{
 								await configCollection.AddAsync(config);
-								appEvent.OnEvent.Execute(AppEventType.ConfigRecordAdded);
+								appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationAdded);
 							}
 							else
 							{
 								await configCollection.UpdateAsync(config);
-								appEvent.OnEvent.Execute(AppEventType.ConfigRecordUpdated);
+								appEvent.OnEvent.Execute(AppEventType.DK50018ConfigurationUpdated);
 							}
 
 							// The record is stored before the board write, so a failed write still
@@ -214,7 +214,7 @@ namespace Lorlatra.DK50018.ViewModels
 							}
 							else
 							{
-								await dialogs.AlertAsync(GetLanguage(17));
+								await dialogs.AlertAsync(Get(Layout.Types.TextType.Error));
 							}
 						}
 					}

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using Lorlatra.DK50018.Configuration;
-using Lorlatra.DK50018.Main;
 using Lorlatra.DK50018.State;
 using Lorlatra.DK50018.Types;
 using Lorlatra.Layout.Core;
@@ -39,7 +38,7 @@ namespace Lorlatra.DK50018.ViewModels
 		{
 			_dK50018State = dK50018State;
 
-			Title = GetLanguage(132);
+			Title = Get(Layout.Types.TextType.SwitchBoard);
 			CanBack = true;
 			CanClose = true;
 

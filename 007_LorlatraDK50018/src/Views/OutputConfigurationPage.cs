@@ -3,10 +3,10 @@ using Lorlatra.Layout.Types;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TextExtension = Lorlatra.Layout.MarkupExtension.Text;
+using TextType = Lorlatra.Layout.Types.TextType;
 
 namespace Lorlatra.DK50018.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class OutputConfigurationPage : ContentPage
     {
         /// <summary>
@@ -93,7 +93,7 @@ namespace Lorlatra.DK50018.Views
                             Margin = 5,
                             Children =
                             {
-                                CreateTextLabel(TextType.FlashEffect),
+                                CreateTextLabel(TextType.FlashingEffect),
                                 CreateSwitch("FlashEffect")
                             }
                         },

@@ -1,5 +1,4 @@
 using System.Reactive.Linq;
-using Lorlatra.Layout.Densities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

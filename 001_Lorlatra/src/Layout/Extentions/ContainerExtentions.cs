@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using Lorlatra.Common.Types;
 using Lorlatra.Layout.Collections;
 using Lorlatra.Layout.Language;
 using Lorlatra.Pages;
@@ -9,9 +10,9 @@ using Lorlatra.Views;
 using Prism.Ioc;
 using Prism.Plugin.Popups;
 
-namespace Lorlatra.Layout.Extentions
+namespace Lorlatra.Extentions
 {
-    public static partial class ContainerExtentions
+    public static class ContainerExtentions
     {
         /// <summary>
         /// The navigation page and main page are registered before the rest of this module.
@@ -35,6 +36,16 @@ namespace Lorlatra.Layout.Extentions
             PopupRegistrationExtensions.RegisterPopupNavigationService(containerRegistry);
             RegisterForNavigation<SettingsPage, SettingsViewModel>(containerRegistry, LorlatraViewType.Settings);
             RegisterForNavigation<MainSwitchBoardPage, MainSwitchBoard>(containerRegistry, LorlatraViewType.MainSwitchBoard);
+        }
+
+        private static void RegisterForNavigation<TView>(this IContainerRegistry containerRegistry, LorlatraViewType view) where TView : Page
+        {
+            Lorlatra.Layout.Extentions.ContainerExtentions.RegisterForNavigation<TView>(containerRegistry, ModuleType.Lorlatra, view.ToString());
+        }
+
+        private static void RegisterForNavigation<TView, TViewModel>(this IContainerRegistry containerRegistry, LorlatraViewType view) where TView : Page where TViewModel : class
+        {
+            Lorlatra.Layout.Extentions.ContainerExtentions.RegisterForNavigation<TView, TViewModel>(containerRegistry, ModuleType.Lorlatra, view.ToString());
         }
     }
 }

@@ -1,0 +1,698 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using System.Threading.Tasks;
+using Lorlatra.Board.Models;
+using Lorlatra.Common.Models;
+using Lorlatra.Common.Types;
+using Lorlatra.DK50018.Board;
+using Lorlatra.DK50018.Collections;
+using Lorlatra.DK50018.Configuration;
+using Lorlatra.DK50018.Extentions;
+using Lorlatra.DK50018.Mock;
+using Lorlatra.DK50018.Models;
+using Lorlatra.DK50018.State;
+using Lorlatra.DK50018.Types;
+using Lorlatra.DK50018.ViewModels;
+using Lorlatra.Layout.Configuration;
+using Lorlatra.Layout.Core;
+using Lorlatra.Layout.Core.Settings;
+using Lorlatra.Layout.MarkupExtension;
+using Lorlatra.Layout.Models;
+using Lorlatra.Layout.State;
+using Lorlatra.Layout.Types;
+using Lorlatra.Layout.ViewModels;
+using Lorlatra.Stubs;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PhoneHost;
+using Prism.Ioc;
+using Plugin.BluetoothLE;
+using Xamarin.Forms;
+using Xunit;
+using TextType = Lorlatra.Layout.Types.TextType;
+
+namespace Lorlatra.Tests
+{
+    /// <summary>
+    /// 007 DK50018 (J10-J15, J21/J23 entries): the DK50018 App on a simulated board chosen in the
+    /// scan, and DK50018Board with its proxy against a test double of the board's Bluetooth device.
+    /// </summary>
+    [Collection("Phone")]
+    public class DK50018Tests
+    {
+        public DK50018Tests()
+        {
+            // The app keeps its database in LocalApplicationData.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lorlatra-dk50018-" + Guid.NewGuid().ToString("N"))).FullName);
+            new GadgetSettings().SignOut();
+            LanguageProvider.Set(LanguageType.EN);
+        }
+
+        [Fact]
+        public void ChosenBoardOpensItsPageWhichLocksUnlocksAndResets()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("DK50018", new PhoneOptions { Cloud = cloud.Address });
+            phone.Send("tap " + Number(phone, "Scan Boards"));
+            WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row"));
+            var record = new BoardInfoModel { Id = Guid.NewGuid(), BoardId = Resolve<IBoardHost>(phone).ScanResults[0].Uuid, Name = "Yard", Type = BoardType.DK50018, HasLock = true };
+            Resolve<ILocalHost>(phone).Insert(record, "BoardsModule_Boards");
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "row").Number);
+            Assert.Contains("DK50018 - Yard", phone.Screen);
+            Assert.IsType<DebugDK50018Board>(Board(phone));
+            Assert.DoesNotContain(LanguageProvider.Get(TextType.PresetCVValues), phone.Screen);
+
+            phone.Send("tap " + Exactly(phone, "Lock"));
+            Assert.True(Board(phone).GetLockStatus().Result.Value);
+            Assert.True(Resolve<ILocalHost>(phone).Get<BoardInfoModel>(record.Id, "BoardsModule_Boards").Locked);
+            phone.Send("tap " + Exactly(phone, "Unlock"));
+            Assert.False(Board(phone).GetLockStatus().Result.Value);
+            Assert.False(Resolve<ILocalHost>(phone).Get<BoardInfoModel>(record.Id, "BoardsModule_Boards").Locked);
+
+            Board(phone).SetPreset(PresetType.Preset3).Wait();
+            phone.Send("tap " + Number(phone, "Reset to default"));
+            Assert.Equal(PresetType.Preset0, Board(phone).GetCurrentPreset().Result.Value);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void PresetPastAddress2048IsAppliedOnlyAfterTheAddressIsMovedDown()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            Board(phone).SetBoardAddress(new BoardAddress { LongAddress = 2045 }).Wait();
+            OpenPresetList(phone);
+
+            phone.Send("tap " + Tile(phone, "Basic preset 1"));
+            Assert.Contains("at most 2033", phone.Screen);
+            phone.Send("cancel");
+            WaitFor(phone, () => phone.Items.All(i => i.Kind != "busy"));
+            Assert.Equal((2045, PresetType.Preset0), (Board(phone).GetBoardAddress().Result.LongAddress, Board(phone).GetCurrentPreset().Result.Value));
+
+            phone.Send("tap " + Tile(phone, "Basic preset 1"));
+            phone.Send("ok");
+            WaitFor(phone, () => phone.Items.All(i => i.Kind != "busy"));
+            Assert.Contains("Upload successful", phone.Screen);
+            Assert.Equal((2033, PresetType.Preset1), (Board(phone).GetBoardAddress().Result.LongAddress, Board(phone).GetCurrentPreset().Result.Value));
+            Assert.Equal(PresetType.Preset1, Items(phone).Single(i => i.IsSelected).Type);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void CurrentPresetIsMarkedOrNamedAfterTheSavedConfigurationOnTheBoard()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            Board(phone).SetPreset(PresetType.Preset4).Wait();
+            OpenPresetList(phone);
+            Assert.Equal(PresetType.Preset4, Items(phone).Single(i => i.IsSelected).Type);
+
+            var config = ConfigurationFactory.CreateCustom();
+            config.Name = "Yard lights";
+            config.AddressOutputs = PresetFactory.GetAddressOutput(PresetType.Preset2);
+            Resolve<DK50018ConfigurationCollection>(phone).AddAsync(config).Wait();
+            Board(phone).SetConfiguration(config).Wait();
+            phone.Send("back");
+            phone.Send("tap " + Number(phone, "Load presets"));
+            Assert.Contains("Yard lights is selected", phone.Screen);
+            Assert.DoesNotContain(Items(phone), i => i.IsSelected);
+
+            Board(phone).SetCVValue(new CvValue { Address = 107, Value = 1 }).Wait();
+            phone.Send("back");
+            phone.Send("tap " + Number(phone, "Load presets"));
+            Assert.Contains("No configuration is selected", phone.Screen);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void BoardAddressIsLimitedByThePresetAndWrittenWithTheProtocol()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            Board(phone).SetPreset(PresetType.Preset1).Wait();
+            OpenPresetList(phone);
+            phone.Send("tap " + Number(phone, "Board address"));
+            phone.Send("type " + Kind(phone, "entry") + " 2045");
+            Assert.Contains("\"2033\"", phone.Screen);
+            phone.Send("toggle " + Kind(phone, "checkbox"));
+            phone.Send("tap " + Number(phone, "Configure"));
+
+            Assert.IsType<Lorlatra.DK50018.Views.PresetListPage>(CurrentPage(phone));
+            Assert.Equal(2033, Board(phone).GetBoardAddress().Result.LongAddress);
+            Assert.False(Board(phone).GetProtocolType().Result.Value);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void DecoderAddressIsReadAndWrittenBack()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            phone.Send("tap " + Number(phone, "Decoder address"));
+            Assert.Contains("\"231\"", phone.Screen);
+            phone.Send("type " + Kind(phone, "entry") + " 3000");
+            phone.Send("tap " + Number(phone, "Configure"));
+
+            var address = Board(phone).GetDecoderAddress().Result;
+            Assert.Equal((BoardAddressType.Long, 3000), (address.AddressType, address.Value));
+            phone.Send("tap " + Number(phone, "Decoder address"));
+            Assert.Contains("\"3000\"", phone.Screen);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void SwitchBoardShowsSixteenAddressesFromTheBaseAndSwitchesEach()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            Board(phone).SetBoardAddress(new BoardAddress { LongAddress = 2040 }).Wait();
+            phone.Send("tap " + Number(phone, "Switchboard"));
+            var addresses = ((SwitchBoardViewModel)CurrentPage(phone).BindingContext).Addresses;
+            Assert.Equal(Enumerable.Range(2040, 16).Select(a => (a.ToString(), a <= 2048)), addresses.Select(a => (a.Name, a.Enabled)));
+            var buttons = phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text, out _)).ToList();
+            Assert.Equal(9, buttons.Count);
+
+            phone.Send("tap " + buttons[2].Number);
+            Assert.Equal(AddressCommandType.Green, Board(phone).GetSwitchAddresses().Result[2]);
+            phone.Send("tap " + buttons[2].Number);
+            Assert.Equal(AddressCommandType.Red, Board(phone).GetSwitchAddresses().Result[2]);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void UpdateFirmwareOpensTheNrfPageAndHelpLinksOpenInTheLauncher()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            phone.Send("tap " + Number(phone, "Update firmware"));
+            Assert.IsType<Lorlatra.Nrf.Views.UpdateFirmwarePage>(CurrentPage(phone));
+            phone.Send("back");
+            phone.Send("tap " + Exactly(phone, "Help"));
+            var opened = Launched(() =>
+            {
+                foreach (var item in phone.Items.Where(i => i.Kind == "tap" && i.Text != "(Grid)").Select(i => i.Number).ToList())
+                    phone.Send("tap " + item);
+            });
+            Assert.Equal(4, opened.Count(line => line.StartsWith("Launcher: https://")));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void BoardWritesOneCVToThePresetCharacteristicAndReadsThroughCommandAndNotification()
+        {
+            using var phone = Phone.Start("DK50018");
+            var device = new DeviceDouble();
+            device.CVs[255] = 1;
+            var board = new DK50018Board(device);
+
+            Assert.Equal(CvResultType.Success, board.Reset().Result.Result);
+            Assert.Equal(CvResultType.Success, board.SetPreset(PresetType.Preset13).Result.Result);
+            var locked = board.GetLockStatus().Result;
+            board.SetAddress(AddressType.Address3, AddressCommandType.Green).Wait();
+
+            Assert.Equal(new[] { new byte[] { 8, 8 }, new byte[] { 47, 13 } }, device.Writes(GattConfiguration.PresetChr));
+            Assert.Equal((CvResultType.Success, true), (locked.Result, locked.Value));
+            Assert.Equal(new byte[] { 0x41, 255, 1 }.Concat(new byte[16]), device.Writes(GattConfiguration.CmdChr).Single());
+            Assert.Equal(new[] { new byte[] { 3, 1 } }, device.Writes(GattConfiguration.SwitchChr));
+        }
+
+        [Fact]
+        public void CurrentPresetIsCv47AndPreset0OnlyWhileTheBlockIsItsImage()
+        {
+            using var phone = Phone.Start("DK50018");
+            var device = new DeviceDouble();
+            var board = new DK50018Board(device);
+            device.CVs[47] = 5;
+            Assert.Equal(PresetType.Preset5, board.GetCurrentPreset().Result.Value);
+
+            device.CVs[47] = 0;
+            PresetCVValues.Preset0ModifiedFirstPart.CopyTo(device.CVs, 49);
+            PresetCVValues.Preset0ModifiedSecondPart.CopyTo(device.CVs, 107);
+            device.CVs[105] = 33;
+            Assert.Equal(PresetType.Preset0, board.GetCurrentPreset().Result.Value);
+            device.CVs[253] ^= 1;
+            var custom = board.GetCurrentPreset().Result;
+            Assert.Equal((CvResultType.Success, (PresetType?)null), (custom.Result, custom.Value));
+
+            device.Silent = true;
+            Assert.Equal(CvResultType.Error, board.GetCurrentPreset().Result.Result);
+        }
+
+        [Fact]
+        public void AddressesAreSplitAcrossTheirCVsAndReadBack()
+        {
+            using var phone = Phone.Start("DK50018");
+            var device = new DeviceDouble();
+            var board = new DK50018Board(device);
+            board.SetBoardAddress(new BoardAddress { LongAddress = 2033 }).Wait();
+            var decoder = new DecoderAddress { AddressType = BoardAddressType.Long, ShortAddress = 3 };
+            decoder.Value = 3000;
+            board.SetDecoderAddress(decoder).Wait();
+
+            Assert.Equal(new[] { new byte[] { 106, 7 }, new byte[] { 105, 241 }, new byte[] { 29, 0x62 }, new byte[] { 17, 203 }, new byte[] { 18, 184 }, new byte[] { 1, 3 } },
+                device.Writes(GattConfiguration.PresetChr));
+            Assert.Equal(2033, board.GetBoardAddress().Result.LongAddress);
+            var read = board.GetDecoderAddress().Result;
+            Assert.Equal((BoardAddressType.Long, 3000), (read.AddressType, read.Value));
+        }
+
+        [Fact]
+        public void FailedWritesAreReportedAsErrors()
+        {
+            using var phone = Phone.Start("DK50018");
+            var device = new DeviceDouble { Failing = GattConfiguration.PresetChr };
+            var board = new DK50018Board(device);
+
+            Assert.Equal(CvResultType.Error, board.Reset().Result.Result);
+            Assert.Equal(CvResultType.Error, board.SetPreset(PresetType.Preset1).Result.Result);
+            Assert.False(board.SetCVValue(new CvValue { Address = 255, Value = 1 }).Result);
+        }
+
+        // 007 part 2 (J16-J19): build, save, apply, edit and remove configurations.
+
+        [Fact]
+        public void PresetConfigurationReadsTheBoardWritesAddressAndProtocolAtOnceAndPlacesItems()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            Board(phone).SetBoardAddress(new BoardAddress { LongAddress = 300 }).Wait();
+            OpenPresetConfiguration(phone);
+            Assert.Contains("\"300\"", phone.Screen);
+            var viewModel = (PresetConfigurationViewModel)CurrentPage(phone).BindingContext;
+            Assert.Equal(PresetFactory.DefaultItems.Select(i => i.Name), viewModel.NewItems.Select(i => i.Name));
+
+            phone.Send("type " + Kind(phone, "entry") + " 200");
+            Assert.Equal(200, Board(phone).GetBoardAddress().Result.LongAddress);
+            Assert.True(Board(phone).GetProtocolType().Result.Value);
+            phone.Send("toggle " + Kind(phone, "checkbox"));
+            Assert.False(Board(phone).GetProtocolType().Result.Value);
+
+            phone.Send("tap " + NewItem(phone, "Basic preset 0"));
+            phone.Send("pick " + Kind(phone, "picker") + " 2");
+            phone.Send("toggle " + phone.Items.Where(i => i.Kind == "checkbox").ElementAt(1).Number);
+            phone.Send("tap " + Exactly(phone, "Save"));
+            Assert.Equal(new[] { (AddressType.Address3, OutputType.Output3), (AddressType.Address3, OutputType.Output4) },
+                Edited(phone).AddressOutputs.Select(a => (a.Address, a.Output)));
+            Assert.Equal(new[] { "Basic preset 0" }, viewModel.ConfigItems.Select(i => i.Name));
+
+            phone.Send("tap " + NewItem(phone, "NMBS"));
+            phone.Send("toggle " + phone.Items.Where(i => i.Kind == "checkbox").ElementAt(2).Number);
+            phone.Send("tap " + Exactly(phone, "Cancel"));
+            Assert.IsType<Lorlatra.DK50018.Views.PresetConfigurationPage>(CurrentPage(phone));
+            Assert.Empty(Edited(phone).Signals);
+            phone.Send("tap " + NewItem(phone, "NMBS"));
+            phone.Send("toggle " + phone.Items.Where(i => i.Kind == "checkbox").ElementAt(2).Number);
+            phone.Send("tap " + Exactly(phone, "Add to group"));
+            Assert.NotEmpty(Edited(phone).Signals);
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "tap" && i.Text.EndsWith("NMBS")).Number);
+            phone.Send("tap " + Exactly(phone, "Remove from group"));
+            Assert.Empty(Edited(phone).Signals);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task SaveAndConfigureNeedsANameStoresLocallyAndInTheCloudAndWritesTheBoard()
+        {
+            using var cloud = CloudServer.Start();
+            var token = await SignIn(cloud);
+            using var phone = OpenBoard(cloud);
+            OpenPresetConfiguration(phone);
+            phone.Send("tap " + NewItem(phone, "Basic preset 2"));
+            phone.Send("toggle " + Kind(phone, "checkbox"));
+            phone.Send("tap " + Exactly(phone, "Save"));
+
+            phone.Send("tap " + Number(phone, "Save and configure"));
+            phone.Send("ok");
+            Assert.Contains(LanguageProvider.Get(TextType.NameIsEmpty), phone.Screen);
+            phone.Send("ok");
+            Assert.Empty(Saved(phone));
+            phone.Send("tap " + Number(phone, "Save and configure"));
+            phone.Send("ok Yard");
+
+            Assert.IsType<Lorlatra.FENROREN.Views.ConfigurationActionsPage>(CurrentPage(phone));
+            var saved = Saved(phone).Single();
+            Assert.Equal(("Yard", 2), (saved.Name, saved.AddressOutputs.Count));
+            Assert.Equal(new[] { "Yard" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]));
+            Assert.Equal(saved.ToByteArrayWOAddress(), Board(phone).getTempPresetAsync().Result);
+
+            Resolve<IDK50018State>(phone).Board = FailingBoard.Around(Board(phone));
+            phone.Send("tap " + Exactly(phone, "Edit"));
+            phone.Send("tap " + Number(phone, "Save and configure"));
+            phone.Send("ok");
+            Assert.Contains(LanguageProvider.Get(TextType.BoardAddedFailed), phone.Screen);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task SavedConfigurationsMarkTheBoardsOneAndAreAppliedEditedPreviewedAndRemoved()
+        {
+            using var cloud = CloudServer.Start();
+            var token = await SignIn(cloud);
+            using var phone = OpenBoard(cloud);
+            var collection = Resolve<DK50018ConfigurationCollection>(phone);
+            var yard = Configuration("Yard", PresetItemType.Item0);
+            await collection.AddAsync(Configuration("Shed", PresetItemType.Item2));
+            await collection.AddAsync(yard);
+            await Board(phone).SetConfiguration(yard);
+            phone.Send("tap " + Number(phone, "Start configuration"));
+            phone.Send("tap " + Number(phone, "Custom configuration"));
+            Assert.Contains(LanguageProvider.Get(TextType.NotImplemented), phone.Screen);
+            phone.Send("ok");
+            phone.Send("tap " + Number(phone, "Saved configurations"));
+            var list = ((SavedConfigurationsViewModel)CurrentPage(phone).BindingContext).Configurations;
+            Assert.Equal(new[] { "Yard" }, list.Where(c => c.IsSelected).Select(c => c.Name));
+
+            await Board(phone).Reset();
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "row" && i.Text.StartsWith("Yard")).Number);
+            phone.Send("tap " + Exactly(phone, "Start configuration"));
+            Assert.Contains("Success", phone.Screen);
+            Assert.Equal(yard.ToByteArrayWOAddress(), Board(phone).getTempPresetAsync().Result);
+            phone.Send("tap " + Exactly(phone, "Preview"));
+            Assert.IsType<Lorlatra.DK50018.Views.OutputsBindingsPage>(CurrentPage(phone));
+            phone.Send("back");
+            phone.Send("tap " + Exactly(phone, "Edit"));
+            Assert.Equal(new[] { "Basic preset 0" }, ((PresetConfigurationViewModel)CurrentPage(phone).BindingContext).ConfigItems.Select(i => i.Name));
+            phone.Send("back");
+            phone.Send("tap " + Exactly(phone, "Remove"));
+
+            Assert.IsType<Lorlatra.DK50018.Views.SavedConfigurationsPage>(CurrentPage(phone));
+            Assert.DoesNotContain("Yard", phone.Screen);
+            Assert.Equal(new[] { "Shed" }, Saved(phone).Select(c => c.Name));
+            Assert.Equal(new[] { "Shed" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void OutputEffectsGoLiveAndAreTriedCancelledSavedAndEditedAgain()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            OpenPresetList(phone);
+            phone.Send("tap " + Tile(phone, "Basic preset 2"));
+            phone.Send("tap " + Number(phone, "Adjust CVs"));
+            Assert.IsType<Lorlatra.DK50018.Views.OutputConfigurationPage>(CurrentPage(phone));
+            int Light() => Cv(phone, CvType.OutputConfiguration1) & 0x0F;
+
+            phone.Send("slide " + Kind(phone, "slider") + " 9");
+            Assert.Equal(9, Light());
+            phone.Send("tap " + Exactly(phone, "Try"));
+            Assert.Equal(AddressCommandType.Green, Board(phone).GetSwitchAddresses().Result[0]);
+            phone.Send("tap " + Exactly(phone, "Try"));
+            Assert.Equal(AddressCommandType.Red, Board(phone).GetSwitchAddresses().Result[0]);
+            phone.Send("tap " + Exactly(phone, "Cancel"));
+            Assert.Equal(14, Light());
+            Assert.IsType<Lorlatra.DK50018.Views.PresetListPage>(CurrentPage(phone));
+
+            phone.Send("tap " + Tile(phone, "Basic preset 2"));
+            phone.Send("tap " + Number(phone, "Adjust CVs"));
+            phone.Send("slide " + Kind(phone, "slider") + " 9");
+            phone.Send("tap " + Exactly(phone, "Save"));
+            WaitFor(phone, () => phone.DialogOpen);
+            phone.Send("ok Lights");
+            Assert.IsType<Lorlatra.FENROREN.Views.ConfigurationActionsPage>(CurrentPage(phone));
+            Assert.Equal(9, Saved(phone).Single().AddressOutputs[0].OutputConfiguration.Light);
+            phone.Send("tap " + Exactly(phone, "Edit"));
+            Assert.IsType<Lorlatra.DK50018.Views.OutputConfigurationPage>(CurrentPage(phone));
+            Assert.Equal("9", phone.Items.First(i => i.Kind == "slider").Text.Split(' ')[0]);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void SignalTimingGoesLiveTriesAllAddressesCancelsAndSaves()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            OpenPresetList(phone);
+            phone.Send("tap " + Tile(phone, "NS Dutch"));
+            phone.Send("tap " + Number(phone, "Adjust CVs"));
+            Assert.IsType<Lorlatra.DK50018.Views.SignalParametersPage>(CurrentPage(phone));
+
+            phone.Send("slide " + Kind(phone, "slider") + " 90");
+            Assert.Equal(90, Cv(phone, CvType.DarkTime));
+            phone.Send("tap " + Exactly(phone, "Try"));
+            Assert.All(Board(phone).GetSwitchAddresses().Result, a => Assert.Equal(AddressCommandType.Green, a));
+            phone.Send("tap " + Exactly(phone, "Cancel"));
+            Assert.Equal(70, Cv(phone, CvType.DarkTime));
+
+            phone.Send("tap " + Exactly(phone, "Save"));
+            WaitFor(phone, () => phone.DialogOpen);
+            phone.Send("ok Signals");
+            Assert.IsType<Lorlatra.FENROREN.Views.ConfigurationActionsPage>(CurrentPage(phone));
+            Assert.NotEmpty(Saved(phone).Single().Signals);
+            phone.Send("tap " + Exactly(phone, "Edit"));
+            Assert.IsType<Lorlatra.DK50018.Views.SignalParametersPage>(CurrentPage(phone));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task ConfigurationsArePushedAndPulledOnSignInAndDroppedOnSignOut()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            await Resolve<DK50018ConfigurationCollection>(phone).AddAsync(Configuration("Local", PresetItemType.Item0));
+            var token = await SignIn(cloud);
+            await Http.PostAsync(cloud.Address + "dk50018/add?userToken=" + token, Json(Configuration("Cloud", PresetItemType.Item1)));
+
+            Device.BeginInvokeOnMainThread(() => Resolve<IAppEvent>(phone).OnEvent.Execute(AppEventType.AccountSignedIn));
+            WaitFor(phone, () => Saved(phone).Count == 2);
+            Assert.Equal(new[] { "Cloud", "Local" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]).OrderBy(n => n));
+
+            new GadgetSettings().SignOut();
+            Device.BeginInvokeOnMainThread(() => Resolve<IAppEvent>(phone).OnEvent.Execute(AppEventType.AccountSignOut));
+            WaitFor(phone, () => Saved(phone).Count == 0);
+        }
+
+        [Fact]
+        public void SetConfigurationResetsWritesEveryPackAsASequentialWriteAndSetsItsAddressesRed()
+        {
+            using var phone = Phone.Start("DK50018");
+            var device = new DeviceDouble();
+            var board = new DK50018Board(device);
+            var config = Configuration("Yard", PresetItemType.Item0);
+
+            Assert.True(board.SetConfiguration(config).Result);
+
+            Assert.Equal(new[] { new byte[] { 8, 8 } }, device.Writes(GattConfiguration.PresetChr));
+            var packs = device.Writes(GattConfiguration.CmdChr);
+            Assert.All(packs, p => Assert.Equal((19, 0x40), (p.Length, (int)p[0])));
+            Assert.Equal(new byte[] { 0x40, 1, 1, 231 }.Concat(new byte[15]), packs[0]);
+            Assert.Equal(new byte[] { 0x40, 17, 2, 231, 15 }.Concat(new byte[14]), packs[1]);
+            Assert.Equal(new byte[] { 0x40, 105, 5, 1, 0, 70, 10, 14 }.Concat(new byte[11]), packs.Single(p => p[1] == 105));
+            Assert.Equal((16, 64), (packs.Single(p => p[1] == 48)[2], packs[packs.FindIndex(p => p[1] == 48) + 1][1]));
+            Assert.Equal(config.ToCvConfiguration().Count, packs.Sum(p => p[2]));
+            Assert.Equal(new[] { new byte[] { 1, 0 } }, device.Writes(GattConfiguration.SwitchChr));
+        }
+
+        [Fact]
+        public void CvPacksBreakAtGapsAndAfterSixteenValues()
+        {
+            var cvs = new CvConfiguration();
+            cvs.Clear();
+            foreach (var cv in new[] { CvType.OutputFadeSpeed1, CvType.OutputFlashingSpeed1, CvType.DarkTime, CvType.NightModeDimming })
+                cvs.Add(cv, 5);
+            Assert.Equal(new[] { (49, 2), (107, 2) }, cvs.ToCvList().Select(p => ((int)p.StartAddress, p.Values.Length)));
+
+            var full = ConfigurationFactory.CreatePreset().ToCvPacks();
+            Assert.All(full, p => Assert.InRange(p.Values.Length, 1, 16));
+            Assert.Equal(16, full.Single(p => p.StartAddress == 111).Values.Length);
+            Assert.Equal(127, full.SkipWhile(p => p.StartAddress != 111).ElementAt(1).StartAddress);
+        }
+
+        /// <summary>The App on the board page of the first simulated board of the scan.</summary>
+        static Phone OpenBoard(CloudServerInstance cloud)
+        {
+            var phone = Phone.Start("DK50018", new PhoneOptions { Cloud = cloud.Address });
+            phone.Send("tap " + Number(phone, "Scan Boards"));
+            WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row"));
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "row").Number);
+            Assert.IsType<Lorlatra.DK50018.Views.DK50018Page>(CurrentPage(phone));
+            return phone;
+        }
+
+        static void OpenPresetList(Phone phone)
+        {
+            phone.Send("tap " + Number(phone, "Start configuration"));
+            phone.Send("tap " + Number(phone, "Load presets"));
+        }
+
+        static IDK50018Board Board(Phone phone) => Resolve<IDK50018State>(phone).Board;
+
+        static void OpenPresetConfiguration(Phone phone)
+        {
+            phone.Send("tap " + Number(phone, "Start configuration"));
+            phone.Send("tap " + Number(phone, "Preset configuration"));
+        }
+
+        /// <summary>An item of the "new configuration" list (the later of two equal cards).</summary>
+        static int NewItem(Phone phone, string name) => phone.Items.Last(i => i.Kind == "tap" && i.Text.EndsWith(name)).Number;
+
+        static ConfigurationModel Edited(Phone phone) => Resolve<IDK50018State>(phone).EditConfiguration;
+
+        static IList<ConfigurationModel> Saved(Phone phone) => Resolve<ILocalHost>(phone).GetList<ConfigurationModel>("DK50018_Configurations");
+
+        static byte Cv(Phone phone, CvType cv) => Board(phone).getTempPresetAsync().Result[(int)cv - 49];
+
+        static ConfigurationModel Configuration(string name, PresetItemType item)
+        {
+            var config = ConfigurationFactory.CreatePreset();
+            config.Name = name;
+            config.AddressOutputs = PresetFactory.GetAddressOutput(item);
+            return config;
+        }
+
+        static readonly HttpClient Http = new HttpClient();
+
+        static StringContent Json(object value) => new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
+
+        static async Task<string> SignIn(CloudServerInstance cloud)
+        {
+            var account = new { FirstName = "Ann", LastName = "Smith", Email = Guid.NewGuid().ToString("N") + "@example.com", Password = "Secret-123" };
+            await Http.PostAsync(cloud.Address + "signup/create", Json(account));
+            var answer = await Http.PostAsync(cloud.Address + "signin", Json(new { account.Email, account.Password }));
+            var token = (string)JObject.Parse(await answer.Content.ReadAsStringAsync())["AccessToken"];
+            new GadgetSettings().SignIn(new UserInfoModel { AccessToken = token, UserName = account.FirstName, UserEmail = account.Email });
+            return token;
+        }
+
+        static async Task<List<JObject>> CloudConfigurations(CloudServerInstance cloud, string token) =>
+            JArray.Parse(await Http.GetStringAsync(cloud.Address + "dk50018/list?userToken=" + token)).Cast<JObject>().ToList();
+
+        /// <summary>The simulated board, except that writing a configuration to it fails.</summary>
+        public class FailingBoard : DispatchProxy
+        {
+            IDK50018Board inner;
+
+            public static IDK50018Board Around(IDK50018Board board)
+            {
+                var proxy = Create<IDK50018Board, FailingBoard>();
+                ((FailingBoard)(object)proxy).inner = board;
+                return proxy;
+            }
+
+            protected override object Invoke(MethodInfo method, object[] args) =>
+                method.Name == nameof(IDK50018Board.SetConfiguration) ? Task.FromResult(false) : method.Invoke(inner, args);
+        }
+
+        static IList<PresetListItemViewModel> Items(Phone phone) => ((PresetListViewModel)CurrentPage(phone).BindingContext).Items;
+
+        static T Resolve<T>(Phone phone) => ((Prism.PrismApplicationBase)phone.App).Container.Resolve<T>();
+
+        static Page CurrentPage(Phone phone) => ((NavigationPage)phone.App.MainPage).CurrentPage;
+
+        static int Number(Phone phone, string text) => phone.Items.First(i => i.Text.Contains(text)).Number;
+
+        static int Exactly(Phone phone, string text) => phone.Items.First(i => i.Text.Split("  {")[0] == text).Number;
+
+        static int Kind(Phone phone, string kind) => phone.Items.First(i => i.Kind == kind).Number;
+
+        static int Tile(Phone phone, string name) => phone.Items.First(i => i.Kind == "tap" && i.Text.EndsWith(name)).Number;
+
+        static void WaitFor(Phone phone, Func<bool> condition)
+        {
+            for (var i = 0; i < 60 && !condition(); i++)
+                phone.Send("wait 250");
+            Assert.True(condition());
+        }
+
+        static List<string> Launched(Action action)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { action(); }
+            finally { Console.SetOut(console); }
+            return output.ToString().Split('\n').Select(l => l.Trim()).ToList();
+        }
+
+        /// <summary>
+        /// The DK50018 as a test double of Plugin.BluetoothLE's device: it records each write by
+        /// characteristic, keeps its CVs, takes [cv, value] on the preset characteristic and answers
+        /// a read command (0x41, start, count) on the command characteristic with a notification of
+        /// those CVs on the read characteristic.
+        /// </summary>
+        sealed class DeviceDouble : IDevice
+        {
+            public readonly byte[] CVs = new byte[256];
+            readonly List<(Guid Characteristic, byte[] Value)> written = new List<(Guid, byte[])>();
+            /// <summary>Writes to this characteristic fail.</summary>
+            public Guid Failing;
+            /// <summary>Read commands get no answer.</summary>
+            public bool Silent;
+            readonly Subject<CharacteristicGattResult> notifications = new Subject<CharacteristicGattResult>();
+            readonly Subject<ConnectionStatus> status = new Subject<ConnectionStatus>();
+
+            public List<byte[]> Writes(Guid characteristic)
+            {
+                lock (written) return written.Where(w => w.Characteristic == characteristic).Select(w => w.Value).ToList();
+            }
+
+            public string Name => "DK50018";
+            public Guid Uuid { get; } = Guid.NewGuid();
+            public int MtuSize => 20;
+            public PairingStatus PairingStatus => PairingStatus.Unavailable;
+            public ConnectionStatus Status { get; private set; }
+            public object NativeDevice => null;
+            public DeviceFeatures Features => DeviceFeatures.None;
+
+            public void Connect(ConnectionConfig config = null) { Status = ConnectionStatus.Connected; status.OnNext(Status); }
+            public void CancelConnection() => Status = ConnectionStatus.Disconnected;
+            public IObservable<ConnectionStatus> WhenStatusChanged() => status;
+            public IObservable<BleException> WhenConnectionFailed() => Observable.Never<BleException>();
+            public IObservable<IGattService> GetKnownService(Guid serviceUuid) => Observable.Return<IGattService>(new Service(this));
+            public IGattReliableWriteTransaction BeginReliableWriteTransaction() => throw new NotSupportedException();
+            public IObservable<IGattService> DiscoverServices() => throw new NotSupportedException();
+            public IObservable<bool> PairingRequest(string pin = null) => throw new NotSupportedException();
+            public IObservable<int> ReadRssi() => throw new NotSupportedException();
+            public IObservable<int> RequestMtu(int size) => throw new NotSupportedException();
+            public IObservable<int> WhenMtuChanged() => throw new NotSupportedException();
+            public IObservable<string> WhenNameUpdated() => throw new NotSupportedException();
+
+            IObservable<CharacteristicGattResult> Write(Characteristic characteristic, byte[] value)
+            {
+                lock (written) written.Add((characteristic.Uuid, value));
+                if (characteristic.Uuid == Failing)
+                    return Observable.Throw<CharacteristicGattResult>(new BleException("write failed"));
+                if (characteristic.Uuid == GattConfiguration.PresetChr)
+                    CVs[value[0]] = value[1];
+                else if (characteristic.Uuid == GattConfiguration.CmdChr && value[0] == (byte)CvActionType.Read && !Silent)
+                {
+                    var reply = CVs.Skip(value[1]).Take(value[2]).ToArray();
+                    Task.Run(async () =>
+                    {
+                        await Task.Delay(10);
+                        notifications.OnNext(new CharacteristicGattResult(characteristic, reply));
+                    });
+                }
+                return Observable.Return(new CharacteristicGattResult(characteristic, value));
+            }
+
+            sealed class Service : IGattService
+            {
+                readonly DeviceDouble device;
+                public Service(DeviceDouble device) => this.device = device;
+
+                public IObservable<IGattCharacteristic> GetKnownCharacteristics(params Guid[] ids) =>
+                    ids.Select(id => (IGattCharacteristic)new Characteristic(device, id)).ToObservable();
+            }
+
+            sealed class Characteristic : IGattCharacteristic
+            {
+                readonly DeviceDouble device;
+                public Characteristic(DeviceDouble device, Guid uuid) { this.device = device; Uuid = uuid; }
+                public Guid Uuid { get; }
+                public IObservable<CharacteristicGattResult> Read() => throw new NotSupportedException();
+                public IObservable<CharacteristicGattResult> Write(byte[] value) => Observable.Defer(() => device.Write(this, value));
+                public IObservable<CharacteristicGattResult> WriteWithoutResponse(byte[] value) => throw new NotSupportedException();
+                public IObservable<CharacteristicGattResult> EnableNotifications(bool useIndicationsIfAvailable = false) => Observable.Return(new CharacteristicGattResult(this, null));
+                public IObservable<CharacteristicGattResult> WhenNotificationReceived() => device.notifications;
+            }
+        }
+    }
+}
