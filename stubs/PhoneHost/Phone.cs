@@ -65,7 +65,7 @@ namespace PhoneHost
         public static Phone Start(string appName, PhoneOptions options = null)
         {
             var type = Apps.Find(appName) ?? throw new ArgumentException($"unknown App '{appName}'; known: {string.Join(", ", Apps.Names)}");
-            return Start(() => Apps.Create(type), options, type.Assembly);
+            return Start(() => Apps.Create(appName), options, type.Assembly);
         }
 
         /// <summary>Starts an App made by <paramref name="createApp"/> (called on the phone's main thread).</summary>

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Android.Bluetooth;
 using Lorlatra.Droid.NrfDfu;
 using Plugin.BluetoothLE;
+using Prism.Ioc;
 using Xunit;
 
 namespace Lorlatra.Tests
@@ -36,6 +37,18 @@ namespace Lorlatra.Tests
             Assert.True(SpinWait.SpinUntil(() => complete.Count == 1, 5000));
             Assert.Equal(new[] { 15, 30, 45, 57, 77, 85, 100 }, init);
             Assert.Equal(Enumerable.Range(1, 50).Select(i => 2 * i), progress); // 1000 bytes in 20-byte packets
+        }
+
+        [Fact]
+        public void TheAndroidStartRegistersMDfuForTheMainApp()
+        {
+            using (var phone = PhoneHost.Phone.Start("Lorlatra"))
+                Assert.IsType<Lorlatra.Nrf.NrfDfu.VirtualDfu>(((Prism.PrismApplicationBase)phone.App).Container.Resolve<Lorlatra.Nrf.IDfu>());
+            using (var phone = PhoneHost.Phone.Start("Droid"))
+            {
+                Assert.IsType<MDfu>(((Prism.PrismApplicationBase)phone.App).Container.Resolve<Lorlatra.Nrf.IDfu>());
+                Assert.Empty(phone.Errors);
+            }
         }
 
         /// <summary>A board as Plugin.BluetoothLE hands it out on Android, with Android's device as its native one.</summary>
