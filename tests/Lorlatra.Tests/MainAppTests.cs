@@ -189,18 +189,25 @@ namespace Lorlatra.Tests
             WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row" && i.Text.Contains("Mine")));
             Assert.DoesNotContain(phone.Items, i => i.Text.Contains("Away"));
 
-            Tap(phone, "row", "Mine");
+            // The simulated boards come and go every 2 s, and their row with them: tap until it is picked.
             var switchBoard = (Lorlatra.ViewModels.MainSwitchBoard)CurrentPage(phone).BindingContext;
+            for (var i = 0; i < 5 && switchBoard.Title != "Mine"; i++)
+            {
+                WaitFor(phone, () => phone.Items.Any(r => r.Kind == "row" && r.Text.Contains("Mine")));
+                Tap(phone, "row", "Mine");
+                for (var j = 0; j < 20 && switchBoard.Title != "Mine"; j++)
+                    phone.Send("wait 250");
+            }
             WaitFor(phone, () => switchBoard.Title == "Mine" && !switchBoard.IsBusy);
             var board = Resolve<IDK50018State>(phone).Board;
             var first = (await board.GetBoardAddress()).Value;
             Assert.Equal(Enumerable.Range(first, 16).Select(a => a.ToString()), switchBoard.Addresses.Select(a => a.Name));
 
-            Tap(phone, "button", first.ToString());
+            TapButton(phone, first.ToString());
             Assert.Equal(AddressCommandType.Green, (await board.GetSwitchAddresses())[0]);
             Assert.True(switchBoard.Addresses[0].IsSelected);
-            Tap(phone, "button", (first + 3).ToString());
-            Tap(phone, "button", first.ToString());
+            TapButton(phone, (first + 3).ToString());
+            TapButton(phone, first.ToString());
             Assert.Equal(new[] { AddressCommandType.Red, AddressCommandType.Green }, (await board.GetSwitchAddresses()).Where((c, i) => i == 0 || i == 3));
             Assert.Empty(phone.Errors);
         }
@@ -337,6 +344,9 @@ namespace Lorlatra.Tests
         static ScreenItem Item(Phone phone, string kind, string text) => phone.Items.First(i => i.Kind == kind && i.Text.Split("  {")[0].Contains(text));
 
         static string Tap(Phone phone, string kind, string text) => phone.Send("tap " + Item(phone, kind, text).Number);
+
+        static string TapButton(Phone phone, string text) =>
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "button" && i.Text.Split("  {")[0] == text).Number);
 
         static int Nth(Phone phone, string kind, int n) => phone.Items.Where(i => i.Kind == kind).ElementAt(n - 1).Number;
 
