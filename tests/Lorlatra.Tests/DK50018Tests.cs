@@ -329,14 +329,16 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Exactly(phone, "Save"));
 
             phone.Send("tap " + Number(phone, "Save and configure"));
+            WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok");
-            Assert.Contains(LanguageProvider.Get(TextType.NameIsEmpty), phone.Screen);
+            WaitFor(phone, () => phone.Screen.Contains(LanguageProvider.Get(TextType.NameIsEmpty)));
             phone.Send("ok");
             Assert.Empty(Saved(phone));
             phone.Send("tap " + Number(phone, "Save and configure"));
+            WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok Yard");
 
-            Assert.IsType<Lorlatra.FENROREN.Views.ConfigurationActionsPage>(CurrentPage(phone));
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.FENROREN.Views.ConfigurationActionsPage);
             var saved = Saved(phone).Single();
             Assert.Equal(("Yard", 2), (saved.Name, saved.AddressOutputs.Count));
             Assert.Equal(new[] { "Yard" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]));
@@ -345,8 +347,9 @@ namespace Lorlatra.Tests
             Resolve<IDK50018State>(phone).Board = FailingBoard.Around(Board(phone));
             phone.Send("tap " + Exactly(phone, "Edit"));
             phone.Send("tap " + Number(phone, "Save and configure"));
+            WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok");
-            Assert.Contains(LanguageProvider.Get(TextType.BoardAddedFailed), phone.Screen);
+            WaitFor(phone, () => phone.Screen.Contains(LanguageProvider.Get(TextType.BoardAddedFailed)));
             Assert.Empty(phone.Errors);
         }
 
@@ -416,7 +419,7 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Exactly(phone, "Save"));
             WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok Lights");
-            Assert.IsType<Lorlatra.FENROREN.Views.ConfigurationActionsPage>(CurrentPage(phone));
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.FENROREN.Views.ConfigurationActionsPage);
             Assert.Equal(9, Saved(phone).Single().AddressOutputs[0].OutputConfiguration.Light);
             phone.Send("tap " + Exactly(phone, "Edit"));
             Assert.IsType<Lorlatra.DK50018.Views.OutputConfigurationPage>(CurrentPage(phone));
@@ -444,7 +447,7 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Exactly(phone, "Save"));
             WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok Signals");
-            Assert.IsType<Lorlatra.FENROREN.Views.ConfigurationActionsPage>(CurrentPage(phone));
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.FENROREN.Views.ConfigurationActionsPage);
             Assert.NotEmpty(Saved(phone).Single().Signals);
             phone.Send("tap " + Exactly(phone, "Edit"));
             Assert.IsType<Lorlatra.DK50018.Views.SignalParametersPage>(CurrentPage(phone));

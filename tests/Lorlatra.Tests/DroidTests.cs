@@ -51,6 +51,23 @@ namespace Lorlatra.Tests
             }
         }
 
+        [Fact]
+        public void TheUpdatePageFlashesThroughMDfuWithTheAndroidInitializer()
+        {
+            using var cloud = Lorlatra.Stubs.CloudServer.Start();
+            using var phone = PhoneHost.Phone.Start(() => new Lorlatra.Nrf.App(new Lorlatra.Droid.AndroidInitializer()), new PhoneHost.PhoneOptions { Cloud = cloud.Address });
+            var vm = NrfTests.OpenUpdatePage(phone);
+            var statuses = new List<string>();
+            vm.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(vm.Status)) statuses.Add(vm.Status); };
+
+            phone.Send($"pick {phone.Items.First(i => i.Kind == "picker").Number} 0");
+            phone.Send($"tap {NrfTests.Submit(phone, vm)}");
+            Assert.True(SpinWait.SpinUntil(() => ((Xamarin.Forms.NavigationPage)phone.App.MainPage).CurrentPage is Lorlatra.Nrf.Views.MainPage, 20000));
+            Assert.Contains(statuses, s => s.EndsWith("(1/2)"));
+            Assert.Contains(statuses, s => s.EndsWith("(2/2)"));
+            Assert.Empty(phone.Errors);
+        }
+
         /// <summary>A board as Plugin.BluetoothLE hands it out on Android, with Android's device as its native one.</summary>
         public class AndroidBoard : DispatchProxy
         {

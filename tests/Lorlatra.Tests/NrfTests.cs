@@ -127,7 +127,7 @@ namespace Lorlatra.Tests
         }
 
         /// <summary>Scan Boards, the first simulated board, then the update page it leads to, once it lists the cloud's firmware.</summary>
-        private static UpdateFirmwareViewModel OpenUpdatePage(Phone phone)
+        internal static UpdateFirmwareViewModel OpenUpdatePage(Phone phone)
         {
             phone.Send("tap " + Number(phone, "Scan Boards"));
             phone.Send("wait 2500");
@@ -138,7 +138,7 @@ namespace Lorlatra.Tests
             return vm;
         }
 
-        private static int Submit(Phone phone, UpdateFirmwareViewModel vm) =>
+        internal static int Submit(Phone phone, UpdateFirmwareViewModel vm) =>
             phone.Items.First(item => item.Target is Button button && button.Command == vm.SubmitCommand).Number;
 
         private static int Number(Phone phone, string text) =>
