@@ -375,7 +375,7 @@ namespace Lorlatra.Tests
             await Board(phone).Reset();
             phone.Send("tap " + phone.Items.First(i => i.Kind == "row" && i.Text.StartsWith("Yard")).Number);
             phone.Send("tap " + Exactly(phone, "Start configuration"));
-            Assert.Contains("Success", phone.Screen);
+            WaitFor(phone, () => phone.Screen.Contains("Success"));
             Assert.Equal(yard.ToByteArrayWOAddress(), Board(phone).getTempPresetAsync().Result);
             phone.Send("tap " + Exactly(phone, "Preview"));
             Assert.IsType<Lorlatra.DK50018.Views.OutputsBindingsPage>(CurrentPage(phone));
@@ -385,7 +385,7 @@ namespace Lorlatra.Tests
             phone.Send("back");
             phone.Send("tap " + Exactly(phone, "Remove"));
 
-            Assert.IsType<Lorlatra.DK50018.Views.SavedConfigurationsPage>(CurrentPage(phone));
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.DK50018.Views.SavedConfigurationsPage);
             Assert.DoesNotContain("Yard", phone.Screen);
             Assert.Equal(new[] { "Shed" }, Saved(phone).Select(c => c.Name));
             Assert.Equal(new[] { "Shed" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]));
