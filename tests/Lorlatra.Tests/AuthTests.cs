@@ -12,9 +12,8 @@ using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.Types;
 using Lorlatra.Stubs;
 using PhoneHost;
-using Prism;
-using Prism.Ioc;
 using Xunit;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
@@ -42,8 +41,6 @@ namespace Lorlatra.Tests
             cloud.Dispose();
         }
 
-        static string Text(TextType type) => LanguageProvider.Get(type);
-
         ScreenItem Item(string kind, string text, int nth = 1) =>
             phone.Items.Where(i => i.Kind == kind && i.Text.Contains(text)).ElementAt(nth - 1);
 
@@ -67,8 +64,6 @@ namespace Lorlatra.Tests
             new HttpClient().PostAsync(cloud.Address + "signup/create/", new StringContent(
                 $"{{\"FirstName\":\"Ann\",\"LastName\":\"Smith\",\"Email\":\"{email}\",\"Password\":\"{password}\"}}",
                 Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
-
-        T Resolve<T>() => ((PrismApplicationBase)phone.App).Container.Resolve<T>();
 
         [Fact]
         public void SignInKeepsTheUserAndRefusesWrongCredentials()
@@ -153,7 +148,7 @@ namespace Lorlatra.Tests
         [Fact]
         public void TermsAndPrivacyLinksOpenThroughTheLauncher()
         {
-            var viewModel = Resolve<UserPasswordViewModel>();
+            var viewModel = Resolve<UserPasswordViewModel>(phone);
             var output = Console.Out;
             var printed = new StringWriter();
             Console.SetOut(printed);
@@ -173,7 +168,7 @@ namespace Lorlatra.Tests
         [Fact]
         public void KeepAliveRunsWhileStartedAndAStoppedCloudShowsTheServerError()
         {
-            var dispatcher = Resolve<IAppDispatcher>();
+            var dispatcher = Resolve<IAppDispatcher>(phone);
             var cloudDispatcher = dispatcher.GetType().GetProperty("CloudDispatcher", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dispatcher);
             var keepAlive = (Timer)cloudDispatcher.GetType().GetProperty("KeepConnection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cloudDispatcher);
             Assert.True(keepAlive.Enabled);
@@ -200,7 +195,7 @@ namespace Lorlatra.Tests
         [InlineData("Secretab", false, "ErrorNoNumberCase")]
         public void PasswordRulesEachShowTheirMessage(string password, bool valid, string errors)
         {
-            var viewModel = Resolve<UserPasswordViewModel>();
+            var viewModel = Resolve<UserPasswordViewModel>(phone);
             viewModel.Password = password;
             viewModel.PasswordChangedCommand.Execute(null);
             Assert.Equal(valid, viewModel.PasswordValid);
@@ -217,7 +212,7 @@ namespace Lorlatra.Tests
         [InlineData("ann@example.travel", "abcd", false)]
         public void SignInIsPossibleOnlyWithAValidEmailAndFourCharacters(string email, string password, bool valid)
         {
-            var viewModel = Resolve<SignInViewModel>();
+            var viewModel = Resolve<SignInViewModel>(phone);
             viewModel.Email = email;
             viewModel.EmailChangedCommand.Execute(null);
             viewModel.Password = password;

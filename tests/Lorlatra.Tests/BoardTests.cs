@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reactive.Subjects;
-using System.Text;
 using System.Threading.Tasks;
 using Lorlatra.Board.Collections;
 using Lorlatra.Board.Host;
@@ -12,7 +9,6 @@ using Lorlatra.Board.Mock;
 using Lorlatra.Board.Models;
 using Lorlatra.Board.State;
 using Lorlatra.Board.ViewModels;
-using Lorlatra.Common.Models;
 using Lorlatra.Common.Types;
 using Lorlatra.Layout.Board;
 using Lorlatra.Layout.Core;
@@ -20,15 +16,13 @@ using Lorlatra.Layout.Core.Settings;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.Types;
 using Lorlatra.Stubs;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using PhoneHost;
 using Plugin.BluetoothLE;
 using Plugin.BluetoothLE.Server;
-using Prism.Ioc;
 using Xamarin.Forms;
 using Xunit;
 using TextType = Lorlatra.Layout.Types.TextType;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
@@ -39,14 +33,10 @@ namespace Lorlatra.Tests
     [Collection("Phone")]
     public class BoardTests
     {
-        /// <summary>The simulated boards' address (manufacturer data 77 77 01 13 00 1B 25 FA 3B 89 E0 24).</summary>
-        static readonly Guid MockBoard = Id(0x25, 0xFA, 0x3B, 0x89, 0xE0, 0x24);
-        static readonly HttpClient Http = new HttpClient();
-
         public BoardTests()
         {
             // The app keeps its database in LocalApplicationData.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lorlatra-board-" + Guid.NewGuid().ToString("N"))).FullName);
+            NewAppData("lorlatra-board-");
             new GadgetSettings().SignOut();
         }
 
@@ -93,7 +83,7 @@ namespace Lorlatra.Tests
             var saved = Resolve<BoardInfoCollection>(phone).GetList().Single();
             Assert.Equal(("Board A", MockBoard, BoardType.DK50018), (saved.Name, saved.BoardId, saved.Type));
             Assert.NotEqual(Guid.Empty, saved.CloudId);
-            Assert.Equal(saved.CloudId, (Guid)(await CloudBoards(cloud, token)).Single()["CloudId"]);
+            Assert.Equal(saved.CloudId, (Guid)(await CloudList(cloud, "boards", token)).Single()["CloudId"]);
 
             phone.Send("back");
             phone.Send("tap " + FirstRow(phone));
@@ -109,12 +99,12 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Number(phone, "Board List"));
             Assert.Contains("not listening", phone.Send("nfc 0001130001AABBCCDDEEFF"));
 
-            phone.Send("tap " + Number(phone, "NFC"));
+            StartNfc(phone);
             phone.Send("nfc 0001130001");
-            Assert.Contains(LanguageProvider.Get(TextType.PageBoardMessageNfcNotSupportedInfo), phone.Screen);
+            WaitFor(phone, () => phone.Screen.Contains(LanguageProvider.Get(TextType.PageBoardMessageNfcNotSupportedInfo)));
             phone.Send("ok");
 
-            phone.Send("tap " + Number(phone, "NFC"));
+            StartNfc(phone);
             phone.Send("nfc 0001130001AABBCCDDEEFF");
             WaitFor(phone, () => phone.DialogOpen);
             phone.Send("Tag Board");
@@ -122,6 +112,18 @@ namespace Lorlatra.Tests
             var saved = Resolve<BoardInfoCollection>(phone).GetList().Single();
             Assert.Equal(("Tag Board", Id(0xAA, 0xBB, 0xCC, 0xDD, 0xEE, 0xFF), BoardType.DK50018), (saved.Name, saved.BoardId, saved.Type));
             Assert.Empty(phone.Errors);
+        }
+
+        /// <summary>Taps the NFC button until the list listens (a tap while the list is busy is ignored).</summary>
+        static void StartNfc(Phone phone)
+        {
+            var list = (BoardsViewModel)CurrentPage(phone).BindingContext;
+            WaitFor(phone, () =>
+            {
+                if (!list.NfcIsStarted)
+                    phone.Send("tap " + Number(phone, "NFC"));
+                return list.NfcIsStarted;
+            });
         }
 
         [Fact]
@@ -149,7 +151,7 @@ namespace Lorlatra.Tests
 
             phone.Send("back");
             Assert.Equal(new[] { "Renamed" }, phone.Items.Where(i => i.Kind == "row").Select(i => i.Text.Split(' ')[0]));
-            WaitFor(phone, () => CloudBoards(cloud, token).Result.Select(b => (string)b["Name"]).SequenceEqual(new[] { "Renamed" }));
+            WaitFor(phone, () => CloudList(cloud, "boards", token).Result.Select(b => (string)b["Name"]).SequenceEqual(new[] { "Renamed" }));
             Assert.Empty(phone.Errors);
         }
 
@@ -190,7 +192,7 @@ namespace Lorlatra.Tests
 
             Assert.True(await boards.Synchronize());
             Assert.Equal(new[] { "Cloud", "New" }, boards.GetList().Select(b => b.Name).OrderBy(n => n));
-            Assert.Equal(new[] { "Cloud", "New" }, (await CloudBoards(cloud, token)).Select(b => (string)b["Name"]).OrderBy(n => n));
+            Assert.Equal(new[] { "Cloud", "New" }, (await CloudList(cloud, "boards", token)).Select(b => (string)b["Name"]).OrderBy(n => n));
 
             new GadgetSettings().SignOut();
             await boards.AddAsync(new BoardInfoModel { Name = "Guest" });
@@ -242,12 +244,6 @@ namespace Lorlatra.Tests
             }
         }
 
-        static T Resolve<T>(Phone phone) => ((Prism.PrismApplicationBase)phone.App).Container.Resolve<T>();
-
-        static Page CurrentPage(Phone phone) => ((NavigationPage)phone.App.MainPage).CurrentPage;
-
-        static int Number(Phone phone, string text) => phone.Items.First(i => i.Text.Contains(text)).Number;
-
         static int Rows(Phone phone) => phone.Items.Count(i => i.Kind == "row");
 
         static int FirstRow(Phone phone) => phone.Items.First(i => i.Kind == "row").Number;
@@ -255,49 +251,13 @@ namespace Lorlatra.Tests
         static int RowButton(Phone phone, string name, System.Windows.Input.ICommand command) =>
             phone.Items.First(i => i.Target is Button b && b.Command == command && ((BoardInfoModel)b.BindingContext).Name == name).Number;
 
-        static void WaitFor(Phone phone, Func<bool> condition)
-        {
-            for (var i = 0; i < 60 && !condition(); i++)
-                phone.Send("wait 250");
-            Assert.True(condition());
-        }
-
         /// <summary>The board id of an address, as the scan and the NFC tag give it.</summary>
         static Guid Id(params byte[] address) => (Guid)(MacAddress)address;
-
-        static async Task<string> SignIn(CloudServerInstance cloud)
-        {
-            var account = new { FirstName = "Ann", LastName = "Smith", Email = Guid.NewGuid().ToString("N") + "@example.com", Password = "Secret-123" };
-            await Http.PostAsync(cloud.Address + "signup/create", Json(account));
-            var answer = await Http.PostAsync(cloud.Address + "signin", Json(new { account.Email, account.Password }));
-            var token = (string)JObject.Parse(await answer.Content.ReadAsStringAsync())["AccessToken"];
-            new GadgetSettings().SignIn(new UserInfoModel { AccessToken = token, UserName = account.FirstName, UserEmail = account.Email });
-            return token;
-        }
-
-        static async Task<List<JObject>> CloudBoards(CloudServerInstance cloud, string token) =>
-            JArray.Parse(await Http.GetStringAsync(cloud.Address + "boards/list?userToken=" + token)).Cast<JObject>().ToList();
-
-        static StringContent Json(object value) => new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
 
         static IScanResult Board(byte address, bool locked) =>
             new ScanDouble(new DebugDevice("DK50018", Guid.NewGuid()), new byte[] { 0x77, 0x77, (byte)(locked ? 1 : 0), 0x01, 0x13, 0x00, 0x1B, address, address, address, address, address, address });
 
         static IScanResult Other() => new ScanDouble(new DebugDevice("Speaker", Guid.NewGuid()), new byte[] { 0x4C, 0x00, 0x02, 0x15 });
-
-        sealed class ScanDouble : IScanResult, IAdvertisementData
-        {
-            public ScanDouble(IDevice device, byte[] data) { Device = device; ManufacturerData = data; }
-            public int Rssi => -50;
-            public IDevice Device { get; }
-            public IAdvertisementData AdvertisementData => this;
-            public string LocalName => Device.Name;
-            public bool IsConnectable => true;
-            public IReadOnlyList<byte[]> ServiceData => null;
-            public byte[] ManufacturerData { get; }
-            public Guid[] ServiceUuids => null;
-            public int TxPower => 0;
-        }
 
         /// <summary>The phone's radio as a test double: Scan hands on what Advertise is given while subscribed.</summary>
         sealed class AdapterDouble : IAdapter

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Text;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Lorlatra.Board.Models;
-using Lorlatra.Common.Models;
 using Lorlatra.Common.Types;
 using Lorlatra.DK50018.Board;
 using Lorlatra.DK50018.Collections;
@@ -29,14 +25,12 @@ using Lorlatra.Layout.State;
 using Lorlatra.Layout.Types;
 using Lorlatra.Layout.ViewModels;
 using Lorlatra.Stubs;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using PhoneHost;
-using Prism.Ioc;
 using Plugin.BluetoothLE;
 using Xamarin.Forms;
 using Xunit;
 using TextType = Lorlatra.Layout.Types.TextType;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
@@ -50,7 +44,7 @@ namespace Lorlatra.Tests
         public DK50018Tests()
         {
             // The app keeps its database in LocalApplicationData.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lorlatra-dk50018-" + Guid.NewGuid().ToString("N"))).FullName);
+            NewAppData("lorlatra-dk50018-");
             new GadgetSettings().SignOut();
             LanguageProvider.Set(LanguageType.EN);
         }
@@ -341,7 +335,7 @@ namespace Lorlatra.Tests
             WaitFor(phone, () => CurrentPage(phone) is Lorlatra.FENROREN.Views.ConfigurationActionsPage);
             var saved = Saved(phone).Single();
             Assert.Equal(("Yard", 2), (saved.Name, saved.AddressOutputs.Count));
-            Assert.Equal(new[] { "Yard" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]));
+            Assert.Equal(new[] { "Yard" }, (await CloudList(cloud, "dk50018", token)).Select(c => (string)c["Name"]));
             Assert.Equal(saved.ToByteArrayWOAddress(), Board(phone).getTempPresetAsync().Result);
 
             Resolve<IDK50018State>(phone).Board = FailingBoard.Around(Board(phone));
@@ -388,7 +382,7 @@ namespace Lorlatra.Tests
             WaitFor(phone, () => CurrentPage(phone) is Lorlatra.DK50018.Views.SavedConfigurationsPage);
             Assert.DoesNotContain("Yard", phone.Screen);
             Assert.Equal(new[] { "Shed" }, Saved(phone).Select(c => c.Name));
-            Assert.Equal(new[] { "Shed" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]));
+            Assert.Equal(new[] { "Shed" }, (await CloudList(cloud, "dk50018", token)).Select(c => (string)c["Name"]));
             Assert.Empty(phone.Errors);
         }
 
@@ -465,7 +459,7 @@ namespace Lorlatra.Tests
 
             Device.BeginInvokeOnMainThread(() => Resolve<IAppEvent>(phone).OnEvent.Execute(AppEventType.AccountSignedIn));
             WaitFor(phone, () => Saved(phone).Count == 2);
-            Assert.Equal(new[] { "Cloud", "Local" }, (await CloudConfigurations(cloud, token)).Select(c => (string)c["Name"]).OrderBy(n => n));
+            Assert.Equal(new[] { "Cloud", "Local" }, (await CloudList(cloud, "dk50018", token)).Select(c => (string)c["Name"]).OrderBy(n => n));
 
             new GadgetSettings().SignOut();
             Device.BeginInvokeOnMainThread(() => Resolve<IAppEvent>(phone).OnEvent.Execute(AppEventType.AccountSignOut));
@@ -550,23 +544,6 @@ namespace Lorlatra.Tests
             return config;
         }
 
-        static readonly HttpClient Http = new HttpClient();
-
-        static StringContent Json(object value) => new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
-
-        static async Task<string> SignIn(CloudServerInstance cloud)
-        {
-            var account = new { FirstName = "Ann", LastName = "Smith", Email = Guid.NewGuid().ToString("N") + "@example.com", Password = "Secret-123" };
-            await Http.PostAsync(cloud.Address + "signup/create", Json(account));
-            var answer = await Http.PostAsync(cloud.Address + "signin", Json(new { account.Email, account.Password }));
-            var token = (string)JObject.Parse(await answer.Content.ReadAsStringAsync())["AccessToken"];
-            new GadgetSettings().SignIn(new UserInfoModel { AccessToken = token, UserName = account.FirstName, UserEmail = account.Email });
-            return token;
-        }
-
-        static async Task<List<JObject>> CloudConfigurations(CloudServerInstance cloud, string token) =>
-            JArray.Parse(await Http.GetStringAsync(cloud.Address + "dk50018/list?userToken=" + token)).Cast<JObject>().ToList();
-
         /// <summary>The simulated board, except that writing a configuration to it fails.</summary>
         public class FailingBoard : DispatchProxy
         {
@@ -585,34 +562,7 @@ namespace Lorlatra.Tests
 
         static IList<PresetListItemViewModel> Items(Phone phone) => ((PresetListViewModel)CurrentPage(phone).BindingContext).Items;
 
-        static T Resolve<T>(Phone phone) => ((Prism.PrismApplicationBase)phone.App).Container.Resolve<T>();
-
-        static Page CurrentPage(Phone phone) => ((NavigationPage)phone.App.MainPage).CurrentPage;
-
-        static int Number(Phone phone, string text) => phone.Items.First(i => i.Text.Contains(text)).Number;
-
-        static int Exactly(Phone phone, string text) => phone.Items.First(i => i.Text.Split("  {")[0] == text).Number;
-
-        static int Kind(Phone phone, string kind) => phone.Items.First(i => i.Kind == kind).Number;
-
         static int Tile(Phone phone, string name) => phone.Items.First(i => i.Kind == "tap" && i.Text.EndsWith(name)).Number;
-
-        static void WaitFor(Phone phone, Func<bool> condition)
-        {
-            for (var i = 0; i < 60 && !condition(); i++)
-                phone.Send("wait 250");
-            Assert.True(condition());
-        }
-
-        static List<string> Launched(Action action)
-        {
-            var console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); }
-            finally { Console.SetOut(console); }
-            return output.ToString().Split('\n').Select(l => l.Trim()).ToList();
-        }
 
         /// <summary>
         /// The DK50018 as a test double of Plugin.BluetoothLE's device: it records each write by

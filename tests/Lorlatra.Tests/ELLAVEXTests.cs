@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -38,6 +37,7 @@ using Prism.Ioc;
 using ReactiveUI;
 using Xamarin.Forms;
 using Xunit;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
@@ -55,7 +55,7 @@ namespace Lorlatra.Tests
         public ELLAVEXTests()
         {
             // The app keeps its database in LocalApplicationData; the settings last saved for the board are 100 with 8 inputs.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lorlatra-ellavex-" + Guid.NewGuid().ToString("N"))).FullName);
+            NewAppData("lorlatra-ellavex-");
             LanguageProvider.Set(LanguageType.EN);
             new Lorlatra.ELLAVEX.Settings.ELLAVEXSettings().SetSettings(12, 100, 8);
         }
@@ -186,7 +186,7 @@ namespace Lorlatra.Tests
             using var phone = Start(board);
             phone.Send("tap " + Number(phone, "Start configuration"));
             phone.Send("tap " + Number(phone, "Automation on the device"));
-            WaitFor(phone, () => phone.Screen.Contains("Automations on the device: 3"));
+            WaitFor(phone, () => phone.Screen.Contains("Automations on the device: 3"), tries: 40, pause: 100);
             Assert.Contains("100, 100, 103", phone.Screen);
             Assert.Empty(phone.Errors);
         }
@@ -273,12 +273,6 @@ namespace Lorlatra.Tests
             return phone;
         }
 
-        static T Resolve<T>(Phone phone) => ((Prism.PrismApplicationBase)phone.App).Container.Resolve<T>();
-
-        static Page CurrentPage(Phone phone) => ((NavigationPage)phone.App.MainPage).CurrentPage;
-
-        static int Number(Phone phone, string text) => phone.Items.First(i => i.Text.Contains(text)).Number;
-
         /// <summary>A macro frame as the board keeps it: 0x03, the section (bit 15: inverted) and 4 bytes an action, little-endian.</summary>
         static byte[] Frame(ushort section, bool inverted, params (ushort Address, bool On)[] actions)
         {
@@ -294,28 +288,7 @@ namespace Lorlatra.Tests
             return frame;
         }
 
-        static int Exactly(Phone phone, string text) => phone.Items.First(i => i.Text.Split("  {")[0] == text).Number;
-
-        static void WaitFor(Phone phone, Func<bool> condition)
-        {
-            for (var i = 0; i < 40 && !condition(); i++)
-                phone.Send("wait 100");
-            Assert.True(condition(), phone.Screen);
-        }
-
-        static int Kind(Phone phone, string kind) => phone.Items.First(i => i.Kind == kind).Number;
-
         static BoardInfoModel Record(Phone phone) => Resolve<ILocalHost>(phone).Get<BoardInfoModel>(TestApp.RecordId, "BoardsModule_Boards");
-
-        static List<string> Launched(Action action)
-        {
-            var console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); }
-            finally { Console.SetOut(console); }
-            return output.ToString().Split('\n').Select(l => l.Trim()).ToList();
-        }
 
         /// <summary>
         /// What the main app (001) registers that the module takes from the container, the module
@@ -349,7 +322,8 @@ namespace Lorlatra.Tests
                 var record = new BoardInfoModel { Id = RecordId, Name = "Hall", BoardId = Guid.NewGuid(), Type = BoardType.ELLAVEXLN, HasLock = true };
                 Container.Resolve<ILocalHost>().Insert(record, "BoardsModule_Boards");
                 var scan = new ScanResultViewModel();
-                scan.TrySet(new ScanDouble(Board));
+                // The ELLAVEX board's advertisement: ELLAVEXLN, unlocked, with a lock.
+                scan.TrySet(new ScanDouble(Board, new byte[] { 0x77, 0x77, 0x00, (byte)BoardType.ELLAVEXLN, 0x10, 0x00, 0x01, 1, 2, 3, 4, 5, 6 }));
                 var boards = Container.Resolve<IBoardState>();
                 boards.SelectedBoard = scan;
                 boards.BoardInfo = record;
@@ -361,21 +335,6 @@ namespace Lorlatra.Tests
         sealed class AppEventDouble : IAppEvent
         {
             public System.Windows.Input.ICommand OnEvent { get; } = ReactiveCommand.Create<AppEventType>(_ => { });
-        }
-
-        /// <summary>The ELLAVEX board's advertisement: ELLAVEXLN, unlocked, with a lock.</summary>
-        sealed class ScanDouble : IScanResult, IAdvertisementData
-        {
-            public ScanDouble(IDevice device) => Device = device;
-            public int Rssi => -50;
-            public IDevice Device { get; }
-            public IAdvertisementData AdvertisementData => this;
-            public string LocalName => Device.Name;
-            public bool IsConnectable => true;
-            public IReadOnlyList<byte[]> ServiceData => null;
-            public byte[] ManufacturerData => new byte[] { 0x77, 0x77, 0x00, (byte)BoardType.ELLAVEXLN, 0x10, 0x00, 0x01, 1, 2, 3, 4, 5, 6 };
-            public Guid[] ServiceUuids => null;
-            public int TxPower => 0;
         }
 
         /// <summary>

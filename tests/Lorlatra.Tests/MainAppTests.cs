@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
-using System.Text;
 using System.Threading.Tasks;
 using Lorlatra.Board.Collections;
 using Lorlatra.Board.Mock;
@@ -16,7 +15,6 @@ using Lorlatra.Common.Types;
 using Lorlatra.DK50018.State;
 using Lorlatra.DK50018.Types;
 using Lorlatra.ELLAVEX.State;
-using Lorlatra.Layout.Board;
 using Lorlatra.Layout.Core;
 using Lorlatra.Layout.Core.Settings;
 using Lorlatra.Layout.MarkupExtension;
@@ -28,11 +26,10 @@ using Lorlatra.Stubs;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PhoneHost;
-using Plugin.BluetoothLE;
-using Prism.Ioc;
 using Xamarin.Forms;
 using Xunit;
 using TextType = Lorlatra.Layout.Types.TextType;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
@@ -44,14 +41,10 @@ namespace Lorlatra.Tests
     [Collection("Phone")]
     public class MainAppTests : IDisposable
     {
-        /// <summary>The simulated boards' address (manufacturer data 77 77 01 13 00 1B 25 FA 3B 89 E0 24).</summary>
-        static readonly Guid MockBoard = (Guid)(MacAddress)new byte[] { 0x25, 0xFA, 0x3B, 0x89, 0xE0, 0x24 };
-        static readonly HttpClient Http = new HttpClient();
-
         public MainAppTests()
         {
             // The app keeps its database in LocalApplicationData.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lorlatra-main-" + Guid.NewGuid().ToString("N"))).FullName);
+            NewAppData("lorlatra-main-");
             LanguageProvider.Set(new List<LanguageModificationModel>());
             LanguageProvider.Set(LanguageType.EN);
             new GadgetSettings().SignOut();
@@ -270,7 +263,8 @@ namespace Lorlatra.Tests
                 OnMainThread(phone, () =>
                 {
                     var scan = new ScanResultViewModel();
-                    scan.TrySet(new ScanDouble(device, route.Type));
+                    // The board's advertisement: the given type, no lock, hardware 1.0, firmware 0.1.
+                    scan.TrySet(new ScanDouble(device, new byte[] { 0x77, 0x77, 0x00, (byte)route.Type, 0x10, 0x00, 0x01, 1, 2, 3, 4, 5, (byte)route.Type }));
                     var state = Resolve<IBoardState>(phone);
                     state.SelectedBoard = scan;
                     state.BoardInfo = new BoardInfoModel { Name = "Board", BoardId = scan.Uuid, Type = route.Type };
@@ -330,12 +324,6 @@ namespace Lorlatra.Tests
             Assert.Empty(phone.Errors);
         }
 
-        static string Text(TextType type) => LanguageProvider.Get(type);
-
-        static T Resolve<T>(Phone phone) => ((Prism.PrismApplicationBase)phone.App).Container.Resolve<T>();
-
-        static Page CurrentPage(Phone phone) => ((NavigationPage)phone.App.MainPage).CurrentPage;
-
         static Page Popup(Phone phone) => phone.App.MainPage.Navigation.ModalStack.LastOrDefault();
 
         static string[] Buttons(Phone phone) =>
@@ -354,13 +342,6 @@ namespace Lorlatra.Tests
         {
             Device.BeginInvokeOnMainThread(action);
             phone.Send("wait 100");
-        }
-
-        static void WaitFor(Phone phone, Func<bool> condition)
-        {
-            for (var i = 0; i < 60 && !condition(); i++)
-                phone.Send("wait 250");
-            Assert.True(condition(), phone.Screen);
         }
 
         /// <summary>A timer of LorlatraAppDispatcher's parts (the cloud keep-alive, the collections' pass).</summary>
@@ -382,22 +363,6 @@ namespace Lorlatra.Tests
         }
 
         static async Task<HttpResponseMessage> Post(CloudServerInstance cloud, string path, object body) =>
-            (await Http.PostAsync(cloud.Address + path, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
-
-        /// <summary>A board's advertisement: the given type, no lock, hardware 1.0, firmware 0.1.</summary>
-        sealed class ScanDouble : IScanResult, IAdvertisementData
-        {
-            readonly BoardType type;
-            public ScanDouble(IDevice device, BoardType type) { Device = device; this.type = type; }
-            public int Rssi => -50;
-            public IDevice Device { get; }
-            public IAdvertisementData AdvertisementData => this;
-            public string LocalName => Device.Name;
-            public bool IsConnectable => true;
-            public IReadOnlyList<byte[]> ServiceData => null;
-            public byte[] ManufacturerData => new byte[] { 0x77, 0x77, 0x00, (byte)type, 0x10, 0x00, 0x01, 1, 2, 3, 4, 5, (byte)type };
-            public Guid[] ServiceUuids => null;
-            public int TxPower => 0;
-        }
+            (await Http.PostAsync(cloud.Address + path, Json(body))).EnsureSuccessStatusCode();
     }
 }

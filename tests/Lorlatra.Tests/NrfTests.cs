@@ -17,6 +17,7 @@ using Plugin.BluetoothLE;
 using Plugin.BluetoothLE.Server;
 using Xamarin.Forms;
 using Xunit;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
@@ -30,8 +31,7 @@ namespace Lorlatra.Tests
         public NrfTests()
         {
             // The app keeps its database and firmware folder in LocalApplicationData.
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lorlatra-nrf-" + Guid.NewGuid().ToString("N")));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder.FullName);
+            NewAppData("lorlatra-nrf-");
         }
 
         [Fact]
@@ -141,9 +141,6 @@ namespace Lorlatra.Tests
         internal static int Submit(Phone phone, UpdateFirmwareViewModel vm) =>
             phone.Items.First(item => item.Target is Button button && button.Command == vm.SubmitCommand).Number;
 
-        private static int Number(Phone phone, string text) =>
-            phone.Items.First(item => item.Text.Contains(text)).Number;
-
         private static byte[] Bytes(int length, int seed)
         {
             var bytes = new byte[length];
@@ -242,7 +239,7 @@ namespace Lorlatra.Tests
         public IObservable<IScanResult> Scan(ScanConfig config = null)
         {
             IsScanning = true;
-            return entered ? Observable.Return<IScanResult>(new Advertisement(Bootloader)) : Observable.Never<IScanResult>();
+            return entered ? Observable.Return<IScanResult>(new ScanDouble(Bootloader, null, new[] { DfuGatt.DfuService })) : Observable.Never<IScanResult>();
         }
         public void OpenSettings() { }
         public void SetAdapterState(bool enable) { }
@@ -311,20 +308,5 @@ namespace Lorlatra.Tests
         public IObservable<CharacteristicGattResult> EnableNotifications(bool useIndicationsIfAvailable = false) =>
             Observable.Return(new CharacteristicGattResult(this, null));
         public IObservable<CharacteristicGattResult> WhenNotificationReceived() => notifications;
-    }
-
-    internal sealed class Advertisement : IScanResult, IAdvertisementData
-    {
-        public Advertisement(IDevice device) => Device = device;
-
-        public int Rssi => -50;
-        public IDevice Device { get; }
-        public IAdvertisementData AdvertisementData => this;
-        public string LocalName => Device.Name;
-        public bool IsConnectable => true;
-        public IReadOnlyList<byte[]> ServiceData => null;
-        public byte[] ManufacturerData => null;
-        public Guid[] ServiceUuids => new[] { DfuGatt.DfuService };
-        public int TxPower => 0;
     }
 }

@@ -3,6 +3,7 @@ using Lorlatra.Design.Theme;
 using PhoneHost;
 using Xamarin.Forms;
 using Xunit;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
@@ -60,8 +61,5 @@ namespace Lorlatra.Tests
             Assert.Equal(12.0, ((Slider)slider.Target).Value);
             Assert.Contains(phone.Items, item => item.Kind == "label" && item.Text == "12");
         }
-
-        private static int Number(Phone phone, string text) =>
-            phone.Items.First(item => item.Text.Contains(text)).Number;
     }
 }

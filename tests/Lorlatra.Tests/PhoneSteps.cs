@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Lorlatra.Common.Models;
+using Lorlatra.Layout.Board;
+using Lorlatra.Layout.Core.Settings;
+using Lorlatra.Layout.MarkupExtension;
+using Lorlatra.Stubs;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PhoneHost;
+using Plugin.BluetoothLE;
+using Prism.Ioc;
+using Xamarin.Forms;
+using Xunit;
+using TextType = Lorlatra.Layout.Types.TextType;
+
+namespace Lorlatra.Tests
+{
+    /// <summary>
+    /// The helpers the test classes share: steps on the phone stand-in, the cloud stand-in's
+    /// account and lists, and a board's advertisement.
+    /// </summary>
+    internal static class PhoneSteps
+    {
+        /// <summary>Gives the app (its LocalApplicationData, XDG_DATA_HOME) a new temporary folder, named with the prefix.</summary>
+        internal static void NewAppData(string prefix) =>
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N"))).FullName);
+
+        internal static string Text(TextType type) => LanguageProvider.Get(type);
+
+        internal static T Resolve<T>(Phone phone) => ((Prism.PrismApplicationBase)phone.App).Container.Resolve<T>();
+
+        internal static Page CurrentPage(Phone phone) => ((NavigationPage)phone.App.MainPage).CurrentPage;
+
+        /// <summary>The first item whose text contains the given text.</summary>
+        internal static int Number(Phone phone, string text) => phone.Items.First(i => i.Text.Contains(text)).Number;
+
+        /// <summary>The first item whose text, without its details in braces, is the given text.</summary>
+        internal static int Exactly(Phone phone, string text) => phone.Items.First(i => i.Text.Split("  {")[0] == text).Number;
+
+        internal static int Kind(Phone phone, string kind) => phone.Items.First(i => i.Kind == kind).Number;
+
+        /// <summary>Waits on the phone, at most tries times pause ms, until the condition holds; fails with the screen.</summary>
+        internal static void WaitFor(Phone phone, Func<bool> condition, int tries = 60, int pause = 250)
+        {
+            for (var i = 0; i < tries && !condition(); i++)
+                phone.Send("wait " + pause);
+            Assert.True(condition(), phone.Screen);
+        }
+
+        /// <summary>The lines the action prints (the launcher prints each link it opens).</summary>
+        internal static List<string> Launched(Action action)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { action(); }
+            finally { Console.SetOut(console); }
+            return output.ToString().Split('\n').Select(l => l.Trim()).ToList();
+        }
+
+        /// <summary>The simulated boards' address (manufacturer data 77 77 01 13 00 1B 25 FA 3B 89 E0 24).</summary>
+        internal static readonly Guid MockBoard = (Guid)(MacAddress)new byte[] { 0x25, 0xFA, 0x3B, 0x89, 0xE0, 0x24 };
+
+        internal static readonly HttpClient Http = new HttpClient();
+
+        internal static StringContent Json(object value) => new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
+
+        /// <summary>Creates a new account in the cloud, signs it in on the phone and gives its token.</summary>
+        internal static async Task<string> SignIn(CloudServerInstance cloud)
+        {
+            var account = new { FirstName = "Ann", LastName = "Smith", Email = Guid.NewGuid().ToString("N") + "@example.com", Password = "Secret-123" };
+            await Http.PostAsync(cloud.Address + "signup/create", Json(account));
+            var answer = await Http.PostAsync(cloud.Address + "signin", Json(new { account.Email, account.Password }));
+            var token = (string)JObject.Parse(await answer.Content.ReadAsStringAsync())["AccessToken"];
+            new GadgetSettings().SignIn(new UserInfoModel { AccessToken = token, UserName = account.FirstName, UserEmail = account.Email });
+            return token;
+        }
+
+        /// <summary>The user's rows of a cloud list: "boards" or "dk50018".</summary>
+        internal static async Task<List<JObject>> CloudList(CloudServerInstance cloud, string list, string token) =>
+            JArray.Parse(await Http.GetStringAsync(cloud.Address + list + "/list?userToken=" + token)).Cast<JObject>().ToList();
+
+        /// <summary>An advertisement of the device with the given manufacturer data (and service uuids).</summary>
+        internal sealed class ScanDouble : IScanResult, IAdvertisementData
+        {
+            public ScanDouble(IDevice device, byte[] manufacturerData, Guid[] serviceUuids = null)
+            {
+                Device = device;
+                ManufacturerData = manufacturerData;
+                ServiceUuids = serviceUuids;
+            }
+
+            public int Rssi => -50;
+            public IDevice Device { get; }
+            public IAdvertisementData AdvertisementData => this;
+            public string LocalName => Device.Name;
+            public bool IsConnectable => true;
+            public IReadOnlyList<byte[]> ServiceData => null;
+            public byte[] ManufacturerData { get; }
+            public Guid[] ServiceUuids { get; }
+            public int TxPower => 0;
+        }
+    }
+}
