@@ -45,6 +45,7 @@ namespace PhoneHost
         readonly List<Exception> errors = new List<Exception>();
         Dialogs dialogs;
         List<Page> shown = new List<Page>();
+        readonly HashSet<NavigationPage> watched = new HashSet<NavigationPage>();
         List<ScreenItem> items = new List<ScreenItem>();
 
         Phone(PhoneOptions options) { this.options = options ?? new PhoneOptions(); }
@@ -201,6 +202,14 @@ namespace PhoneHost
         void ShowPages()
         {
             var chain = global::PhoneHost.Screen.ShownChain(App);
+            // A renderer shows a pushed or popped page while the push or pop runs, before the code
+            // that awaited it goes on.
+            foreach (var navigation in chain.OfType<NavigationPage>().Where(watched.Add))
+            {
+                ((INavigationPageController)navigation).PushRequested += (s, e) => ShowPages();
+                ((INavigationPageController)navigation).PopRequested += (s, e) => ShowPages();
+                ((INavigationPageController)navigation).PopToRootRequested += (s, e) => ShowPages();
+            }
             foreach (var page in chain.Concat(App?.MainPage?.Navigation.NavigationStack ?? new Page[0]))
                 if (!((IVisualElementController)page).IsPlatformEnabled) ((IVisualElementController)page).IsPlatformEnabled = true;
             if (chain.SequenceEqual(shown)) return;

@@ -182,7 +182,9 @@ namespace Lorlatra.Tests
             WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row" && i.Text.Contains("Mine")));
             Assert.DoesNotContain(phone.Items, i => i.Text.Contains("Away"));
 
-            // The simulated boards come and go every 2 s, and their row with them: tap until it is picked.
+            // The simulated boards come and go every 2 s, and their row with them: the scan is stopped
+            // while the row shows, then the row is tapped until it is picked.
+            OnMainThread(phone, () => Resolve<Lorlatra.Layout.Core.IBoardHost>(phone).StopScan());
             var switchBoard = (Lorlatra.ViewModels.MainSwitchBoard)CurrentPage(phone).BindingContext;
             for (var i = 0; i < 5 && switchBoard.Title != "Mine"; i++)
             {

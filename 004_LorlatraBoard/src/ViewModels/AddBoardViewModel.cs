@@ -124,11 +124,10 @@ namespace Lorlatra.Board.ViewModels
             });
         }
 
-        public override async void OnAppearing()
+        public override async void OnNavigatedTo(INavigationParameters parameters)
         {
-            base.OnAppearing();
-            // The scan starts on every visit so the list fills while the page is open; on
-            // appearing, as the boards page it came from stops the scan on disappearing.
+            base.OnNavigatedTo(parameters);
+            // The scan starts on every visit so the list fills while the page is open.
             await _boardHost.StartScan();
             IsScanning = _boardHost.IsScanning;
         }
