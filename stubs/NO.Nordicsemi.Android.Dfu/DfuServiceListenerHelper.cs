@@ -1,5 +1,5 @@
-// Stands in for the Nordic DFU library's progress listener interface, DfuServiceListenerHelper and
-// DfuServiceController. A registered listener hears every device's update; as on Android, where the
+// Stands in for the Nordic DFU library's progress listener interface, DfuServiceListenerHelper (register,
+// unregister) and DfuServiceController. A registered listener hears every device's update; as on Android, where the
 // library's broadcasts reach listeners on the main thread, each callback runs on the thread that
 // registered the listener (its SynchronizationContext; directly when it had none).
 using System;
@@ -33,6 +33,11 @@ namespace NO.Nordicsemi.Android.Dfu
         public static void RegisterProgressListener(Context context, IDfuProgressListener listener)
         {
             lock (Listeners) Listeners.Add((listener, SynchronizationContext.Current));
+        }
+
+        public static void UnregisterProgressListener(Context context, IDfuProgressListener listener)
+        {
+            lock (Listeners) Listeners.RemoveAll(l => l.Listener == listener);
         }
 
         /// <summary>Tells every listener, each on its thread (in order there).</summary>

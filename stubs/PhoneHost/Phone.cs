@@ -14,6 +14,7 @@ using System.Reactive.Concurrency;
 using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
+using Plugin.BluetoothLE;
 using ReactiveUI;
 using Xamarin.Forms;
 
@@ -31,6 +32,10 @@ namespace PhoneHost
         public int SettleMs { get; set; } = 5000;
         /// <summary>Where Xamarin.Forms' log (binding errors, warnings; logcat on a phone) goes; null = nowhere.</summary>
         public TextWriter Log { get; set; }
+        /// <summary>A physical phone (Xamarin.Essentials' DeviceType.Physical) whose radio finds the simulated boards; false = an emulator.</summary>
+        public bool Physical { get; set; }
+        /// <summary>The phone's platform: Android, iOS or UWP (DeviceInfo.Platform, Device.RuntimePlatform).</summary>
+        public string Platform { get; set; } = "Android";
     }
 
     public sealed class Phone : IDisposable
@@ -51,6 +56,8 @@ namespace PhoneHost
         Phone(PhoneOptions options) { this.options = options ?? new PhoneOptions(); }
 
         public Application App { get; private set; }
+        /// <summary>The radio of a physical phone, with its simulated boards; null on an emulator.</summary>
+        public BoardRadio Radio { get; private set; }
         /// <summary>The screen as text after the last command (title, numbered items, an open dialog).</summary>
         public string Screen { get; private set; } = "";
         /// <summary>The numbered items of <see cref="Screen"/>.</summary>
@@ -91,12 +98,17 @@ namespace PhoneHost
                 Environment.SetEnvironmentVariable("LORLATRA_APP_VERSION", $"{version.Major}.{version.Minor}.{Math.Max(0, version.Build)}");
             var cloud = options.Cloud ?? Environment.GetEnvironmentVariable("LORLATRA_CLOUD");
             if (!string.IsNullOrEmpty(cloud)) Xamarin.Essentials.Preferences.Set("HostApi", cloud);
+            Environment.SetEnvironmentVariable("LORLATRA_DEVICE_TYPE", options.Physical ? "Physical" : "Virtual");   // read by Xamarin.Essentials' stand-in
+            Environment.SetEnvironmentVariable("LORLATRA_PLATFORM", options.Platform);
+            // The phone's own Bluetooth radio: on a physical phone it finds the simulated boards, on an emulator it is off.
+            Radio = options.Physical ? new BoardRadio() : null;
+            CrossBleAdapter.Current = (IAdapter)Radio ?? new PhoneAdapter();
 
             loop.Crashed += e => { lock (errors) errors.Add(e); Note("! unhandled exception on the main thread: " + Describe(e)); };
             loop.Start();
             loop.Invoke(() =>
             {
-                FormsPlatform.Init(loop, folder, () => HasQuit = true, options.Log);
+                FormsPlatform.Init(loop, folder, () => HasQuit = true, options.Log, options.Platform);
                 RxApp.MainThreadScheduler = new SynchronizationContextScheduler(loop.Context);
                 dialogs = new Dialogs();
                 try
@@ -148,6 +160,7 @@ namespace PhoneHost
             Settle(options.SettleMs);
             loop.Invoke(() => { dialogs?.Dispose(); dialogs = null; return 0; });
             loop.Stop();
+            Plugin.NFC.CrossNFC.Current.StopListening();   // the App's reading ends with it
             HasQuit = true;
         }
 

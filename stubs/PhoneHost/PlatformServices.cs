@@ -25,9 +25,10 @@ namespace PhoneHost
         static TextWriter log;
 
         /// <summary>What Forms.Init does on a platform, once per process; the services follow <paramref name="loop"/>.</summary>
-        public static void Init(MainLoop loop, string dataFolder, Action quit, TextWriter logTo)
+        public static void Init(MainLoop loop, string dataFolder, Action quit, TextWriter logTo, string platform)
         {
             log = logTo;
+            Services.Platform = platform;
             Services.Loop = loop; Services.DataFolder = dataFolder; Services.Quit = quit;
             PropertiesStore.FilePath = Path.Combine(dataFolder, "properties.xml");
             Ticker.SetDefault(loop.Ticker);
@@ -55,7 +56,8 @@ namespace PhoneHost
         public Action Quit;
 
         public bool IsInvokeRequired => !Loop.IsMainThread;
-        public string RuntimePlatform => Device.Android;
+        public string Platform = Device.Android;
+        public string RuntimePlatform => Platform;
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
         public void BeginInvokeOnMainThread(Action action) => Loop.Post(action);

@@ -1,5 +1,5 @@
 // The phone stand-in's command line:
-//   dotnet run --project stubs/PhoneHost -- APP [--prefs DIR] [--cloud URL] [--settle MS] [--quiet MS] [--log]
+//   dotnet run --project stubs/PhoneHost -- APP [--physical] [--platform NAME] [--prefs DIR] [--cloud URL] [--settle MS] [--quiet MS] [--log]
 // starts the App (Layout, Design, ...) and shows its screen as text; then each line of standard
 // input is a touch (see Phone.HelpText), answered with the screen after it. End of input = quit,
 // so a file of commands replays a run: dotnet run --project stubs/PhoneHost -- Design < commands.txt
@@ -24,13 +24,17 @@ namespace PhoneHost
                     case "--settle": options.SettleMs = int.Parse(Value()); break;
                     case "--quiet": options.QuietMs = int.Parse(Value()); break;
                     case "--log": options.Log = Console.Error; break;
+                    case "--physical": options.Physical = true; break;
+                    case "--platform": options.Platform = Value(); break;
                     case "-h": case "--help": app = null; i = args.Length; break;
                     default: app = args[i]; break;
                 }
             }
             if (app == null || Apps.Find(app) == null)
             {
-                Console.Error.WriteLine("usage: PhoneHost APP [--prefs DIR] [--cloud URL] [--settle MS] [--quiet MS] [--log]");
+                Console.Error.WriteLine("usage: PhoneHost APP [--physical] [--platform NAME] [--prefs DIR] [--cloud URL] [--settle MS] [--quiet MS] [--log]");
+                Console.Error.WriteLine("  --physical: a physical phone, whose radio finds the simulated boards (default: an emulator)");
+                Console.Error.WriteLine("  --platform: Android (default), iOS or UWP");
                 Console.Error.WriteLine("  APP: " + string.Join(", ", Apps.Names));
                 Console.Error.WriteLine("  --log: Xamarin.Forms' log (binding errors...) to standard error");
                 Console.Error.WriteLine("  environment: LORLATRA_PREFERENCES (preferences folder), LORLATRA_CLOUD (cloud address)");

@@ -117,6 +117,9 @@ namespace PhoneHost
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (Tappable(label)) Add(items, "tap", text + Colors(label.TextColor, label.BackgroundColor), label, depth);
                     else if (!inRow && !string.IsNullOrWhiteSpace(text)) Add(items, "label", text + Colors(label.TextColor, label.BackgroundColor), label, depth);
+                    // A span with a tap recognizer (a link in a text) is tapped on its own.
+                    foreach (var span in label.FormattedText?.Spans.Where(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) ?? Enumerable.Empty<Span>())
+                        Add(items, "tap", span.Text, span, depth + 1);
                     return;
                 case Button button:
                     Add(items, "button", (string.IsNullOrEmpty(button.Text) ? $"({Source(button.ImageSource) ?? "no text"})" : button.Text) + Colors(button.TextColor, button.BackgroundColor) + disabled, button, depth);

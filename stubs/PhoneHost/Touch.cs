@@ -48,6 +48,11 @@ namespace PhoneHost
                     foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => t.NumberOfTapsRequired <= 1).ToList())
                         tap.SendTapped(view);
                     return null;
+                case Span span:
+                    // The span's tap reaches its recognizers with the label that shows it as the sender.
+                    foreach (var tap in span.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => t.NumberOfTapsRequired <= 1).ToList())
+                        tap.SendTapped(span.Parent?.Parent as View);
+                    return null;
             }
             return $"{item.Kind} {item.Number}: nothing to tap there";
         }

@@ -1,5 +1,6 @@
-// Stands in for Plugin.BluetoothLE 6.2's CrossBleAdapter: the phone's own radio, which here is a plain adapter
-// that is switched off, cannot be switched on by the app and finds nothing.
+// Stands in for Plugin.BluetoothLE 6.2's CrossBleAdapter: the phone's own radio. On an emulator it is a plain
+// adapter that is switched off, cannot be switched on by the app and finds nothing (PhoneAdapter); the phone
+// stand-in gives a physical phone the radio that finds the simulated boards (BoardRadio).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,11 +11,12 @@ namespace Plugin.BluetoothLE
 {
     public static class CrossBleAdapter
     {
-        /// <summary>The phone's adapter; settable so that a test can hand the code a double.</summary>
+        /// <summary>The phone's adapter; the phone stand-in sets it when it starts.</summary>
         public static IAdapter Current { get; set; } = new PhoneAdapter();
     }
 
-    internal sealed class PhoneAdapter : IAdapter
+    /// <summary>The radio of an emulator: off.</summary>
+    public sealed class PhoneAdapter : IAdapter
     {
         public string DeviceName => "Phone";
         public IAdvertiser Advertiser => null;

@@ -8,7 +8,7 @@ using Xamarin.Forms;
 
 namespace Prism
 {
-    /// <summary>Lets a platform project add its own registrations after the App's.</summary>
+    /// <summary>Lets a platform project add its own registrations before the App's.</summary>
     public interface IPlatformInitializer
     {
         void RegisterTypes(IContainerRegistry containerRegistry);
@@ -31,9 +31,10 @@ namespace Prism
             container.RegisterInstance(typeof(Application), this);
             container.RegisterSingleton(typeof(INavigationService), typeof(PageNavigationService));
             container.RegisterSingleton(typeof(IPageDialogService), typeof(PageDialogService));
-            RegisterTypes(container);
-            // The platform's registrations come last, so they win over the App's.
+            // As in Prism 7 and later: the required types, the platform's registrations, then the
+            // App's, a later registration replacing an earlier one, so the App's own choices stand.
             initializer?.RegisterTypes(container);
+            RegisterTypes(container);
             // The first resolve closes the registrations (see ServiceProviderContainer).
             NavigationService = container.Resolve<INavigationService>();
             OnInitialized();

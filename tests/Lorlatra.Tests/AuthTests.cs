@@ -111,6 +111,12 @@ namespace Lorlatra.Tests
             Assert.True(Enabled(Text(TextType.Next)));
             Tap("button", Text(TextType.Next));
 
+            var opened = Launched(() =>
+            {
+                foreach (var link in phone.Items.Where(i => i.Kind == "tap" && i.Target is Xamarin.Forms.Span).Select(i => i.Number).ToList())
+                    phone.Send("tap " + link);
+            });
+            Assert.Equal(new[] { "Launcher: " + Text(TextType.TermsOfServiceLink), "Launcher: " + Text(TextType.PrivacyPolicytLink) }, opened.Where(l => l.StartsWith("Launcher:")));
             Enter(1, "Secret12");
             Enter(2, "Secret13");
             Assert.False(Enabled(Text(TextType.Next)));
@@ -143,26 +149,6 @@ namespace Lorlatra.Tests
             Reset("ann@example.com", TextType.Toomanyrequests);
             Assert.Contains($"to ann@example.com, language {(int)LanguageType.EN}", cloudLog.ToString());
             Assert.Empty(phone.Errors);
-        }
-
-        [Fact]
-        public void TermsAndPrivacyLinksOpenThroughTheLauncher()
-        {
-            var viewModel = Resolve<UserPasswordViewModel>(phone);
-            var output = Console.Out;
-            var printed = new StringWriter();
-            Console.SetOut(printed);
-            try
-            {
-                viewModel.TermsOfServiceHyperLinkCommand.Execute(null);
-                viewModel.PrivacyPolicyHyperLinkCommand.Execute(null);
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            Assert.Contains("Launcher: " + Text(TextType.TermsOfServiceLink), printed.ToString());
-            Assert.Contains("Launcher: " + Text(TextType.PrivacyPolicytLink), printed.ToString());
         }
 
         [Fact]

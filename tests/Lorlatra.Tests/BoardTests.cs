@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reactive.Subjects;
+using System.Reactive.Linq;
+using Lorlatra.Layout.Configuration;
 using System.Threading.Tasks;
 using Lorlatra.Board.Collections;
 using Lorlatra.Board.Host;
@@ -201,48 +202,83 @@ namespace Lorlatra.Tests
         }
 
         /// <summary>
-        /// BluetoothBoardHost over a test double of the adapter: only Lorlatra advertisements, in 1 s
-        /// batches, boards silent for 5 s dropped; my devices shows unlocked and saved locked boards,
-        /// new devices only unlocked unsaved ones.
+        /// On a physical Android phone (Droid) the board list's scan runs through BluetoothBoardHost
+        /// and the radio: its three boards are listed, added by name as three saved boards, and
+        /// renamed.
+        /// </summary>
+        [Fact]
+        public void ThePhysicalPhonesScanAddsAndRenamesEachBoardOfTheRadio()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Physical("Droid", cloud);
+            Assert.IsType<BluetoothBoardHost>(Resolve<IBoardHost>(phone));
+            phone.Send("tap " + Number(phone, Text(TextType.UseAppWithoutAcc)));
+            phone.Send("tap " + Number(phone, "plus.png"));
+            WaitFor(phone, () => Rows(phone) == 3);
+            var names = new[] { ("DK50018", "Yard"), ("ELLAVEX", "Hall"), ("DR50215", "Gate") };
+            foreach (var (board, name) in names)
+            {
+                phone.Send("tap " + Row(phone, board));
+                phone.Send(name);
+                WaitFor(phone, () => phone.DialogOpen);
+                phone.Send("ok");
+            }
+            phone.Send("tap " + Row(phone, "ELLAVEX"));
+            phone.Send("ok");
+            phone.Send("Hall 2");
+            WaitFor(phone, () => phone.DialogOpen);
+            phone.Send("ok");
+
+            var saved = Resolve<BoardInfoCollection>(phone).GetList();
+            Assert.Equal(new[] { ("Gate", BoardType.DR50215, false), ("Hall 2", BoardType.ELLAVEXLN, true), ("Yard", BoardType.DK50018, true) },
+                saved.Select(b => (b.Name, b.Type, b.HasLock)).OrderBy(b => b.Name));
+            Assert.Equal(3, saved.Select(b => b.BoardId).Distinct().Count());
+            Assert.Empty(phone.Errors);
+        }
+
+        /// <summary>
+        /// BluetoothBoardHost on the radio of a physical phone: only Lorlatra advertisements, in 1 s
+        /// batches, one entry a board; my devices shows unlocked and saved locked boards, new devices
+        /// only unlocked unsaved ones; a board that falls silent (restarted as its bootloader) is
+        /// dropped after 5 s.
         /// </summary>
         [Fact]
         public async Task BluetoothHostFiltersBuffersAndDropsSilentBoards()
         {
-            var radio = CrossBleAdapter.Current;
-            var adapter = new AdapterDouble();
             using var cloud = CloudServer.Start();
-            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
-            try
-            {
-                CrossBleAdapter.Current = adapter;
-                await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Saved", BoardId = Id(2, 2, 2, 2, 2, 2) });
-                var host = Resolve<BluetoothBoardHost>(phone);
-                await host.StartScan();
+            using var phone = Physical("Board", cloud);
+            var radio = phone.Radio;
+            var saved = Save(phone, radio.ELLAVEX, "Hall").BoardId;
+            Write(radio.DK50018, GattConfiguration.CvService, GattConfiguration.PresetChr, 255, 1);
+            Write(radio.ELLAVEX, Lorlatra.ELLAVEX.Board.GattConfiguration.ACTIONS_SERVICE, Lorlatra.ELLAVEX.Board.GattConfiguration.LOCK_CHARACTERISTIC, 0x40, 0);
+            var host = Resolve<IBoardHost>(phone);
+            host.ShowMyDevices = true;
+            await host.StartScan();
+            Assert.Empty(host.ScanResults);
+            phone.Send("wait 1300");
+            var gate = host.ScanResults.Single(r => r.BoardInfo.Board == BoardType.DR50215).Uuid;
+            Assert.Equal(new[] { gate, saved }.OrderBy(g => g), host.ScanResults.Select(r => r.Uuid).OrderBy(g => g));
 
-                adapter.Advertise(Board(1, locked: false), Board(1, locked: false), Board(2, locked: true), Board(3, locked: true), Other());
-                Assert.Empty(host.ScanResults);
-                phone.Send("wait 1300");
-                Assert.Equal(new[] { Id(1, 1, 1, 1, 1, 1), Id(2, 2, 2, 2, 2, 2) }, host.ScanResults.Select(r => r.Uuid).OrderBy(g => g.ToString()));
+            host.ShowMyDevices = false;
+            phone.Send("wait 1300");
+            Assert.Equal(gate, host.ScanResults.Single().Uuid);
 
-                for (var i = 0; i < 6; i++)
-                {
-                    adapter.Advertise(Board(1, locked: false));
-                    phone.Send("wait 1000");
-                }
-                Assert.Equal(Id(1, 1, 1, 1, 1, 1), host.ScanResults.Single().Uuid);
-
-                host.ShowMyDevices = false;
-                adapter.Advertise(Board(1, locked: false), Board(2, locked: true), Board(4, locked: false));
-                phone.Send("wait 1300");
-                Assert.Equal(new[] { Id(1, 1, 1, 1, 1, 1), Id(4, 4, 4, 4, 4, 4) }, host.ScanResults.Select(r => r.Uuid).OrderBy(g => g.ToString()));
-                host.StopScan();
-                Assert.False(adapter.Scanning);
-            }
-            finally
-            {
-                CrossBleAdapter.Current = radio;
-            }
+            Write(radio.DR50215, new Guid("0000FE59-0000-1000-8000-00805F9B34FB"), new Guid("8EC90003-F315-4F60-9FB8-838830DAEA50"), 1);
+            phone.Send("wait 4000");
+            Assert.Single(host.ScanResults);
+            phone.Send("wait 2500");
+            Assert.Empty(host.ScanResults);
+            host.StopScan();
+            Assert.False(radio.IsScanning);
         }
+
+        static void Write(IDevice device, Guid service, Guid characteristic, params byte[] value)
+        {
+            device.Connect();
+            device.GetKnownService(service).Wait().GetKnownCharacteristics(characteristic).Wait().Write(value).Wait();
+        }
+
+        static int Row(Phone phone, string board) => phone.Items.First(i => i.Kind == "row" && i.Text.StartsWith(board)).Number;
 
         static int Rows(Phone phone) => phone.Items.Count(i => i.Kind == "row");
 
@@ -253,33 +289,5 @@ namespace Lorlatra.Tests
 
         /// <summary>The board id of an address, as the scan and the NFC tag give it.</summary>
         static Guid Id(params byte[] address) => (Guid)(MacAddress)address;
-
-        static IScanResult Board(byte address, bool locked) =>
-            new ScanDouble(new DebugDevice("DK50018", Guid.NewGuid()), new byte[] { 0x77, 0x77, (byte)(locked ? 1 : 0), 0x01, 0x13, 0x00, 0x1B, address, address, address, address, address, address });
-
-        static IScanResult Other() => new ScanDouble(new DebugDevice("Speaker", Guid.NewGuid()), new byte[] { 0x4C, 0x00, 0x02, 0x15 });
-
-        /// <summary>The phone's radio as a test double: Scan hands on what Advertise is given while subscribed.</summary>
-        sealed class AdapterDouble : IAdapter
-        {
-            readonly Subject<IScanResult> results = new Subject<IScanResult>();
-            public bool Scanning => results.HasObservers;
-            public void Advertise(params IScanResult[] scans) { foreach (var scan in scans) results.OnNext(scan); }
-            public IObservable<IScanResult> Scan(ScanConfig config = null) => results;
-            public string DeviceName => "Test";
-            public IAdvertiser Advertiser => null;
-            public AdapterFeatures Features => AdapterFeatures.None;
-            public AdapterStatus Status => AdapterStatus.PoweredOn;
-            public bool IsScanning => Scanning;
-            public IObservable<IGattServer> CreateGattServer() => throw new NotSupportedException();
-            public IObservable<IEnumerable<IDevice>> GetConnectedDevices(Guid? serviceUuid = null) => throw new NotSupportedException();
-            public IObservable<IDevice> GetKnownDevice(Guid deviceId) => throw new NotSupportedException();
-            public IObservable<IEnumerable<IDevice>> GetPairedDevices() => throw new NotSupportedException();
-            public void OpenSettings() { }
-            public void SetAdapterState(bool enable) { }
-            public void StopScan() { }
-            public IObservable<IDevice> WhenDeviceStateRestored() => throw new NotSupportedException();
-            public IObservable<AdapterStatus> WhenStatusChanged() => throw new NotSupportedException();
-        }
     }
 }

@@ -36,7 +36,8 @@ namespace Lorlatra.Tests
 {
     /// <summary>
     /// 007 DK50018 (J10-J15, J21/J23 entries): the DK50018 App on a simulated board chosen in the
-    /// scan, and DK50018Board with its proxy against a test double of the board's Bluetooth device.
+    /// scan, the main app on a physical phone with the radio's DK50018, and DK50018Board with its
+    /// proxy against that board.
     /// </summary>
     [Collection("Phone")]
     public class DK50018Tests
@@ -73,6 +74,86 @@ namespace Lorlatra.Tests
             Board(phone).SetPreset(PresetType.Preset3).Wait();
             phone.Send("tap " + Number(phone, "Reset to default"));
             Assert.Equal(PresetType.Preset0, Board(phone).GetCurrentPreset().Result.Value);
+            Assert.Empty(phone.Errors);
+        }
+
+        /// <summary>
+        /// The board page on a physical Android phone (Droid): DK50018Board over Bluetooth to the
+        /// radio's DK50018, saved as "Yard" and opened from the board list. Lock and unlock, a preset
+        /// applied and read back, board address and protocol, decoder address, the switch board's
+        /// outputs, a saved configuration written and applied again, reset; going back to the board
+        /// list disconnects the board.
+        /// </summary>
+        [Fact]
+        public async Task TheDK50018OverBluetoothTakesEachJobOfItsPage()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Physical("Droid", cloud);
+            var device = phone.Radio.DK50018;
+            Save(phone, device, "Yard");
+            OpenFromList(phone, "Yard");
+            Assert.Contains("DK50018 - Yard", phone.Screen);
+            Assert.IsType<DK50018Board>(Board(phone));
+
+            Idle(phone);
+            phone.Send("tap " + Exactly(phone, "Lock"));
+            WaitFor(phone, () => device.CVs[255] == 1 && phone.Items.Any(i => i.Text.StartsWith("Unlock")));
+            Idle(phone);
+            phone.Send("tap " + Exactly(phone, "Unlock"));
+            WaitFor(phone, () => device.CVs[255] == 0 && phone.Items.Any(i => i.Text.StartsWith("Lock")));
+            Idle(phone);
+
+            OpenPresetList(phone);
+            phone.Send("tap " + Tile(phone, "Basic preset 4"));
+            WaitFor(phone, () => Items(phone).Any(i => i.IsSelected));
+            Assert.Equal((PresetType.Preset4, PresetType.Preset4.GetNumberOfThePreset()), (Items(phone).Single(i => i.IsSelected).Type, device.CVs[47]));
+            phone.Send("tap " + Number(phone, "Board address"));
+            Idle(phone);
+            phone.Send("type " + Kind(phone, "entry") + " 1500");
+            phone.Send("toggle " + Kind(phone, "checkbox"));
+            phone.Send("tap " + Number(phone, "Configure"));
+            Assert.Equal((1500, 1), ((device.CVs[106] << 8) + device.CVs[105], (int)device.CVs[48]));
+            phone.Send("back");
+            phone.Send("back");
+
+            phone.Send("tap " + Number(phone, "Decoder address"));
+            Idle(phone);
+            phone.Send("type " + Kind(phone, "entry") + " 3000");
+            phone.Send("tap " + Number(phone, "Configure"));
+            Idle(phone);
+            phone.Send("tap " + Number(phone, "Decoder address"));
+            Idle(phone);
+            Assert.Contains("\"3000\"", phone.Screen);
+            phone.Send("back");
+
+            phone.Send("tap " + Number(phone, "Switchboard"));
+            List<ScreenItem> buttons = null;
+            WaitFor(phone, () => (buttons = phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text.Split("  {")[0], out _)).ToList()).Count > 5);
+            Idle(phone);
+            phone.Send("tap " + buttons[2].Number);
+            Idle(phone);
+            phone.Send("tap " + buttons[5].Number);
+            WaitFor(phone, () => device.Writes(GattConfiguration.SwitchChr).Count == 2);
+            Assert.Equal(new[] { new byte[] { 3, 1 }, new byte[] { 6, 1 } }, device.Writes(GattConfiguration.SwitchChr));
+            Assert.Equal(new[] { 2, 5 }, Board(phone).GetSwitchAddresses().Result.Select((c, i) => (c, i)).Where(a => a.c == AddressCommandType.Green).Select(a => a.i));
+            phone.Send("back");
+
+            var yard = Configuration("Yard lights", PresetItemType.Item0);
+            await Resolve<DK50018ConfigurationCollection>(phone).AddAsync(yard);
+            phone.Send("tap " + Number(phone, "Start configuration"));
+            phone.Send("tap " + Number(phone, "Saved configurations"));
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "row" && i.Text.StartsWith("Yard lights")).Number);
+            phone.Send("tap " + Exactly(phone, "Start configuration"));
+            WaitFor(phone, () => phone.Screen.Contains("Success"));
+            Assert.Equal(yard.ToByteArrayWOAddress(), device.CVs.Skip(49).Take(205));
+            phone.Send("back");
+            phone.Send("back");
+            phone.Send("back");
+
+            phone.Send("tap " + Number(phone, "Reset to default"));
+            Assert.Equal(new byte[205], device.CVs.Skip(49).Take(205));
+            phone.Send("back");
+            Assert.Equal(ConnectionStatus.Disconnected, device.Status);
             Assert.Empty(phone.Errors);
         }
 
@@ -202,7 +283,7 @@ namespace Lorlatra.Tests
         public void BoardWritesOneCVToThePresetCharacteristicAndReadsThroughCommandAndNotification()
         {
             using var phone = Phone.Start("DK50018");
-            var device = new DeviceDouble();
+            var device = new BoardRadio().DK50018;
             device.CVs[255] = 1;
             var board = new DK50018Board(device);
 
@@ -221,7 +302,7 @@ namespace Lorlatra.Tests
         public void CurrentPresetIsCv47AndPreset0OnlyWhileTheBlockIsItsImage()
         {
             using var phone = Phone.Start("DK50018");
-            var device = new DeviceDouble();
+            var device = new BoardRadio().DK50018;
             var board = new DK50018Board(device);
             device.CVs[47] = 5;
             Assert.Equal(PresetType.Preset5, board.GetCurrentPreset().Result.Value);
@@ -235,7 +316,7 @@ namespace Lorlatra.Tests
             var custom = board.GetCurrentPreset().Result;
             Assert.Equal((CvResultType.Success, (PresetType?)null), (custom.Result, custom.Value));
 
-            device.Silent = true;
+            device.FailWrites(GattConfiguration.CmdChr);
             Assert.Equal(CvResultType.Error, board.GetCurrentPreset().Result.Result);
         }
 
@@ -243,7 +324,7 @@ namespace Lorlatra.Tests
         public void AddressesAreSplitAcrossTheirCVsAndReadBack()
         {
             using var phone = Phone.Start("DK50018");
-            var device = new DeviceDouble();
+            var device = new BoardRadio().DK50018;
             var board = new DK50018Board(device);
             board.SetBoardAddress(new BoardAddress { LongAddress = 2033 }).Wait();
             var decoder = new DecoderAddress { AddressType = BoardAddressType.Long, ShortAddress = 3 };
@@ -261,7 +342,8 @@ namespace Lorlatra.Tests
         public void FailedWritesAreReportedAsErrors()
         {
             using var phone = Phone.Start("DK50018");
-            var device = new DeviceDouble { Failing = GattConfiguration.PresetChr };
+            var device = new BoardRadio().DK50018;
+            device.FailWrites(GattConfiguration.PresetChr);
             var board = new DK50018Board(device);
 
             Assert.Equal(CvResultType.Error, board.Reset().Result.Result);
@@ -470,7 +552,7 @@ namespace Lorlatra.Tests
         public void SetConfigurationResetsWritesEveryPackAsASequentialWriteAndSetsItsAddressesRed()
         {
             using var phone = Phone.Start("DK50018");
-            var device = new DeviceDouble();
+            var device = new BoardRadio().DK50018;
             var board = new DK50018Board(device);
             var config = Configuration("Yard", PresetItemType.Item0);
 
@@ -560,92 +642,11 @@ namespace Lorlatra.Tests
                 method.Name == nameof(IDK50018Board.SetConfiguration) ? Task.FromResult(false) : method.Invoke(inner, args);
         }
 
+        /// <summary>Waits until the current page's view model has done its work (read or written the board).</summary>
+        static void Idle(Phone phone) => WaitFor(phone, () => CurrentPage(phone).BindingContext is ViewModel vm && !vm.IsBusy);
+
         static IList<PresetListItemViewModel> Items(Phone phone) => ((PresetListViewModel)CurrentPage(phone).BindingContext).Items;
 
         static int Tile(Phone phone, string name) => phone.Items.First(i => i.Kind == "tap" && i.Text.EndsWith(name)).Number;
-
-        /// <summary>
-        /// The DK50018 as a test double of Plugin.BluetoothLE's device: it records each write by
-        /// characteristic, keeps its CVs, takes [cv, value] on the preset characteristic and answers
-        /// a read command (0x41, start, count) on the command characteristic with a notification of
-        /// those CVs on the read characteristic.
-        /// </summary>
-        sealed class DeviceDouble : IDevice
-        {
-            public readonly byte[] CVs = new byte[256];
-            readonly List<(Guid Characteristic, byte[] Value)> written = new List<(Guid, byte[])>();
-            /// <summary>Writes to this characteristic fail.</summary>
-            public Guid Failing;
-            /// <summary>Read commands get no answer.</summary>
-            public bool Silent;
-            readonly Subject<CharacteristicGattResult> notifications = new Subject<CharacteristicGattResult>();
-            readonly Subject<ConnectionStatus> status = new Subject<ConnectionStatus>();
-
-            public List<byte[]> Writes(Guid characteristic)
-            {
-                lock (written) return written.Where(w => w.Characteristic == characteristic).Select(w => w.Value).ToList();
-            }
-
-            public string Name => "DK50018";
-            public Guid Uuid { get; } = Guid.NewGuid();
-            public int MtuSize => 20;
-            public PairingStatus PairingStatus => PairingStatus.Unavailable;
-            public ConnectionStatus Status { get; private set; }
-            public object NativeDevice => null;
-            public DeviceFeatures Features => DeviceFeatures.None;
-
-            public void Connect(ConnectionConfig config = null) { Status = ConnectionStatus.Connected; status.OnNext(Status); }
-            public void CancelConnection() => Status = ConnectionStatus.Disconnected;
-            public IObservable<ConnectionStatus> WhenStatusChanged() => status;
-            public IObservable<BleException> WhenConnectionFailed() => Observable.Never<BleException>();
-            public IObservable<IGattService> GetKnownService(Guid serviceUuid) => Observable.Return<IGattService>(new Service(this));
-            public IGattReliableWriteTransaction BeginReliableWriteTransaction() => throw new NotSupportedException();
-            public IObservable<IGattService> DiscoverServices() => throw new NotSupportedException();
-            public IObservable<bool> PairingRequest(string pin = null) => throw new NotSupportedException();
-            public IObservable<int> ReadRssi() => throw new NotSupportedException();
-            public IObservable<int> RequestMtu(int size) => throw new NotSupportedException();
-            public IObservable<int> WhenMtuChanged() => throw new NotSupportedException();
-            public IObservable<string> WhenNameUpdated() => throw new NotSupportedException();
-
-            IObservable<CharacteristicGattResult> Write(Characteristic characteristic, byte[] value)
-            {
-                lock (written) written.Add((characteristic.Uuid, value));
-                if (characteristic.Uuid == Failing)
-                    return Observable.Throw<CharacteristicGattResult>(new BleException("write failed"));
-                if (characteristic.Uuid == GattConfiguration.PresetChr)
-                    CVs[value[0]] = value[1];
-                else if (characteristic.Uuid == GattConfiguration.CmdChr && value[0] == (byte)CvActionType.Read && !Silent)
-                {
-                    var reply = CVs.Skip(value[1]).Take(value[2]).ToArray();
-                    Task.Run(async () =>
-                    {
-                        await Task.Delay(10);
-                        notifications.OnNext(new CharacteristicGattResult(characteristic, reply));
-                    });
-                }
-                return Observable.Return(new CharacteristicGattResult(characteristic, value));
-            }
-
-            sealed class Service : IGattService
-            {
-                readonly DeviceDouble device;
-                public Service(DeviceDouble device) => this.device = device;
-
-                public IObservable<IGattCharacteristic> GetKnownCharacteristics(params Guid[] ids) =>
-                    ids.Select(id => (IGattCharacteristic)new Characteristic(device, id)).ToObservable();
-            }
-
-            sealed class Characteristic : IGattCharacteristic
-            {
-                readonly DeviceDouble device;
-                public Characteristic(DeviceDouble device, Guid uuid) { this.device = device; Uuid = uuid; }
-                public Guid Uuid { get; }
-                public IObservable<CharacteristicGattResult> Read() => throw new NotSupportedException();
-                public IObservable<CharacteristicGattResult> Write(byte[] value) => Observable.Defer(() => device.Write(this, value));
-                public IObservable<CharacteristicGattResult> WriteWithoutResponse(byte[] value) => throw new NotSupportedException();
-                public IObservable<CharacteristicGattResult> EnableNotifications(bool useIndicationsIfAvailable = false) => Observable.Return(new CharacteristicGattResult(this, null));
-                public IObservable<CharacteristicGattResult> WhenNotificationReceived() => device.notifications;
-            }
-        }
     }
 }

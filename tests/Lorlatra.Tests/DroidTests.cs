@@ -2,25 +2,27 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using Android.Bluetooth;
 using Lorlatra.Droid.NrfDfu;
+using Lorlatra.Nrf;
+using Lorlatra.Nrf.NrfDfu;
 using Plugin.BluetoothLE;
-using Prism.Ioc;
+using PhoneHost;
 using Xunit;
+using static Lorlatra.Tests.PhoneSteps;
 
 namespace Lorlatra.Tests
 {
     /// <summary>
-    /// 002 Droid: the Android firmware update, MDfu over the Nordic DFU library (its stand-in in stubs/).
+    /// 002 Droid: the Android firmware update, MDfu over the Nordic DFU library (its stand-in in stubs/),
+    /// and the IDfu each start registers.
     /// </summary>
     [Collection("Phone")]
     public class DroidTests
     {
         [Fact]
-        public async Task MDfuStartsTheDfuServiceAndItsListenerRaisesTheUpdateEvents()
+        public async Task MDfuStartsTheDfuServiceAndOnlyItsLatestListenerRaisesTheUpdateEvents()
         {
             var path = Path.GetTempFileName();
             using (var zip = new ZipArchive(File.Create(path), ZipArchiveMode.Create))
@@ -31,48 +33,63 @@ namespace Lorlatra.Tests
             dfu.OnInitChange += init.Add;
             dfu.OnProgressChanged += progress.Add;
             dfu.OnComplete += complete.Add;
+            var board = new BoardRadio().DR50215;
+            board.Connect();
 
             // Started off the test's synchronization context, the listener hears the service on its thread, in order.
-            Assert.True(await Task.Run(() => dfu.StartDFU(path, DispatchProxy.Create<IDevice, AndroidBoard>())));
+            Assert.True(await Task.Run(() => dfu.StartDFU(path, board)));
             Assert.True(SpinWait.SpinUntil(() => complete.Count == 1, 5000));
+            Assert.Equal(ConnectionStatus.Disconnected, board.Status);
             Assert.Equal(new[] { 15, 30, 45, 57, 77, 85, 100 }, init);
             Assert.Equal(Enumerable.Range(1, 50).Select(i => 2 * i), progress); // 1000 bytes in 20-byte packets
+
+            Assert.True(await Task.Run(() => dfu.StartDFU(path, board)));
+            Assert.True(SpinWait.SpinUntil(() => complete.Count >= 2, 5000));
+            Thread.Sleep(200);
+            Assert.Equal(2, complete.Count);
         }
 
         [Fact]
-        public void TheAndroidStartRegistersMDfuForTheMainApp()
+        public void EachStartRegistersTheDfuOfItsPlatform()
         {
-            using (var phone = PhoneHost.Phone.Start("Lorlatra"))
-                Assert.IsType<Lorlatra.Nrf.NrfDfu.VirtualDfu>(((Prism.PrismApplicationBase)phone.App).Container.Resolve<Lorlatra.Nrf.IDfu>());
-            using (var phone = PhoneHost.Phone.Start("Droid"))
+            using (var phone = Phone.Start("Droid"))
+                Assert.IsType<VirtualDfu>(Resolve<IDfu>(phone));
+            using (var phone = Physical("Droid"))
             {
-                Assert.IsType<MDfu>(((Prism.PrismApplicationBase)phone.App).Container.Resolve<Lorlatra.Nrf.IDfu>());
+                Assert.IsType<MDfu>(Resolve<IDfu>(phone));
                 Assert.Empty(phone.Errors);
             }
+            using (var phone = Physical("Lorlatra", platform: "UWP"))
+                Assert.IsType<PortedDfu>(Resolve<IDfu>(phone));
         }
 
+        /// <summary>
+        /// On a physical Android phone (Droid) the DR50215, opened from the board list, and the
+        /// DK50018, from its board page, twice, are updated through MDfu; each update leaves the
+        /// page as its completion handler says, the second like the first.
+        /// </summary>
         [Fact]
-        public void TheUpdatePageFlashesThroughMDfuWithTheAndroidInitializer()
+        public void APhysicalAndroidPhoneUpdatesItsBoardsThroughMDfu()
         {
             using var cloud = Lorlatra.Stubs.CloudServer.Start();
-            using var phone = PhoneHost.Phone.Start(() => new Lorlatra.Nrf.App(new Lorlatra.Droid.AndroidInitializer()), new PhoneHost.PhoneOptions { Cloud = cloud.Address });
-            var vm = NrfTests.OpenUpdatePage(phone);
-            var statuses = new List<string>();
-            vm.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(vm.Status)) statuses.Add(vm.Status); };
-
-            phone.Send($"pick {phone.Items.First(i => i.Kind == "picker").Number} 0");
-            phone.Send($"tap {NrfTests.Submit(phone, vm)}");
-            Assert.True(SpinWait.SpinUntil(() => ((Xamarin.Forms.NavigationPage)phone.App.MainPage).CurrentPage is Lorlatra.Nrf.Views.MainPage, 20000));
+            using var phone = Physical("Droid", cloud);
+            Save(phone, phone.Radio.DR50215, "Gate");
+            Save(phone, phone.Radio.DK50018, "Yard");
+            OpenFromList(phone, "Gate");
+            var statuses = NrfTests.Flash(phone, "0.2.2", "0.2.1");
             Assert.Contains(statuses, s => s.EndsWith("(1/2)"));
             Assert.Contains(statuses, s => s.EndsWith("(2/2)"));
-            Assert.Empty(phone.Errors);
-        }
+            Assert.IsType<Lorlatra.Pages.MainPage>(CurrentPage(phone));
 
-        /// <summary>A board as Plugin.BluetoothLE hands it out on Android, with Android's device as its native one.</summary>
-        public class AndroidBoard : DispatchProxy
-        {
-            protected override object Invoke(MethodInfo method, object[] args) =>
-                method.Name == "get_NativeDevice" ? new BluetoothDevice("25:FA:3B:89:E0:24", "DK50018") : null;
+            for (var i = 0; i < 2; i++)
+            {
+                OpenFromList(phone, "Yard");
+                phone.Send("tap " + Number(phone, "Update firmware"));
+                NrfTests.Flash(phone, "0.1.12", "0.1.11");
+                Assert.IsType<Lorlatra.Board.Views.BoardsPage>(CurrentPage(phone));
+                Assert.Equal(ConnectionStatus.Disconnected, phone.Radio.DK50018.Status);
+            }
+            Assert.Empty(phone.Errors);
         }
     }
 }

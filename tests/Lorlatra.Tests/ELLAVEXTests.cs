@@ -42,9 +42,9 @@ using static Lorlatra.Tests.PhoneSteps;
 namespace Lorlatra.Tests
 {
     /// <summary>
-    /// 008 ELLAVEX (J22, J23): the board's overview, settings and automations, on the module as the
-    /// main app joins it (RegisterELLAVEX; a selected ELLAVEX board handed to ELLAVEXBoard and
-    /// routed to ELLAVEX.ELLAVEX), against a test double of the board's Bluetooth device.
+    /// 008 ELLAVEX (J22, J23): the board's overview, settings and automations, in the main app on a
+    /// physical Android phone (Droid), with the radio's simulated ELLAVEX LN saved as "Hall" and
+    /// opened from the board list.
     /// </summary>
     [Collection("Phone")]
     public class ELLAVEXTests
@@ -64,8 +64,8 @@ namespace Lorlatra.Tests
         public void OverviewLocksAndUnlocksTheBoardAndOpensConfigurationFirmwareAndHelp()
         {
             using var cloud = CloudServer.Start();
-            var board = new BoardDouble();
-            using var phone = Start(board, cloud);
+            using var phone = Start(cloud);
+            var board = phone.Radio.ELLAVEX;
             Assert.Contains("ELLAVEX - Hall", phone.Screen);
 
             phone.Send("tap " + Number(phone, "Lock board"));
@@ -96,8 +96,8 @@ namespace Lorlatra.Tests
         [Fact]
         public void SettingsReadTheBoardAndSaveOnlyWhatChanged()
         {
-            var board = new BoardDouble();
-            using var phone = Start(board);
+            using var phone = Start();
+            var board = phone.Radio.ELLAVEX;
             phone.Send("tap " + Number(phone, "Start configuration"));
             phone.Send("tap " + Number(phone, "Settings"));
             Assert.Contains("\"100\"", phone.Screen);
@@ -109,7 +109,7 @@ namespace Lorlatra.Tests
             Assert.Contains("Settings saved", phone.Screen);
             Assert.Equal(new byte[] { 0x2C, 0x01 }, board.Values[Address]);
             Assert.Equal(new byte[] { 20 }, board.Values[Threshold]);
-            Assert.DoesNotContain(Inputs, board.Written);
+            Assert.Empty(board.Writes(Inputs));
             var saved = new Lorlatra.ELLAVEX.Settings.ELLAVEXSettings();
             Assert.Equal((300, 20, 8), (saved.Address, saved.Sensitivity, saved.Output));
             Assert.Empty(phone.Errors);
@@ -118,8 +118,8 @@ namespace Lorlatra.Tests
         [Fact]
         public void NewAutomationIsUploadedWithItsInverseAndSaved()
         {
-            var board = new BoardDouble();
-            using var phone = Start(board);
+            using var phone = Start();
+            var board = phone.Radio.ELLAVEX;
             phone.Send("tap " + Number(phone, "Start configuration"));
             phone.Send("tap " + Exactly(phone, "Automation"));
             phone.Send("tap " + Exactly(phone, "Save"));
@@ -130,6 +130,7 @@ namespace Lorlatra.Tests
             phone.Send("pick " + Kind(phone, "picker") + " 2");
             phone.Send("tap " + Number(phone, "(plus.png)"));
             phone.Send("tap " + Number(phone, "(plus.png)"));
+            WaitFor(phone, () => phone.Items.Count(i => i.Kind == "entry") == 3);
             var rows = phone.Items.Where(i => i.Kind == "entry").Skip(1).Select(i => i.Number).ToList();
             phone.Send($"type {rows[0]} 300");
             phone.Send($"tap {rows[0] + 1}");
@@ -149,8 +150,8 @@ namespace Lorlatra.Tests
         [Fact]
         public void SavedAutomationIsUploadedAgainEditedAndRemoved()
         {
-            var board = new BoardDouble();
-            using var phone = Start(board);
+            using var phone = Start();
+            var board = phone.Radio.ELLAVEX;
             var local = Resolve<ILocalHost>(phone);
             local.Insert(new MacrosModel { Name = "Hall lights", Section = 101, Actions = new List<AutomationActionModel> { new AutomationActionModel { Address = 7, Value = true, MacrosType = MacrosTypeEnum.MacrosTypeSwitch } } }, "ELLAVEX_Macros");
             phone.Send("tap " + Number(phone, "Start configuration"));
@@ -179,15 +180,49 @@ namespace Lorlatra.Tests
         [Fact]
         public void AutomationsOnTheBoardAreReadAndShown()
         {
-            var board = new BoardDouble();
+            using var phone = Start();
+            var board = phone.Radio.ELLAVEX;
             board.Frames.Add(Frame(100, false, (7, true)));
             board.Frames.Add(Frame(100, true, (7, false)));
             board.Frames.Add(Frame(103, false, (9, true), (10, false)));
-            using var phone = Start(board);
             phone.Send("tap " + Number(phone, "Start configuration"));
             phone.Send("tap " + Number(phone, "Automation on the device"));
             WaitFor(phone, () => phone.Screen.Contains("Automations on the device: 3"), tries: 40, pause: 100);
             Assert.Contains("100, 100, 103", phone.Screen);
+            Assert.Empty(phone.Errors);
+        }
+
+        /// <summary>
+        /// The header on each ELLAVEX page: back goes back a page; the close (X) of the overview,
+        /// its help and the configuration menu leaves the board for the main page, disconnected;
+        /// that of the settings and the automation pages goes back to the configuration menu.
+        /// </summary>
+        [Fact]
+        public void HeaderBackAndCloseLeaveEachPage()
+        {
+            using var phone = Start();
+            phone.Send("tap " + Number(phone, "Start configuration"));
+            foreach (var page in new[] { "Settings", "Automation", "Saved automations" })
+            {
+                phone.Send("tap " + Exactly(phone, page));
+                Assert.IsNotType<ConfigurationMenuPage>(CurrentPage(phone));
+                CloseHeader(phone);
+                Assert.IsType<ConfigurationMenuPage>(CurrentPage(phone));
+            }
+            phone.Send("tap " + Number(phone, "Settings"));
+            phone.Send("tap " + phone.Items.First(i => i.Target is ImageButton b && b.Command == ((ViewModel)CurrentPage(phone).BindingContext).BackCommand).Number);
+            Assert.IsType<ConfigurationMenuPage>(CurrentPage(phone));
+
+            CloseHeader(phone);
+            Assert.IsType<Lorlatra.Pages.MainPage>(CurrentPage(phone));
+            Assert.Equal(ConnectionStatus.Disconnected, phone.Radio.ELLAVEX.Status);
+            OpenFromList(phone, "Hall");
+            phone.Send("tap " + Number(phone, "Help"));
+            CloseHeader(phone);
+            Assert.IsType<Lorlatra.Pages.MainPage>(CurrentPage(phone));
+            OpenFromList(phone, "Hall");
+            CloseHeader(phone);
+            Assert.IsType<Lorlatra.Pages.MainPage>(CurrentPage(phone));
             Assert.Empty(phone.Errors);
         }
 
@@ -197,8 +232,8 @@ namespace Lorlatra.Tests
         [Fact]
         public void SettingsStayInBoundsAndRollBackToTheBoardsValuesWhenAWriteFails()
         {
-            var board = new BoardDouble();
-            using var phone = Start(board);
+            using var phone = Start();
+            var board = phone.Radio.ELLAVEX;
             phone.Send("tap " + Number(phone, "Start configuration"));
             phone.Send("tap " + Number(phone, "Settings"));
             phone.Send("type " + Kind(phone, "entry") + " 5000");
@@ -210,27 +245,30 @@ namespace Lorlatra.Tests
             Assert.Equal(new byte[] { 31 }, board.Values[Threshold]);
             Assert.Equal(new byte[] { 16 }, board.Values[Inputs]);
 
-            board.Written.Clear();
-            board.Failing = Address;
+            var (addresses, thresholds, inputs) = (board.Writes(Address).Count, board.Writes(Threshold).Count, board.Writes(Inputs).Count);
+            board.FailWrites(Address);
             phone.Send("type " + Kind(phone, "entry") + " 500");
             phone.Send("tap " + Number(phone, "Save"));
             Assert.Contains("Settings not saved", phone.Screen);
             Assert.Contains("\"2048\"", phone.Screen);
-            Assert.Equal(new[] { Address, Threshold }, board.Written);
+            Assert.Equal((addresses + 1, thresholds + 1, inputs), (board.Writes(Address).Count, board.Writes(Threshold).Count, board.Writes(Inputs).Count));
             Assert.Equal(2048, new Lorlatra.ELLAVEX.Settings.ELLAVEXSettings().Address);
         }
 
         [Fact]
         public void NewAutomationTakesSectionsOfTheBoardAtMostTenActionsAndNeedsUploadOrSave()
         {
-            var board = new BoardDouble();
-            using var phone = Start(board);
+            using var phone = Start();
+            var board = phone.Radio.ELLAVEX;
             phone.Send("tap " + Number(phone, "Start configuration"));
             phone.Send("tap " + Exactly(phone, "Automation"));
             Assert.Contains("100  [0 of 0..7]", phone.Screen);
             for (var i = 0; i < 11; i++)
                 phone.Send("tap " + Number(phone, "(plus.png)"));
             Assert.Contains("Actions 10/10", phone.Screen);
+            phone.Send("tap " + Number(phone, "(minus.png)"));
+            phone.Send("tap " + Number(phone, "(minus.png)"));
+            Assert.Contains("Actions 8/10", phone.Screen);
 
             phone.Send("type " + Kind(phone, "entry") + " Hall lights");
             phone.Send("tap " + Number(phone, "Upload to device"));
@@ -264,11 +302,13 @@ namespace Lorlatra.Tests
             Assert.Null(new byte[] { 0 }.ToMacrosModel());
         }
 
-        /// <summary>The phone running the module as the main app joins it, on the overview of the board double.</summary>
-        static Phone Start(BoardDouble board, CloudServerInstance cloud = null)
+        /// <summary>Droid on a physical phone, on the overview of the radio's ELLAVEX, saved as "Hall" and opened from the board list.</summary>
+        static Phone Start(CloudServerInstance cloud = null)
         {
-            TestApp.Board = board;
-            var phone = Phone.Start(() => new TestApp(), new PhoneOptions { Cloud = cloud?.Address });
+            var phone = Physical("Droid", cloud);
+            Save(phone, phone.Radio.ELLAVEX, "Hall");
+            OpenFromList(phone, "Hall");
+            Assert.IsType<ELLAVEXPage>(CurrentPage(phone));
             Assert.Empty(phone.Errors);
             return phone;
         }
@@ -288,147 +328,6 @@ namespace Lorlatra.Tests
             return frame;
         }
 
-        static BoardInfoModel Record(Phone phone) => Resolve<ILocalHost>(phone).Get<BoardInfoModel>(TestApp.RecordId, "BoardsModule_Boards");
-
-        /// <summary>
-        /// What the main app (001) registers that the module takes from the container, the module
-        /// itself, and the hand-over of a selected ELLAVEX board (001 LorlatraAppEvent, BoardSelected).
-        /// </summary>
-        sealed class TestApp : PrismApplication
-        {
-            public static BoardDouble Board;
-            public static readonly Guid RecordId = Guid.NewGuid();
-
-            public TestApp() : base(null) { }
-
-            protected override void RegisterTypes(IContainerRegistry containerRegistry)
-            {
-                containerRegistry.RegisterInstance(UserDialogs.Instance);
-                containerRegistry.RegisterInstance<ILogger>(new Logger());
-                containerRegistry.RegisterSingleton<ISettings, GadgetSettings>();
-                containerRegistry.RegisterSingleton<ILocalHost, LiteDbLocalHost>();
-                containerRegistry.RegisterSingleton<ICloudHost, CloudHost>();
-                containerRegistry.RegisterSingleton<IDfu, Lorlatra.Nrf.NrfDfu.VirtualDfu>();
-                containerRegistry.Register<IAppEvent, AppEventDouble>();
-                containerRegistry.RegisterBoard();
-                containerRegistry.RegisterNrf();
-                containerRegistry.RegisterELLAVEX();
-                containerRegistry.RegisterForNavigation<NavigationPage>("Test.Navigation");
-            }
-
-            protected override async void OnInitialized()
-            {
-                this.InitTheme();
-                var record = new BoardInfoModel { Id = RecordId, Name = "Hall", BoardId = Guid.NewGuid(), Type = BoardType.ELLAVEXLN, HasLock = true };
-                Container.Resolve<ILocalHost>().Insert(record, "BoardsModule_Boards");
-                var scan = new ScanResultViewModel();
-                // The ELLAVEX board's advertisement: ELLAVEXLN, unlocked, with a lock.
-                scan.TrySet(new ScanDouble(Board, new byte[] { 0x77, 0x77, 0x00, (byte)BoardType.ELLAVEXLN, 0x10, 0x00, 0x01, 1, 2, 3, 4, 5, 6 }));
-                var boards = Container.Resolve<IBoardState>();
-                boards.SelectedBoard = scan;
-                boards.BoardInfo = record;
-                Container.Resolve<IELLAVEXState>().Board = new ELLAVEXBoard(boards.SelectedBoard.Device);
-                await NavigationService.NavigateAsync("Test.Navigation/ELLAVEX.ELLAVEX");
-            }
-        }
-
-        sealed class AppEventDouble : IAppEvent
-        {
-            public System.Windows.Input.ICommand OnEvent { get; } = ReactiveCommand.Create<AppEventType>(_ => { });
-        }
-
-        /// <summary>
-        /// The ELLAVEX board as a test double of Plugin.BluetoothLE's device. Each characteristic of
-        /// the two services keeps what was last written to it and reads give it back (the address
-        /// little-endian). The macros characteristic keeps each macro frame written to it (43 bytes,
-        /// one per condition) and answers a read request (0x02) with a notification per frame, then
-        /// the packet end, a single 0.
-        /// </summary>
-        public sealed class BoardDouble : IDevice
-        {
-            public readonly Dictionary<Guid, byte[]> Values = new Dictionary<Guid, byte[]>
-            {
-                [Address] = new byte[] { 100, 0 }, [Inputs] = new byte[] { 8 }, [Threshold] = new byte[] { 12 }, [Lock] = new byte[] { 0, 0 },
-            };
-            public readonly List<byte[]> Frames = new List<byte[]>();
-            public readonly List<Guid> Written = new List<Guid>();
-            /// <summary>Writes to this characteristic fail.</summary>
-            public Guid Failing;
-            readonly Subject<CharacteristicGattResult> notifications = new Subject<CharacteristicGattResult>();
-            readonly Subject<ConnectionStatus> status = new Subject<ConnectionStatus>();
-            readonly Dictionary<Guid, Guid[]> services = new Dictionary<Guid, Guid[]>
-            {
-                [GattConfiguration.SETTINGS_SERVICE] = new[] { Address, Inputs, Threshold },
-                [GattConfiguration.ACTIONS_SERVICE] = new[] { Lock, Macros },
-            };
-
-            public string Name => "ELLAVEX";
-            public Guid Uuid { get; } = Guid.NewGuid();
-            public int MtuSize => 20;
-            public PairingStatus PairingStatus => PairingStatus.Unavailable;
-            public ConnectionStatus Status { get; private set; }
-            public object NativeDevice => null;
-            public DeviceFeatures Features => DeviceFeatures.None;
-
-            public void Connect(ConnectionConfig config = null) { Status = ConnectionStatus.Connected; status.OnNext(Status); }
-            public void CancelConnection() => Status = ConnectionStatus.Disconnected;
-            public IObservable<ConnectionStatus> WhenStatusChanged() => status;
-            public IObservable<BleException> WhenConnectionFailed() => Observable.Never<BleException>();
-            public IObservable<IGattService> GetKnownService(Guid serviceUuid) => Observable.Return<IGattService>(new Service(this, services[serviceUuid]));
-            public IGattReliableWriteTransaction BeginReliableWriteTransaction() => throw new NotSupportedException();
-            public IObservable<IGattService> DiscoverServices() => throw new NotSupportedException();
-            public IObservable<bool> PairingRequest(string pin = null) => throw new NotSupportedException();
-            public IObservable<int> ReadRssi() => throw new NotSupportedException();
-            public IObservable<int> RequestMtu(int size) => throw new NotSupportedException();
-            public IObservable<int> WhenMtuChanged() => throw new NotSupportedException();
-            public IObservable<string> WhenNameUpdated() => throw new NotSupportedException();
-
-            IObservable<CharacteristicGattResult> Write(Characteristic characteristic, byte[] value)
-            {
-                lock (Written) Written.Add(characteristic.Uuid);
-                if (characteristic.Uuid == Failing)
-                    return Observable.Throw<CharacteristicGattResult>(new BleException("write failed"));
-                if (characteristic.Uuid != Macros)
-                    Values[characteristic.Uuid] = value;
-                else if (value[0] == 0x03)
-                {
-                    Frames.RemoveAll(f => f[1] == value[1] && f[2] == value[2]);
-                    Frames.Add(value);
-                }
-                else if (value[0] == 0x02)
-                {
-                    var replies = Frames.Append(new byte[] { 0 }).ToList();
-                    Task.Run(async () =>
-                    {
-                        await Task.Delay(20);
-                        foreach (var reply in replies)
-                            notifications.OnNext(new CharacteristicGattResult(characteristic, reply));
-                    });
-                }
-                return Observable.Return(new CharacteristicGattResult(characteristic, value));
-            }
-
-            sealed class Service : IGattService
-            {
-                readonly BoardDouble board;
-                readonly Guid[] characteristics;
-                public Service(BoardDouble board, Guid[] characteristics) { this.board = board; this.characteristics = characteristics; }
-
-                public IObservable<IGattCharacteristic> GetKnownCharacteristics(params Guid[] ids) =>
-                    ids.Where(characteristics.Contains).Select(id => (IGattCharacteristic)new Characteristic(board, id)).ToObservable();
-            }
-
-            sealed class Characteristic : IGattCharacteristic
-            {
-                readonly BoardDouble board;
-                public Characteristic(BoardDouble board, Guid uuid) { this.board = board; Uuid = uuid; }
-                public Guid Uuid { get; }
-                public IObservable<CharacteristicGattResult> Read() => Observable.Return(new CharacteristicGattResult(this, board.Values[Uuid]));
-                public IObservable<CharacteristicGattResult> Write(byte[] value) => Observable.Defer(() => board.Write(this, value));
-                public IObservable<CharacteristicGattResult> WriteWithoutResponse(byte[] value) => throw new NotSupportedException();
-                public IObservable<CharacteristicGattResult> EnableNotifications(bool useIndicationsIfAvailable = false) => Observable.Return(new CharacteristicGattResult(this, null));
-                public IObservable<CharacteristicGattResult> WhenNotificationReceived() => board.notifications;
-            }
-        }
+        static BoardInfoModel Record(Phone phone) => Resolve<ILocalHost>(phone).GetList<BoardInfoModel>("BoardsModule_Boards").Single(b => b.Name == "Hall");
     }
 }

@@ -24,6 +24,8 @@ using Lorlatra.Layout.Types;
 using Lorlatra.Layout.ViewModels;
 using Lorlatra.Stubs;
 using Newtonsoft.Json;
+using Plugin.BluetoothLE;
+using System.Reactive.Linq;
 using Newtonsoft.Json.Linq;
 using PhoneHost;
 using Xamarin.Forms;
@@ -127,6 +129,18 @@ namespace Lorlatra.Tests
             await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Mine", BoardId = MockBoard, Type = BoardType.DK50018 });
             Tap(phone, "button", Text(TextType.UseAppWithoutAcc));
             var list = (BoardsViewModel)CurrentPage(phone).BindingContext;
+            WaitFor(phone, () => list.BoardGroups.Single().Items.Single().Online);
+
+            // Its NFC tag opens it (the tag of a saved board), then a tap in the list.
+            WaitFor(phone, () =>
+            {
+                if (!list.NfcIsStarted) Tap(phone, "button", "NFC");
+                return list.NfcIsStarted;
+            });
+            phone.Send("nfc 000113001B25FA3B89E024");
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.DK50018.Views.DK50018Page);
+            Assert.Contains("DK50018 - Mine", phone.Screen);
+            phone.Send("back");
             WaitFor(phone, () => list.BoardGroups.Single().Items.Single().Online);
 
             Tap(phone, "tap", "Mine");
@@ -238,91 +252,45 @@ namespace Lorlatra.Tests
             Assert.False(Resolve<IBoardHost>(phone).IsScanning);
             Assert.False(Timer(dispatcher, "CloudDispatcher", "KeepConnection").Enabled);
             Assert.False(Timer(dispatcher, "CollectionsDispatcher", "KeepClean").Enabled);
+            phone.Send("resume");
+            Assert.True(Timer(dispatcher, "CloudDispatcher", "KeepConnection").Enabled);
+            Assert.True(Timer(dispatcher, "CollectionsDispatcher", "KeepClean").Enabled);
             Assert.Empty(phone.Errors);
         }
 
         /// <summary>
-        /// The routes of a selected board by its type (LorlatraAppEvent, BoardSelected): DK50018 to
-        /// its board page, either ELLAVEX to the ELLAVEX overview with the board handed over, the rest
-        /// to the firmware update page.
+        /// The header's close (X): on a board's page, its help and a page of its configuration it
+        /// leaves the board for the main page, disconnected; on a list of the configuration it goes
+        /// back a page; on the sign-up's name step it leaves the sign-up.
         /// </summary>
         [Fact]
-        public void ASelectedBoardIsRoutedByItsType()
+        public async Task HeaderCloseLeavesTheBoardOrGoesBackAPage()
         {
             using var cloud = CloudServer.Start();
             using var phone = Phone.Start("Lorlatra", new PhoneOptions { Cloud = cloud.Address });
-            var routes = new (BoardType Type, Type Page)[]
+            await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Mine", BoardId = MockBoard, Type = BoardType.DK50018 });
+            foreach (var steps in new[] { new string[0], new[] { "Help" }, new[] { "Start configuration", "Load presets", "Board address" } })
             {
-                (BoardType.DK50018, typeof(Lorlatra.DK50018.Views.DK50018Page)),
-                (BoardType.ELLAVEXLN, typeof(Lorlatra.ELLAVEX.Views.ELLAVEXPage)),
-                (BoardType.ELLAVEXRB, typeof(Lorlatra.ELLAVEX.Views.ELLAVEXPage)),
-                (BoardType.DK50024, typeof(Lorlatra.Nrf.Views.UpdateFirmwarePage)),
-                (BoardType.DR50215, typeof(Lorlatra.Nrf.Views.UpdateFirmwarePage)),
-            };
-            foreach (var route in routes)
-            {
-                var device = new DebugDevice(route.Type.ToString(), Guid.NewGuid());
-                OnMainThread(phone, () =>
-                {
-                    var scan = new ScanResultViewModel();
-                    // The board's advertisement: the given type, no lock, hardware 1.0, firmware 0.1.
-                    scan.TrySet(new ScanDouble(device, new byte[] { 0x77, 0x77, 0x00, (byte)route.Type, 0x10, 0x00, 0x01, 1, 2, 3, 4, 5, (byte)route.Type }));
-                    var state = Resolve<IBoardState>(phone);
-                    state.SelectedBoard = scan;
-                    state.BoardInfo = new BoardInfoModel { Name = "Board", BoardId = scan.Uuid, Type = route.Type };
-                    Resolve<IAppEvent>(phone).OnEvent.Execute(AppEventType.BoardSelected);
-                });
-                Assert.IsType(route.Page, CurrentPage(phone));
-                if (route.Page == typeof(Lorlatra.ELLAVEX.Views.ELLAVEXPage))
-                    Assert.IsType<Lorlatra.ELLAVEX.Board.ELLAVEXBoard>(Resolve<IELLAVEXState>(phone).Board);
-                phone.Send("back");
-                Assert.IsType<Lorlatra.Pages.MainPage>(CurrentPage(phone));
+                OpenFromList(phone, "Mine");
+                foreach (var step in steps)
+                    TapButton(phone, step);
+                CloseHeader(phone);
+                WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Pages.MainPage);
+                Assert.False(Resolve<IBoardState>(phone).SelectedBoard.IsConnected);
             }
-            Assert.Empty(phone.Errors);
-        }
 
-        /// <summary>
-        /// The account's ends in the main app: a new account signs in (AppEventType.SignIn from the
-        /// last sign-up step) and lands on the main page; removing it asks first and a cancel keeps
-        /// it; a removal the cloud can't answer still signs out.
-        /// </summary>
-        [Fact]
-        public void SignUpSignsInAndRemovalIsConfirmedAndSignsOutWithoutTheCloud()
-        {
-            using var cloud = CloudServer.Start();
-            using var phone = Phone.Start("Lorlatra", new PhoneOptions { Cloud = cloud.Address });
+            OpenFromList(phone, "Mine");
+            TapButton(phone, "Start configuration");
+            TapButton(phone, "Load presets");
+            CloseHeader(phone);
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.DK50018.Views.ConfigureBoardPage);
+            phone.Send("back");
+            phone.Send("back");
+            phone.Send("back");
+
             Tap(phone, "button", Text(TextType.CreateAccount));
-            phone.Send($"type {Nth(phone, "entry", 1)} Ann");
-            phone.Send($"type {Nth(phone, "entry", 2)} Smith");
-            Tap(phone, "button", Text(TextType.Next));
-            phone.Send($"type {Nth(phone, "entry", 1)} new@example.com");
-            phone.Send($"type {Nth(phone, "entry", 2)} new@example.com");
-            WaitFor(phone, () => !Item(phone, "button", Text(TextType.Next)).Text.Contains("(disabled)"));
-            Tap(phone, "button", Text(TextType.Next));
-            phone.Send($"type {Nth(phone, "entry", 1)} Secret12");
-            phone.Send($"type {Nth(phone, "entry", 2)} Secret12");
-            foreach (var check in phone.Items.Where(i => i.Kind == "checkbox").ToList())
-                phone.Send("toggle " + check.Number);
-            Tap(phone, "button", phone.Items.Last(i => i.Kind == "button").Text.Split("  {")[0]);
-            WaitFor(phone, () => phone.DialogOpen);
-            phone.Send("ok");
+            CloseHeader(phone);
             WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Pages.MainPage);
-            Assert.Equal(new[] { Text(TextType.MyDevices), Text(TextType.SignOut) }, Buttons(phone));
-            Assert.Equal("new@example.com", new GadgetSettings().Email);
-
-            Tap(phone, "tap", "(menu.png)");
-            Tap(phone, "button", Text(TextType.RemoveAccount));
-            phone.Send("cancel");
-            Assert.True(new GadgetSettings().Authenticated);
-            Assert.NotNull(Popup(phone));
-
-            cloud.Stop();
-            Tap(phone, "button", Text(TextType.RemoveAccount));
-            phone.Send("ok");
-            WaitFor(phone, () => phone.DialogOpen);
-            phone.Send("ok");
-            WaitFor(phone, () => Popup(phone) == null);
-            Assert.False(new GadgetSettings().Authenticated);
             Assert.Empty(phone.Errors);
         }
 

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using Force.Crc32;
 using Lorlatra.Nrf.NrfDfu;
 using Lorlatra.Nrf.NrfDfu.Application;
+using Lorlatra.Nrf.NrfDfu.Gatt;
 using Lorlatra.Nrf.ViewModels;
 using Lorlatra.Stubs;
 using PhoneHost;
@@ -23,7 +24,7 @@ namespace Lorlatra.Tests
 {
     /// <summary>
     /// 010 Nrf: updating a board's firmware from the cloud's list (J21), and the ported secure DFU
-    /// against a test double of the board.
+    /// against the radio's board.
     /// </summary>
     [Collection("Phone")]
     public class NrfTests
@@ -78,36 +79,35 @@ namespace Lorlatra.Tests
             Assert.Empty(phone.Errors);
         }
 
-        [Theory]
-        [InlineData(0, 0)]
-        [InlineData(3, 5)] // the 3rd data packet is lost (CRC mismatch, the object is sent again), the 5th write fails once (retried)
-        public void PortedDfuRunsAWholeUpdateOnTheBoard(int lostPacket, int failedWrite)
+        /// <summary>
+        /// PortedDfu on a physical phone of another platform (UWP) drives the ported secure DFU against
+        /// the radio's DR50215: enter, find the bootloader, send the init packet and the image (a packet
+        /// write that fails once is sent again). The board starts the image whole; the events come on
+        /// the main thread, completion once, after the last execute.
+        /// </summary>
+        [Fact]
+        public void PortedDfuSendsTheWholeImageToTheBoardsBootloader()
         {
-            var (dat, bin) = (Bytes(40, 1), Bytes(1000, 2));
-            var board = new DfuBoard { LostPacket = lostPacket, FailedWrite = failedWrite };
-            var (init, progress, complete) = (new List<int>(), new List<int>(), new List<int>());
-            var dfu = new PortedDfu();
-            dfu.OnInitChange += init.Add;
-            dfu.OnProgressChanged += progress.Add;
-            dfu.OnComplete += complete.Add;
+            var (dat, bin) = (Bytes(40, 1), Bytes(9000, 2));
+            using var phone = Physical("Nrf", platform: "UWP");
+            var board = phone.Radio.DR50215;
+            board.Bootloader.FailWrites(DfuGatt.SecureDFUPacketCharacteristic, 1);
+            var dfu = Resolve<Lorlatra.Nrf.IDfu>(phone);
+            Assert.IsType<PortedDfu>(dfu);
+            var (init, progress, complete, offMainThread) = (new List<int>(), new List<int>(), new List<int>(), new List<string>());
+            dfu.OnInitChange += p => { init.Add(p); if (Device.IsInvokeRequired) offMainThread.Add("init"); };
+            dfu.OnProgressChanged += p => { progress.Add(p); if (Device.IsInvokeRequired) offMainThread.Add("progress"); };
+            dfu.OnComplete += p => { complete.Add(p); if (Device.IsInvokeRequired) offMainThread.Add("complete"); };
 
-            var phoneAdapter = CrossBleAdapter.Current;
-            CrossBleAdapter.Current = board;
-            try
-            {
-                Assert.True(dfu.StartDFU(Package(dat, bin), board.App));
-                Assert.True(SpinWait.SpinUntil(() => board.Executed[2] == bin.Length, 10000));
-            }
-            finally
-            {
-                CrossBleAdapter.Current = phoneAdapter;
-            }
-
-            Assert.Equal(Crc32Algorithm.Compute(dat), Crc32Algorithm.Compute(board.Received[1].ToArray()));
-            Assert.Equal(Crc32Algorithm.Compute(bin), Crc32Algorithm.Compute(board.Received[2].ToArray()));
-            Assert.Equal(100, init.Last());
-            Assert.Equal(100, progress.Last());
+            board.Connect();
+            var package = Package(dat, bin);
+            Device.BeginInvokeOnMainThread(() => dfu.StartDFU(package, board));
+            WaitFor(phone, () => complete.Count > 0 && board.Firmware != null, tries: 120);
+            Assert.Equal(Crc32Algorithm.Compute(bin), Crc32Algorithm.Compute(board.Firmware));
+            Assert.False(board.InBootloader);
+            Assert.Equal((100, 100), (init.Last(), progress.Last()));
             Assert.Equal(new[] { 100 }, complete);
+            Assert.Empty(offMainThread);
         }
 
         [Fact]
@@ -116,6 +116,8 @@ namespace Lorlatra.Tests
             Assert.True(new VersionComparer().Compare("0.1.10", "0.1.9") > 0);
             Assert.Null(new DfuArchive().Unzip(Zip(("app.bin", new byte[4]))));
             Assert.Null(new DfuArchive().Unzip(Zip(("manifest.json", Manifest), ("app.bin", new byte[4]))));
+            var image = Bytes(200000, 3);
+            Assert.Equal(image, new DfuArchive().Unzip(Zip(("manifest.json", Manifest), ("app.dat", new byte[8]), ("app.bin", image))).Firmware);
 
             var path = Path.GetTempFileName();
             File.WriteAllBytes(path, Zip(("app.bin", new byte[4])));
@@ -124,6 +126,61 @@ namespace Lorlatra.Tests
             dfu.OnError += errors.Add;
             Assert.False(dfu.StartDFU(path, null));
             Assert.Single(errors);
+        }
+
+        /// <summary>
+        /// On a physical phone of another platform (UWP) the main app updates the DR50215, opened
+        /// from the board list, and the DK50018, from its board page, twice, through PortedDfu; the
+        /// board starts each image whole and each update leaves the page as the first one does.
+        /// </summary>
+        [Fact]
+        public void APhysicalPhoneOfAnotherPlatformUpdatesItsBoardsThroughPortedDfu()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Physical("Lorlatra", cloud, "UWP");
+            Save(phone, phone.Radio.DR50215, "Gate");
+            Save(phone, phone.Radio.DK50018, "Yard");
+            OpenFromList(phone, "Gate");
+            var statuses = Flash(phone, "0.2.2", "0.2.1");
+            Assert.Contains(statuses, s => s.EndsWith("(2/2)"));
+            Assert.IsType<Lorlatra.Pages.MainPage>(CurrentPage(phone));
+            WaitFor(phone, () => phone.Radio.DR50215.Firmware != null);
+            Assert.Equal(Image("DR50215_HW1_0.2.2.zip"), phone.Radio.DR50215.Firmware);
+
+            for (var i = 0; i < 2; i++)
+            {
+                OpenFromList(phone, "Yard");
+                phone.Send("tap " + Number(phone, "Update firmware"));
+                Flash(phone, "0.1.12", "0.1.11");
+                Assert.IsType<Lorlatra.Board.Views.BoardsPage>(CurrentPage(phone));
+            }
+            WaitFor(phone, () => phone.Radio.DK50018.Firmware != null);
+            Assert.Equal(Image("DK50018_HW1_0.1.12.zip"), phone.Radio.DK50018.Firmware);
+            Assert.Empty(phone.Errors);
+        }
+
+        /// <summary>On the update page, once it lists the versions: the newest, submit, then waits until the app leaves the page; gives the statuses shown.</summary>
+        internal static List<string> Flash(Phone phone, params string[] versions)
+        {
+            UpdateFirmwareViewModel vm = null;
+            WaitFor(phone, () => (vm = CurrentPage(phone).BindingContext as UpdateFirmwareViewModel)?.Firmwares?.Count == versions.Length);
+            Assert.Equal(versions, vm.Firmwares.Select(f => f.Version));
+            var statuses = new List<string>();
+            vm.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(vm.Status)) statuses.Add(vm.Status); };
+            phone.Send($"pick {Kind(phone, "picker")} 0");
+            phone.Send($"tap {Submit(phone, vm)}");
+            WaitFor(phone, () => !(CurrentPage(phone) is Lorlatra.Nrf.Views.UpdateFirmwarePage), tries: 120);
+            return statuses;
+        }
+
+        /// <summary>The image (.bin) of a package that the app downloaded.</summary>
+        static byte[] Image(string package)
+        {
+            var path = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "firmware"), package, SearchOption.AllDirectories).First();
+            using var zip = ZipFile.OpenRead(path);
+            using var image = new MemoryStream();
+            using (var entry = zip.Entries.Single(e => e.Name.EndsWith(".bin")).Open()) entry.CopyTo(image);
+            return image.ToArray();
         }
 
         /// <summary>Scan Boards, the first simulated board, then the update page it leads to, once it lists the cloud's firmware.</summary>
@@ -166,147 +223,5 @@ namespace Lorlatra.Tests
             File.WriteAllBytes(path, Zip(("manifest.json", Manifest), ("app.dat", dat), ("app.bin", bin)));
             return path;
         }
-    }
-
-    /// <summary>
-    /// Test double of Plugin.BluetoothLE's adapter and devices: a board (App) that, once 1 is
-    /// written to its buttonless characteristic, is found by the scan as its bootloader, which
-    /// answers the secure DFU control point as DfuRunner expects (select, create, CRC, execute)
-    /// and keeps what the packet characteristic receives, per object type (1 init, 2 firmware).
-    /// </summary>
-    internal sealed class DfuBoard : IAdapter
-    {
-        private const int MaxSize = 256;
-        private byte type;
-        private int packets;
-        private bool entered;
-
-        public DfuBoard()
-        {
-            App = new BleDevice("Board", ConnectionStatus.Connected,
-                new Characteristic(DfuGatt.DfuButtonlessCharacteristicWithoutBonds, value => { entered = value[0] == 1; return null; }));
-            Bootloader = new BleDevice("Board DFU", ConnectionStatus.Disconnected,
-                new Characteristic(DfuGatt.SecureDFUControlPointCharacteristic, Answer),
-                new Characteristic(DfuGatt.SecureDFUPacketCharacteristic, Receive));
-        }
-
-        public BleDevice App { get; }
-        public BleDevice Bootloader { get; }
-        public int LostPacket { get; set; }
-        public int FailedWrite { get; set; }
-        public Dictionary<byte, List<byte>> Received { get; } = new Dictionary<byte, List<byte>> { [1] = new List<byte>(), [2] = new List<byte>() };
-        public Dictionary<byte, int> Executed { get; } = new Dictionary<byte, int> { [1] = 0, [2] = 0 };
-
-        private byte[] Answer(byte[] command)
-        {
-            switch (command[0])
-            {
-                case 0x06:
-                    type = command[1];
-                    return Reply(0x06, MaxSize, Received[type].Count, (int)Crc(type));
-                case 0x01:
-                    Received[type].RemoveRange(Executed[type], Received[type].Count - Executed[type]);
-                    return Reply(0x01);
-                case 0x03:
-                    return Reply(0x03, Received[type].Count, (int)Crc(type));
-                default:
-                    Executed[type] = Received[type].Count;
-                    return Reply(0x04);
-            }
-        }
-
-        private byte[] Receive(byte[] data)
-        {
-            if (++packets == FailedWrite) throw new BleException("write failed");
-            if (packets != LostPacket) Received[type].AddRange(data);
-            return null;
-        }
-
-        private uint Crc(byte type) => Crc32Algorithm.Compute(Received[type].ToArray());
-
-        private static byte[] Reply(byte opcode, params int[] values) =>
-            new byte[] { 0x60, opcode, 0x01 }.Concat(values.SelectMany(BitConverter.GetBytes)).ToArray();
-
-        public string DeviceName => "Test";
-        public IAdvertiser Advertiser => null;
-        public AdapterFeatures Features => AdapterFeatures.None;
-        public AdapterStatus Status => AdapterStatus.PoweredOn;
-        public bool IsScanning { get; private set; }
-        public IObservable<IGattServer> CreateGattServer() => throw new NotSupportedException();
-        public IObservable<IEnumerable<IDevice>> GetConnectedDevices(Guid? serviceUuid = null) => throw new NotSupportedException();
-        public IObservable<IDevice> GetKnownDevice(Guid deviceId) => throw new NotSupportedException();
-        public IObservable<IEnumerable<IDevice>> GetPairedDevices() => throw new NotSupportedException();
-        public IObservable<IScanResult> Scan(ScanConfig config = null)
-        {
-            IsScanning = true;
-            return entered ? Observable.Return<IScanResult>(new ScanDouble(Bootloader, null, new[] { DfuGatt.DfuService })) : Observable.Never<IScanResult>();
-        }
-        public void OpenSettings() { }
-        public void SetAdapterState(bool enable) { }
-        public void StopScan() => IsScanning = false;
-        public IObservable<IDevice> WhenDeviceStateRestored() => Observable.Never<IDevice>();
-        public IObservable<AdapterStatus> WhenStatusChanged() => Observable.Return(Status);
-    }
-
-    internal sealed class BleDevice : IDevice, IGattService
-    {
-        private readonly BehaviorSubject<ConnectionStatus> status;
-        private readonly Characteristic[] characteristics;
-
-        public BleDevice(string name, ConnectionStatus initial, params Characteristic[] characteristics)
-        {
-            Name = name;
-            status = new BehaviorSubject<ConnectionStatus>(initial);
-            this.characteristics = characteristics;
-        }
-
-        public string Name { get; }
-        public Guid Uuid { get; } = Guid.NewGuid();
-        public int MtuSize => 23;
-        public PairingStatus PairingStatus => PairingStatus.Unavailable;
-        public ConnectionStatus Status => status.Value;
-        public object NativeDevice => null;
-        public DeviceFeatures Features => DeviceFeatures.None;
-        public IGattReliableWriteTransaction BeginReliableWriteTransaction() => throw new NotSupportedException();
-        public void CancelConnection() => status.OnNext(ConnectionStatus.Disconnected);
-        public void Connect(ConnectionConfig config = null) => status.OnNext(ConnectionStatus.Connected);
-        public IObservable<IGattService> DiscoverServices() => Observable.Return<IGattService>(this);
-        public IObservable<IGattService> GetKnownService(Guid serviceUuid) =>
-            serviceUuid == DfuGatt.DfuService ? Observable.Return<IGattService>(this) : Observable.Empty<IGattService>();
-        public IObservable<IGattCharacteristic> GetKnownCharacteristics(params Guid[] ids) =>
-            characteristics.Where(c => ids.Contains(c.Uuid)).ToObservable();
-        public IObservable<bool> PairingRequest(string pin = null) => throw new NotSupportedException();
-        public IObservable<int> ReadRssi() => throw new NotSupportedException();
-        public IObservable<int> RequestMtu(int size) => Observable.Return(size);
-        public IObservable<ConnectionStatus> WhenStatusChanged() => status;
-        public IObservable<BleException> WhenConnectionFailed() => Observable.Never<BleException>();
-        public IObservable<int> WhenMtuChanged() => Observable.Never<int>();
-        public IObservable<string> WhenNameUpdated() => Observable.Never<string>();
-    }
-
-    /// <summary>A written value goes to the handler; what it returns comes back as a notification, on another thread as from a radio.</summary>
-    internal sealed class Characteristic : IGattCharacteristic
-    {
-        private readonly Func<byte[], byte[]> handler;
-        private readonly Subject<CharacteristicGattResult> notifications = new Subject<CharacteristicGattResult>();
-
-        public Characteristic(Guid uuid, Func<byte[], byte[]> handler)
-        {
-            Uuid = uuid;
-            this.handler = handler;
-        }
-
-        public Guid Uuid { get; }
-        public IObservable<CharacteristicGattResult> Read() => throw new NotSupportedException();
-        public IObservable<CharacteristicGattResult> Write(byte[] value) => Observable.Defer(() =>
-        {
-            var answer = handler(value);
-            if (answer != null) Task.Run(() => notifications.OnNext(new CharacteristicGattResult(this, answer)));
-            return Observable.Return(new CharacteristicGattResult(this, value));
-        });
-        public IObservable<CharacteristicGattResult> WriteWithoutResponse(byte[] value) => Write(value);
-        public IObservable<CharacteristicGattResult> EnableNotifications(bool useIndicationsIfAvailable = false) =>
-            Observable.Return(new CharacteristicGattResult(this, null));
-        public IObservable<CharacteristicGattResult> WhenNotificationReceived() => notifications;
     }
 }

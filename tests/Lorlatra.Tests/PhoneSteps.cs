@@ -5,7 +5,14 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
+using System.Reactive.Linq;
+using Lorlatra.Board.Collections;
+using Lorlatra.Board.Models;
+using Lorlatra.Board.ViewModels;
+using Lorlatra.Board.Views;
 using Lorlatra.Common.Models;
+using Lorlatra.Layout.Extentions;
+using Lorlatra.Layout.ViewModels;
 using Lorlatra.Layout.Board;
 using Lorlatra.Layout.Core.Settings;
 using Lorlatra.Layout.MarkupExtension;
@@ -22,8 +29,8 @@ using TextType = Lorlatra.Layout.Types.TextType;
 namespace Lorlatra.Tests
 {
     /// <summary>
-    /// The helpers the test classes share: steps on the phone stand-in, the cloud stand-in's
-    /// account and lists, and a board's advertisement.
+    /// The helpers the test classes share: steps on the phone stand-in and its radio's boards,
+    /// the cloud stand-in's account and lists.
     /// </summary>
     internal static class PhoneSteps
     {
@@ -64,6 +71,31 @@ namespace Lorlatra.Tests
             return output.ToString().Split('\n').Select(l => l.Trim()).ToList();
         }
 
+        /// <summary>The App as it runs on a physical phone of the platform, whose radio finds the simulated boards.</summary>
+        internal static Phone Physical(string app, CloudServerInstance cloud = null, string platform = "Android") =>
+            Phone.Start(app, new PhoneOptions { Cloud = cloud?.Address, Physical = true, Platform = platform });
+
+        /// <summary>Saves the radio's board under the name, as adding it from the scan does.</summary>
+        internal static BoardInfoModel Save(Phone phone, SimulatedBoard board, string name)
+        {
+            var scan = phone.Radio.Scan().Where(s => s.Device == board).Take(1).Wait();
+            var info = scan.ToBoardInfo();
+            return Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = name, BoardId = scan.GetUuid(), Type = info.Board, HasLock = info.HasLock }).Result;
+        }
+
+        /// <summary>From the main page, the board list (without an account), then the saved board once the scan finds it.</summary>
+        internal static void OpenFromList(Phone phone, string name)
+        {
+            if (!(CurrentPage(phone) is BoardsPage))
+                phone.Send("tap " + Number(phone, Text(TextType.UseAppWithoutAcc)));
+            WaitFor(phone, () => CurrentPage(phone).BindingContext is BoardsViewModel list && list.BoardGroups.SelectMany(g => g.Items).Any(i => i.Name == name && i.Online));
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "tap" && i.Text.EndsWith(" | " + name)).Number);
+        }
+
+        /// <summary>Taps the header's close (X) of the current page.</summary>
+        internal static void CloseHeader(Phone phone) =>
+            phone.Send("tap " + phone.Items.First(i => i.Target is ImageButton b && b.Command == ((ViewModel)CurrentPage(phone).BindingContext).CloseCommand).Number);
+
         /// <summary>The simulated boards' address (manufacturer data 77 77 01 13 00 1B 25 FA 3B 89 E0 24).</summary>
         internal static readonly Guid MockBoard = (Guid)(MacAddress)new byte[] { 0x25, 0xFA, 0x3B, 0x89, 0xE0, 0x24 };
 
@@ -85,26 +117,5 @@ namespace Lorlatra.Tests
         /// <summary>The user's rows of a cloud list: "boards" or "dk50018".</summary>
         internal static async Task<List<JObject>> CloudList(CloudServerInstance cloud, string list, string token) =>
             JArray.Parse(await Http.GetStringAsync(cloud.Address + list + "/list?userToken=" + token)).Cast<JObject>().ToList();
-
-        /// <summary>An advertisement of the device with the given manufacturer data (and service uuids).</summary>
-        internal sealed class ScanDouble : IScanResult, IAdvertisementData
-        {
-            public ScanDouble(IDevice device, byte[] manufacturerData, Guid[] serviceUuids = null)
-            {
-                Device = device;
-                ManufacturerData = manufacturerData;
-                ServiceUuids = serviceUuids;
-            }
-
-            public int Rssi => -50;
-            public IDevice Device { get; }
-            public IAdvertisementData AdvertisementData => this;
-            public string LocalName => Device.Name;
-            public bool IsConnectable => true;
-            public IReadOnlyList<byte[]> ServiceData => null;
-            public byte[] ManufacturerData { get; }
-            public Guid[] ServiceUuids { get; }
-            public int TxPower => 0;
-        }
     }
 }

@@ -26,11 +26,11 @@ namespace Lorlatra.Tests
         public void DesignGalleryOpensEachPageAndGoesBack()
         {
             using var phone = Phone.Start("Design");
-            string main = phone.Screen;
+            var main = CurrentPage(phone);
             phone.Send("tap " + Number(phone, "Light Theme: Sliders"));
             Assert.Contains("SlidersPage", phone.Screen);
             phone.Send("back");
-            Assert.Equal(main, phone.Screen);
+            Assert.Same(main, CurrentPage(phone));
 
             phone.Send("tap " + Number(phone, "Setting Page"));
             Assert.Contains("modal: SettingsPage", phone.Screen);
@@ -44,11 +44,20 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Number(phone, "Dark Theme: Buttons"));
             Assert.Contains(DarkBlueTheme.Instance, phone.App.Resources.MergedDictionaries);
             Assert.DoesNotContain(WhiteTheme.Instance, phone.App.Resources.MergedDictionaries);
+            Assert.Contains("{background #0A3E69}", phone.Screen);
 
             phone.Send("back");
             phone.Send("tap " + Number(phone, "Light Theme: Buttons"));
             Assert.Contains(WhiteTheme.Instance, phone.App.Resources.MergedDictionaries);
             Assert.DoesNotContain(DarkBlueTheme.Instance, phone.App.Resources.MergedDictionaries);
+            Assert.Contains("{background #FFFFFF}", phone.Screen);
+
+            phone.Send("back");
+            phone.Send("tap " + Number(phone, "Dark Theme: Entries"));
+            Assert.Contains("Email  {#EDF2FA on default}", phone.Screen);
+            phone.Send("back");
+            phone.Send("tap " + Number(phone, "Light Theme: Entries"));
+            Assert.Contains("Email  {#020E4F on default}", phone.Screen);
         }
 
         [Fact]
@@ -59,7 +68,7 @@ namespace Lorlatra.Tests
             var slider = phone.Items.Last(item => item.Kind == "slider");
             phone.Send($"slide {slider.Number} 11.6");
             Assert.Equal(12.0, ((Slider)slider.Target).Value);
-            Assert.Contains(phone.Items, item => item.Kind == "label" && item.Text == "12");
+            Assert.Contains(phone.Items, item => item.Kind == "label" && item.Text.Split("  {")[0] == "12");
         }
     }
 }

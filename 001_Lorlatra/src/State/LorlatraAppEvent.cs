@@ -50,6 +50,7 @@ namespace Lorlatra.State
                 switch (e)
                 {
                     case AppEventType.Start:
+                    case AppEventType.Resume:
                         appDispatcher.Start();
                         break;
                     case AppEventType.Sleep:
@@ -91,6 +92,11 @@ namespace Lorlatra.State
                         }
                         break;
                     case AppEventType.NavigateMainPageFromSettings:
+                    // The header's close (X) on a board's pages and the sign-up steps, and the
+                    // ELLAVEX pages' reset, leave them for the root in the same way.
+                    case AppEventType.Close:
+                    case AppEventType.BoardClose:
+                    case AppEventType.ResetApp:
                         // Checks for null first, because this event can arrive with no board
                         // selected.
                         if (boardState.SelectedBoard != null && boardState.SelectedBoard.Device.Status == ConnectionStatus.Connected)
@@ -115,6 +121,12 @@ namespace Lorlatra.State
                     case AppEventType.SignInModal:
                         return navigationService.GoBackAsync();
                     case AppEventType.CancelModal:
+                    // Closing a configuration step or a sub-page goes back one page.
+                    case AppEventType.CloseConfig:
+                    case AppEventType.AdjustOutputSettingsClose:
+                    case AppEventType.Navigating:
+                    case AppEventType.NavigateBack:
+                    case AppEventType.CloseMenu:
                         return navigationService.GoBackAsync();
                     case AppEventType.Rename:
                         break;

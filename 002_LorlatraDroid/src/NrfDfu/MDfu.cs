@@ -72,6 +72,9 @@ namespace Lorlatra.Droid.NrfDfu
         {
             try
             {
+                // The listener of an earlier update stops hearing the service.
+                if (DfuProgressListener != null)
+                    DfuServiceListenerHelper.UnregisterProgressListener(Application.Context, DfuProgressListener);
                 DfuProgressListener = new DfuProgressListener();
                 DfuProgressListener.OnprogressChanged += this.OnProgressChanged;
                 DfuProgressListener.NotificationChanged += this.OnNotify;

@@ -82,8 +82,8 @@ namespace Lorlatra.Board.Host
 
             ScanResults.Clear();
             IsScanning = true;
-            // Android uses Scan and iOS uses ScanExtra; on any other platform nothing is
-            // subscribed, yet IsScanning stays true.
+            // Android uses Scan; iOS and the other platforms (UWP, whose adapter check is skipped)
+            // use ScanExtra, which waits for the adapter to be on.
             if (Device.RuntimePlatform == Device.Android)
             {
                 scan = Adapter.Scan()
@@ -138,7 +138,7 @@ namespace Lorlatra.Board.Host
                ex => { },
                () => IsScanning = false
            );
-            }else if (Device.RuntimePlatform == Device.iOS)
+            }else
             {
                 scan = Adapter.ScanExtra()
            // filter out devices you don't want

@@ -350,6 +350,7 @@ namespace Lorlatra.Board.ViewModels
                                     if (scanResult != null)
                                     {
                                         boardState.SelectedBoard = scanResult;
+                                        boardState.BoardInfo = boardInfo;
                                         appEvent.OnEvent.Execute(AppEventType.BoardSelected);
                                     }
                                     else

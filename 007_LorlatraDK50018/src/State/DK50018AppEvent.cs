@@ -11,6 +11,7 @@ using Lorlatra.Layout.ViewModels;
 using Lorlatra.DK50018.Board;
 using Lorlatra.DK50018.Extentions;
 using Lorlatra.DK50018.Types;
+using Plugin.BluetoothLE;
 using Prism.Navigation;
 using ReactiveUI;
 using System;
@@ -73,6 +74,22 @@ namespace Lorlatra.DK50018.State {
 
                     case AppEventType.AccountSignedIn:
                         appDispatcher.OnSignIn();
+                        break;
+
+                    // The header's close (X) on the board's pages leaves them for the App's first
+                    // page, the board disconnected.
+                    case AppEventType.Close:
+                        if (boardState.SelectedBoard != null && boardState.SelectedBoard.Device.Status == ConnectionStatus.Connected) {
+                            boardState.SelectedBoard.Device.CancelConnection();
+                        }
+                        await navigationService.GoBackToRootAsync();
+                        break;
+
+                    // Closing a configuration step or a sub-page goes back one page.
+                    case AppEventType.CloseConfig:
+                    case AppEventType.AdjustOutputSettingsClose:
+                    case AppEventType.Navigating:
+                        await navigationService.GoBackAsync();
                         break;
 
                     case AppEventType.AccountSignOut:

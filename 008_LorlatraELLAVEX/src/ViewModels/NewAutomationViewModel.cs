@@ -94,8 +94,7 @@ namespace Lorlatra.ELLAVEX.ViewModels
                                 Value = false,
                                 MacrosType = Types.MacrosTypeEnum.MacrosTypeSwitch
                             });
-                            // NumOfActions only counts additions. RemoveCommand never lowers it,
-                            // so it can run ahead of ListOfCommands.Count.
+                            // NumOfActions follows ListOfCommands.Count; RemoveCommand lowers it.
                             NumOfActions++;
                         }
                         IsBusy = false;
@@ -121,6 +120,7 @@ namespace Lorlatra.ELLAVEX.ViewModels
                         {
                             ListOfCommands.RemoveAt(ListOfCommands.Count - 1);
                         }
+                        NumOfActions = ListOfCommands.Count;
                         IsBusy = false;
                     }
                     catch

@@ -5,13 +5,15 @@ using System.Threading;
 using Lorlatra.Nrf.NrfDfu.Dfu;
 using Plugin.BluetoothLE;
 using ReactiveUI;
+using Xamarin.Forms;
 
 namespace Lorlatra.Nrf.NrfDfu
 {
     /// <summary>
     /// Runs the project's own secure DFU (DfuUpdate: enter, search, discover, runner) on the
-    /// phone's adapter, as 002's DFUAndroid does: the schedules' init, progress and completion come
-    /// out as this IDfu's events, each step's name as OnNotify and a failed step as OnError.
+    /// phone's adapter, as 002's DFUAndroid does: the schedules' init and progress come out as this
+    /// IDfu's events, each step's name as OnNotify, a failed step as OnError and the runner's end,
+    /// once the last object is executed, as OnComplete; all on the main thread.
     /// </summary>
     public class PortedDfu : IDfu
     {
@@ -27,9 +29,8 @@ namespace Lorlatra.Nrf.NrfDfu
 
         public PortedDfu()
         {
-            DfuSchedule.OnInitChange += a => OnInitChange?.Invoke(a);
-            DfuSchedule.OnProgressChanged += a => OnProgressChanged?.Invoke(a);
-            DfuSchedule.OnComplete += a => OnComplete?.Invoke(a);
+            DfuSchedule.OnInitChange += a => Device.BeginInvokeOnMainThread(() => OnInitChange?.Invoke(a));
+            DfuSchedule.OnProgressChanged += a => Device.BeginInvokeOnMainThread(() => OnProgressChanged?.Invoke(a));
         }
 
         public bool StartDFU(string pathToFile, IDevice device)
@@ -45,7 +46,8 @@ namespace Lorlatra.Nrf.NrfDfu
 
                 new DfuUpdate().Update(CrossBleAdapter.Current, device, data).ObserveOn(RxApp.MainThreadScheduler).Subscribe(
                     args => OnNotify?.Invoke(args.Name),
-                    ex => OnError?.Invoke(ex.Message));
+                    ex => OnError?.Invoke(ex.Message),
+                    () => OnComplete?.Invoke(100));
             }
             catch (Exception e)
             {

@@ -35,6 +35,7 @@ namespace Lorlatra.Nrf.ViewModels
         private static Boolean FirstLaunch = false;
         private IBoardState _state;
         private IUserDialogs _dialogs;
+        private IDfu _dfu;
 
         [Reactive]
         public IList<FirmwareModel> Firmwares { get; set; }
@@ -79,9 +80,10 @@ namespace Lorlatra.Nrf.ViewModels
             _state = state;
             _dialogs = dialogs;
             _firmwareCollection = firmwareCollection;
+            _dfu = dfu;
 
-            // Handlers are attached per instance and never detached here, so the service keeps
-            // this view model alive.
+            // Handlers are attached per instance and taken off the singleton service when the
+            // update ends or the page goes (Detach), so a later visit's update runs them once.
             dfu.OnProgressChanged += Temp_ProgressChanged;
             dfu.OnInitChange += Temp_InitChange;
             dfu.OnError += Temp_OnError;
@@ -194,6 +196,7 @@ namespace Lorlatra.Nrf.ViewModels
         /// </summary>
         private async void Temp_OnComplete( Int32 a )
         {
+            Detach();
             Status = LanguageProvider.Get( TextType.UpdateFirmwareDone );
 
             InProgress = false;
@@ -208,6 +211,7 @@ namespace Lorlatra.Nrf.ViewModels
 
         private async void Temp_OnError(String a)
         {
+            Detach();
             Status = LanguageProvider.Get( TextType.UpdateFirmwareFail );
             InProgress = false;
             OutProgress = true;
@@ -244,6 +248,20 @@ namespace Lorlatra.Nrf.ViewModels
             await UpdateFirmwaresView();
 
             SynchronizeCommand.Execute( null );
+        }
+
+        public override void OnNavigatedFrom(INavigationParameters parameters)
+        {
+            base.OnNavigatedFrom(parameters);
+            Detach();
+        }
+
+        private void Detach()
+        {
+            _dfu.OnProgressChanged -= Temp_ProgressChanged;
+            _dfu.OnInitChange -= Temp_InitChange;
+            _dfu.OnError -= Temp_OnError;
+            _dfu.OnComplete -= Temp_OnComplete;
         }
 
         private void UpdateBoardInfo()

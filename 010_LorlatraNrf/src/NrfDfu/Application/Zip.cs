@@ -47,10 +47,9 @@ namespace Lorlatra.Nrf.NrfDfu.Application
                     return null;
                 }
 
-                // The buffer is sized from the entry's uncompressed length and filled with one
-                // Read call.
-                var data = new byte[manifest.Length];
-                using (var entryStream = manifest.Open()) entryStream.Read(data, 0, data.Length);
+                // Each entry is read whole: a single Read of a compressed entry may return only part
+                // of it.
+                var data = ReadEntry(manifest);
 
                 // Encoding.Default depends on the platform.
                 var json = System.Text.Encoding.Default.GetString(data);
@@ -70,8 +69,7 @@ namespace Lorlatra.Nrf.NrfDfu.Application
                     return null;
                 }
 
-                var entryData = new byte[entryFile.Length];
-                using (var entryStream = entryFile.Open()) entryStream.Read(entryData, 0, entryData.Length);
+                var entryData = ReadEntry(entryFile);
 
                 result.InitData = entryData;
 
@@ -82,13 +80,22 @@ namespace Lorlatra.Nrf.NrfDfu.Application
                     return null;
                 }
 
-                var entryFirmwareData = new byte[entryFirmware.Length];
-                using (var entryStream = entryFirmware.Open()) entryStream.Read(entryFirmwareData, 0, entryFirmwareData.Length);
+                var entryFirmwareData = ReadEntry(entryFirmware);
 
                 result.Firmware = entryFirmwareData;
             }
 
             return result;
+        }
+
+        private static byte[] ReadEntry(ZipArchiveEntry entry)
+        {
+            using (var entryStream = entry.Open())
+            using (var data = new MemoryStream())
+            {
+                entryStream.CopyTo(data);
+                return data.ToArray();
+            }
         }
 
         /// <summary>
