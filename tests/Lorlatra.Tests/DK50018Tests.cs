@@ -262,7 +262,7 @@ namespace Lorlatra.Tests
         }
 
         [Fact]
-        public void UpdateFirmwareOpensTheNrfPageAndHelpLinksOpenInTheLauncher()
+        public void UpdateFirmwareOpensTheNrfPageHelpLinksOpenInTheLauncherAndCloseLeavesTheBoard()
         {
             using var cloud = CloudServer.Start();
             using var phone = OpenBoard(cloud);
@@ -276,6 +276,8 @@ namespace Lorlatra.Tests
                     phone.Send("tap " + item);
             });
             Assert.Equal(4, opened.Count(line => line.StartsWith("Launcher: https://")));
+            CloseHeader(phone);
+            Assert.IsType<Lorlatra.DK50018.Views.MainPage>(CurrentPage(phone));
             Assert.Empty(phone.Errors);
         }
 

@@ -178,17 +178,21 @@ namespace Lorlatra.Tests
         }
 
         [Fact]
-        public void AutomationsOnTheBoardAreReadAndShown()
+        public void AutomationsOnTheBoardAreReadAndShownAfterAnUpload()
         {
             using var phone = Start();
-            var board = phone.Radio.ELLAVEX;
-            board.Frames.Add(Frame(100, false, (7, true)));
-            board.Frames.Add(Frame(100, true, (7, false)));
-            board.Frames.Add(Frame(103, false, (9, true), (10, false)));
+            phone.Radio.ELLAVEX.Frames.Add(Frame(103, false, (9, true), (10, false)));
+            Resolve<ILocalHost>(phone).Insert(new MacrosModel { Name = "Hall lights", Section = 101, Actions = new List<AutomationActionModel> { new AutomationActionModel { Address = 7, Value = true, MacrosType = MacrosTypeEnum.MacrosTypeSwitch } } }, "ELLAVEX_Macros");
             phone.Send("tap " + Number(phone, "Start configuration"));
+            phone.Send("tap " + Number(phone, "Saved automations"));
+            phone.Send("tap " + Number(phone, "Hall lights"));
+            phone.Send("tap " + Number(phone, "Configure"));
+            WaitFor(phone, () => phone.Screen.Contains("Success"));
+            while (!(CurrentPage(phone) is ConfigurationMenuPage))
+                phone.Send("back");
             phone.Send("tap " + Number(phone, "Automation on the device"));
-            WaitFor(phone, () => phone.Screen.Contains("Automations on the device: 3"), tries: 40, pause: 100);
-            Assert.Contains("100, 100, 103", phone.Screen);
+            WaitFor(phone, () => phone.Screen.Contains("Automations on the device: 2"), tries: 40, pause: 100);
+            Assert.Contains("103, 101", phone.Screen);
             Assert.Empty(phone.Errors);
         }
 
