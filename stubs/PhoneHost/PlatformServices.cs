@@ -28,7 +28,7 @@ namespace PhoneHost
         public static void Init(MainLoop loop, string dataFolder, Action quit, TextWriter logTo, string platform)
         {
             log = logTo;
-            Services.Platform = platform;
+            Services.RuntimePlatform = platform;
             Services.Loop = loop; Services.DataFolder = dataFolder; Services.Quit = quit;
             PropertiesStore.FilePath = Path.Combine(dataFolder, "properties.xml");
             Ticker.SetDefault(loop.Ticker);
@@ -56,8 +56,7 @@ namespace PhoneHost
         public Action Quit;
 
         public bool IsInvokeRequired => !Loop.IsMainThread;
-        public string Platform = Device.Android;
-        public string RuntimePlatform => Platform;
+        public string RuntimePlatform { get; set; } = Device.Android;
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
         public void BeginInvokeOnMainThread(Action action) => Loop.Post(action);

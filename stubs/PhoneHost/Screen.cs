@@ -103,7 +103,8 @@ namespace PhoneHost
 
         static string OneLine(string text) => (text ?? "").Replace("\r", "").Replace('\n', ' ').Trim();
 
-        static bool Tappable(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+        static bool Tappable(View view) => Tappable(view.GestureRecognizers);
+        static bool Tappable(IEnumerable<IGestureRecognizer> recognizers) => recognizers.OfType<TapGestureRecognizer>().Any();
 
         /// <summary>Lists <paramref name="element"/> and what it shows. Inside a list row
         /// (<paramref name="inRow"/>) the texts are already on the row's line, so only controls are listed.</summary>
@@ -118,7 +119,7 @@ namespace PhoneHost
                     if (Tappable(label)) Add(items, "tap", text + Colors(label.TextColor, label.BackgroundColor), label, depth);
                     else if (!inRow && !string.IsNullOrWhiteSpace(text)) Add(items, "label", text + Colors(label.TextColor, label.BackgroundColor), label, depth);
                     // A span with a tap recognizer (a link in a text) is tapped on its own.
-                    foreach (var span in label.FormattedText?.Spans.Where(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) ?? Enumerable.Empty<Span>())
+                    foreach (var span in label.FormattedText?.Spans.Where(s => Tappable(s.GestureRecognizers)) ?? Enumerable.Empty<Span>())
                         Add(items, "tap", span.Text, span, depth + 1);
                     return;
                 case Button button:

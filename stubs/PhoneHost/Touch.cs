@@ -2,6 +2,7 @@
 // Android's renderers tell Xamarin.Forms (pressed/released/clicked, gesture taps, row taps,
 // focus/typing/completed, picker choice, switch and slider changes).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Xamarin.Forms;
@@ -45,16 +46,20 @@ namespace PhoneHost
                 case InputView _: case EntryCell _:
                     return $"type {item.Number} TEXT to type into it";
                 case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
-                    foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => t.NumberOfTapsRequired <= 1).ToList())
-                        tap.SendTapped(view);
+                    SendTaps(view.GestureRecognizers, view);
                     return null;
                 case Span span:
                     // The span's tap reaches its recognizers with the label that shows it as the sender.
-                    foreach (var tap in span.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => t.NumberOfTapsRequired <= 1).ToList())
-                        tap.SendTapped(span.Parent?.Parent as View);
+                    SendTaps(span.GestureRecognizers, span.Parent?.Parent as View);
                     return null;
             }
             return $"{item.Kind} {item.Number}: nothing to tap there";
+        }
+
+        static void SendTaps(IEnumerable<IGestureRecognizer> recognizers, View sender)
+        {
+            foreach (var tap in recognizers.OfType<TapGestureRecognizer>().Where(t => t.NumberOfTapsRequired <= 1).ToList())
+                tap.SendTapped(sender);
         }
 
         public static string Type(ScreenItem item, string text)

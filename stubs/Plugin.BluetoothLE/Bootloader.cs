@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using Force.Crc32;
 
@@ -43,7 +42,7 @@ namespace Plugin.BluetoothLE
                     received[type].AddRange(value);
                     return null;
                 }
-                var command = Interlocked.Increment(ref commands);
+                var command = ++commands;
                 switch (value[0])
                 {
                     case 0x06:

@@ -263,7 +263,7 @@ namespace Lorlatra.Tests
             phone.Send("wait 1300");
             Assert.Equal(gate, host.ScanResults.Single().Uuid);
 
-            Write(radio.DR50215, new Guid("0000FE59-0000-1000-8000-00805F9B34FB"), new Guid("8EC90003-F315-4F60-9FB8-838830DAEA50"), 1);
+            Write(radio.DR50215, Lorlatra.Nrf.NrfDfu.DfuGatt.DfuService, Lorlatra.Nrf.NrfDfu.DfuGatt.DfuButtonlessCharacteristicWithoutBonds, 1);
             phone.Send("wait 4000");
             Assert.Single(host.ScanResults);
             phone.Send("wait 2500");

@@ -188,8 +188,9 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Number(phone, "Hall lights"));
             phone.Send("tap " + Number(phone, "Configure"));
             WaitFor(phone, () => phone.Screen.Contains("Success"));
-            while (!(CurrentPage(phone) is ConfigurationMenuPage))
-                phone.Send("back");
+            phone.Send("back");
+            phone.Send("back");
+            Assert.IsType<ConfigurationMenuPage>(CurrentPage(phone));
             phone.Send("tap " + Number(phone, "Automation on the device"));
             WaitFor(phone, () => phone.Screen.Contains("Automations on the device: 2"), tries: 40, pause: 100);
             Assert.Contains("103, 101", phone.Screen);
