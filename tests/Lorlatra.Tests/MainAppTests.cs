@@ -237,8 +237,8 @@ namespace Lorlatra.Tests
             SignInLocally(token);
 
             using var phone = Phone.Start("Lorlatra", new PhoneOptions { Cloud = cloud.Address });
+            WaitFor(phone, () => Resolve<BoardInfoCollection>(phone).GetList().Count == 1 && log.ToString().Contains("GET /languages/modifications -> 200"));
             Assert.Equal("Cloud", Resolve<BoardInfoCollection>(phone).GetList().Single().Name);
-            Assert.Contains("GET /languages/modifications -> 200", log.ToString());
             Tap(phone, "tap", "(menu.png)");
             Assert.Contains("Release-" + Xamarin.Essentials.VersionTracking.CurrentVersion, phone.Screen);
             phone.Send("back");
