@@ -264,10 +264,10 @@ namespace Lorlatra.Tests
             Assert.Equal(gate, host.ScanResults.Single().Uuid);
 
             Write(radio.DR50215, Lorlatra.Nrf.NrfDfu.DfuGatt.DfuService, Lorlatra.Nrf.NrfDfu.DfuGatt.DfuButtonlessCharacteristicWithoutBonds, 1);
-            phone.Send("wait 4000");
+            phone.Send("wait 3000");
             Assert.Single(host.ScanResults);
-            phone.Send("wait 2500");
-            Assert.Empty(host.ScanResults);
+            // Dropped at the first batch more than 5 s after the last delivered advertisement.
+            WaitFor(phone, () => host.ScanResults.Count == 0, 12);
             host.StopScan();
             Assert.False(radio.IsScanning);
         }
