@@ -41,17 +41,13 @@ namespace Lorlatra.Tests
             using var cloud = CloudServer.Start();
             using var phone = Phone.Start("Nrf", new PhoneOptions { Cloud = cloud.Address });
             var vm = OpenUpdatePage(phone);
-            var statuses = new List<string>();
-            vm.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(vm.Status)) statuses.Add(vm.Status); };
 
             Assert.Contains("25:FA:3B:89:E0:24", phone.Screen);
             Assert.Contains("1.3", phone.Screen);
             Assert.Contains("0.1.11", phone.Screen);
-            Assert.Equal(new[] { "0.1.12", "0.1.11" }, vm.Firmwares.Select(f => f.Version));
 
-            phone.Send($"pick {phone.Items.First(i => i.Kind == "picker").Number} 0");
-            phone.Send($"tap {Submit(phone, vm)}");
-            Assert.True(SpinWait.SpinUntil(() => ((NavigationPage)phone.App.MainPage).CurrentPage is Lorlatra.Nrf.Views.MainPage, 10000));
+            var statuses = Flash(phone, "0.1.12", "0.1.11");
+            Assert.IsType<Lorlatra.Nrf.Views.MainPage>(CurrentPage(phone));
 
             var firmware = vm.Firmwares[0];
             Assert.True(File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "firmware", firmware.Id.ToString(), firmware.FileName)));
