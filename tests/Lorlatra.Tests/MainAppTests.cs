@@ -294,6 +294,51 @@ namespace Lorlatra.Tests
             Assert.Empty(phone.Errors);
         }
 
+        /// <summary>
+        /// The account's ends in the main app: a new account signs in (AppEventType.SignIn from the
+        /// last sign-up step) and lands on the main page; removing it asks first and a cancel keeps
+        /// it; a removal the cloud can't answer still signs out.
+        /// </summary>
+        [Fact]
+        public void SignUpSignsInAndRemovalIsConfirmedAndSignsOutWithoutTheCloud()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Lorlatra", new PhoneOptions { Cloud = cloud.Address });
+            Tap(phone, "button", Text(TextType.CreateAccount));
+            phone.Send($"type {Nth(phone, "entry", 1)} Ann");
+            phone.Send($"type {Nth(phone, "entry", 2)} Smith");
+            Tap(phone, "button", Text(TextType.Next));
+            phone.Send($"type {Nth(phone, "entry", 1)} new@example.com");
+            phone.Send($"type {Nth(phone, "entry", 2)} new@example.com");
+            WaitFor(phone, () => !Item(phone, "button", Text(TextType.Next)).Text.Contains("(disabled)"));
+            Tap(phone, "button", Text(TextType.Next));
+            phone.Send($"type {Nth(phone, "entry", 1)} Secret12");
+            phone.Send($"type {Nth(phone, "entry", 2)} Secret12");
+            foreach (var check in phone.Items.Where(i => i.Kind == "checkbox").ToList())
+                phone.Send("toggle " + check.Number);
+            Tap(phone, "button", phone.Items.Last(i => i.Kind == "button").Text.Split("  {")[0]);
+            WaitFor(phone, () => phone.DialogOpen);
+            phone.Send("ok");
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Pages.MainPage);
+            Assert.Equal(new[] { Text(TextType.MyDevices), Text(TextType.SignOut) }, Buttons(phone));
+            Assert.Equal("new@example.com", new GadgetSettings().Email);
+
+            Tap(phone, "tap", "(menu.png)");
+            Tap(phone, "button", Text(TextType.RemoveAccount));
+            phone.Send("cancel");
+            Assert.True(new GadgetSettings().Authenticated);
+            Assert.NotNull(Popup(phone));
+
+            cloud.Stop();
+            Tap(phone, "button", Text(TextType.RemoveAccount));
+            phone.Send("ok");
+            WaitFor(phone, () => phone.DialogOpen);
+            phone.Send("ok");
+            WaitFor(phone, () => Popup(phone) == null);
+            Assert.False(new GadgetSettings().Authenticated);
+            Assert.Empty(phone.Errors);
+        }
+
         static Page Popup(Phone phone) => phone.App.MainPage.Navigation.ModalStack.LastOrDefault();
 
         static string[] Buttons(Phone phone) =>
