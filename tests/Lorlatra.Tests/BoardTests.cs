@@ -72,12 +72,14 @@ namespace Lorlatra.Tests
             WaitFor(phone, () => Rows(phone) > 0);
 
             phone.Send("tap " + FirstRow(phone));
+            WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok");
             Assert.Contains(LanguageProvider.Get(TextType.PageBoardMessageMissingName), phone.Screen);
             phone.Send("ok");
             Assert.Empty(Resolve<BoardInfoCollection>(phone).GetList());
 
             phone.Send("tap " + FirstRow(phone));
+            WaitFor(phone, () => phone.DialogOpen);
             phone.Send("Board A");
             WaitFor(phone, () => phone.Screen.Contains(LanguageProvider.Get(TextType.PageBoardMessageSaved)));
             phone.Send("ok");
@@ -88,6 +90,7 @@ namespace Lorlatra.Tests
 
             phone.Send("back");
             phone.Send("tap " + FirstRow(phone));
+            WaitFor(phone, () => phone.DialogOpen);
             Assert.Contains(LanguageProvider.Get(TextType.PageBoardChangeDescription), phone.Screen);
             Assert.Empty(phone.Errors);
         }
@@ -219,12 +222,15 @@ namespace Lorlatra.Tests
             foreach (var (board, name) in names)
             {
                 phone.Send("tap " + Row(phone, board));
+                WaitFor(phone, () => phone.DialogOpen);
                 phone.Send(name);
                 WaitFor(phone, () => phone.DialogOpen);
                 phone.Send("ok");
             }
             phone.Send("tap " + Row(phone, "ELLAVEX"));
+            WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok");
+            WaitFor(phone, () => phone.DialogOpen);
             phone.Send("Hall 2");
             WaitFor(phone, () => phone.DialogOpen);
             phone.Send("ok");
