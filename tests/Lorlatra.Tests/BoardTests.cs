@@ -178,7 +178,8 @@ namespace Lorlatra.Tests
             Assert.IsType<Lorlatra.Board.Views.MainPage>(CurrentPage(phone));
 
             phone.Send("back");
-            Assert.False(state.SelectedBoard.IsConnected);
+            // The list drops the connection once Prism has navigated back to it.
+            WaitFor(phone, () => !state.SelectedBoard.IsConnected);
             Assert.Empty(phone.Errors);
         }
 

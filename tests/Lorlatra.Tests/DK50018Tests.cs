@@ -153,7 +153,7 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Number(phone, "Reset to default"));
             Assert.Equal(new byte[205], device.CVs.Skip(49).Take(205));
             phone.Send("back");
-            Assert.Equal(ConnectionStatus.Disconnected, device.Status);
+            WaitFor(phone, () => device.Status == ConnectionStatus.Disconnected);
             Assert.Empty(phone.Errors);
         }
 

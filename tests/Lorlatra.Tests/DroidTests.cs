@@ -87,7 +87,7 @@ namespace Lorlatra.Tests
                 phone.Send("tap " + Number(phone, "Update firmware"));
                 NrfTests.Flash(phone, "0.1.12", "0.1.11");
                 Assert.IsType<Lorlatra.Board.Views.BoardsPage>(CurrentPage(phone));
-                Assert.Equal(ConnectionStatus.Disconnected, phone.Radio.DK50018.Status);
+                WaitFor(phone, () => phone.Radio.DK50018.Status == ConnectionStatus.Disconnected);
             }
             Assert.Empty(phone.Errors);
         }
