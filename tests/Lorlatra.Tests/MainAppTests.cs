@@ -247,7 +247,8 @@ namespace Lorlatra.Tests
             Assert.True(Timer(dispatcher, "CollectionsDispatcher", "KeepClean").Enabled);
 
             Tap(phone, "button", Text(TextType.MyDevices));
-            Assert.True(Resolve<IBoardHost>(phone).IsScanning);
+            // The list starts its scan once it has synchronized the firmware list with the cloud.
+            WaitFor(phone, () => Resolve<IBoardHost>(phone).IsScanning);
             phone.Send("sleep");
             Assert.False(Resolve<IBoardHost>(phone).IsScanning);
             Assert.False(Timer(dispatcher, "CloudDispatcher", "KeepConnection").Enabled);
