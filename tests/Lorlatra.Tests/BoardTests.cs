@@ -177,6 +177,9 @@ namespace Lorlatra.Tests
             Assert.Equal("Mine", state.BoardInfo.Name);
             Assert.IsType<Lorlatra.Board.Views.MainPage>(CurrentPage(phone));
 
+            // The selection retries its connection once, 500 ms after the tap, if it is not
+            // connected then; leaving before that retry would have the board connected again.
+            phone.Send("wait 600");
             phone.Send("back");
             // The list drops the connection once Prism has navigated back to it.
             WaitFor(phone, () => !state.SelectedBoard.IsConnected);

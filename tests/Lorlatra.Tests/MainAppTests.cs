@@ -273,6 +273,7 @@ namespace Lorlatra.Tests
             foreach (var steps in new[] { new string[0], new[] { "Help" }, new[] { "Start configuration", "Load presets", "Board address" } })
             {
                 OpenFromList(phone, "Mine");
+                phone.Send("wait 600"); // past the selection's connection retry
                 foreach (var step in steps)
                     TapButton(phone, step);
                 CloseHeader(phone);
