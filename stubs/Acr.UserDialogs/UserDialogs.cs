@@ -67,10 +67,25 @@ namespace Acr.UserDialogs
         }
 
         public Task AlertAsync(string message, string title = null, string okText = null)
-            => Device.InvokeOnMainThreadAsync((Func<Task>)(() => TopPage().DisplayAlert(title, message, okText ?? Ok)));
+            => OnMainThread(async () => { await TopPage().DisplayAlert(title, message, okText ?? Ok); return true; });
 
         public Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null)
-            => Device.InvokeOnMainThreadAsync((Func<Task<bool>>)(() => TopPage().DisplayAlert(title, message, okText ?? Ok, cancelText ?? Cancel)));
+            => OnMainThread(() => TopPage().DisplayAlert(title, message, okText ?? Ok, cancelText ?? Cancel));
+
+        /// <summary>
+        /// Shows a dialog on the main thread and completes there once it is answered, as the library's own
+        /// dialogs do (Device.InvokeOnMainThreadAsync would complete on a pool thread).
+        /// </summary>
+        static Task<T> OnMainThread<T>(Func<Task<T>> show)
+        {
+            var answered = new TaskCompletionSource<T>();
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                try { answered.SetResult(await show()); }
+                catch (Exception e) { answered.SetException(e); }
+            });
+            return answered.Task;
+        }
 
         public Task<PromptResult> PromptAsync(string message, string title = null, string okText = null, string cancelText = null, string placeholder = "", InputType inputType = InputType.Default)
             => Prompt(title, message, okText, cancelText, placeholder, "");
@@ -80,7 +95,7 @@ namespace Acr.UserDialogs
 
         /// <summary>Cancel gives Ok false; OK gives Ok true with the text typed (which starts as initialText).</summary>
         static Task<PromptResult> Prompt(string title, string message, string okText, string cancelText, string placeholder, string initialText)
-            => Device.InvokeOnMainThreadAsync<PromptResult>(async () =>
+            => OnMainThread(async () =>
             {
                 var text = await TopPage().DisplayPromptAsync(title, message, okText ?? Ok, cancelText ?? Cancel, placeholder, -1, Keyboard.Default, initialText ?? "");
                 return new PromptResult(text != null, text);
