@@ -66,7 +66,8 @@ namespace PhoneHost
         /// <summary>
         /// Waits until the App is quiet: nothing queued and no animation running for <paramref name="quietMs"/>,
         /// at most <paramref name="maxMs"/>. Timers go on firing meanwhile, but a timer alone does not
-        /// keep the App busy (only the work it posts does).
+        /// keep the App busy (only the work it posts does). Work waiting for the thread pool (a task's
+        /// continuation that will post to the main thread, such as a command's end) counts as queued.
         /// </summary>
         public void WaitUntilQuiet(int quietMs, int maxMs)
         {
@@ -76,7 +77,7 @@ namespace PhoneHost
                 lastActivity = Now;
                 while (!stopped && Now < end)
                 {
-                    var idle = queue.Count == 0 && !busy && !Ticker.Running;
+                    var idle = queue.Count == 0 && !busy && !Ticker.Running && ThreadPool.PendingWorkItemCount == 0;
                     if (idle && Now - lastActivity >= quietMs) return;
                     Monitor.Wait(gate, 10);
                 }
