@@ -104,6 +104,7 @@ namespace Lorlatra.Tests
             Idle(phone);
 
             OpenPresetList(phone);
+            Idle(phone);
             phone.Send("tap " + Tile(phone, "Basic preset 4"));
             WaitFor(phone, () => Items(phone).Any(i => i.IsSelected));
             Assert.Equal((PresetType.Preset4, PresetType.Preset4.GetNumberOfThePreset()), (Items(phone).Single(i => i.IsSelected).Type, device.CVs[47]));
