@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
 using System.Text;
-using System.Timers;
 using Lorlatra.Auth.ViewModels;
 using Lorlatra.Layout.Core;
 using Lorlatra.Layout.Core.Settings;
@@ -154,9 +152,7 @@ namespace Lorlatra.Tests
         [Fact]
         public void KeepAliveRunsWhileStartedAndAStoppedCloudShowsTheServerError()
         {
-            var dispatcher = Resolve<IAppDispatcher>(phone);
-            var cloudDispatcher = dispatcher.GetType().GetProperty("CloudDispatcher", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dispatcher);
-            var keepAlive = (Timer)cloudDispatcher.GetType().GetProperty("KeepConnection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cloudDispatcher);
+            var keepAlive = Timer(Resolve<IAppDispatcher>(phone), "CloudDispatcher", "KeepConnection");
             Assert.True(keepAlive.Enabled);
             phone.Send("sleep");
             Assert.False(keepAlive.Enabled);

@@ -252,13 +252,20 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Number(phone, "Switchboard"));
             var addresses = ((SwitchBoardViewModel)CurrentPage(phone).BindingContext).Addresses;
             Assert.Equal(Enumerable.Range(2040, 16).Select(a => (a.ToString(), a <= 2048)), addresses.Select(a => (a.Name, a.Enabled)));
-            var buttons = phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text, out _)).ToList();
+            var buttons = phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text.Split("  {")[0], out _) && !i.Text.EndsWith("(disabled)")).ToList();
             Assert.Equal(9, buttons.Count);
 
+            // The output's button looks on while the output is on (its style's trigger).
+            string Look() => phone.Items.First(i => i.Target == buttons[2].Target).Text;
+            var off = Look();
             phone.Send("tap " + buttons[2].Number);
             Assert.Equal(AddressCommandType.Green, Board(phone).GetSwitchAddresses().Result[2]);
+            Assert.NotEqual(off, Look());
             phone.Send("tap " + buttons[2].Number);
             Assert.Equal(AddressCommandType.Red, Board(phone).GetSwitchAddresses().Result[2]);
+            Assert.Equal(off, Look());
+            CloseHeader(phone);
+            Assert.IsType<Lorlatra.DK50018.Views.MainPage>(CurrentPage(phone));
             Assert.Empty(phone.Errors);
         }
 
@@ -277,6 +284,12 @@ namespace Lorlatra.Tests
                     phone.Send("tap " + item);
             });
             Assert.Equal(4, opened.Count(line => line.StartsWith("Launcher: https://")));
+            CloseHeader(phone);
+            Assert.IsType<Lorlatra.DK50018.Views.MainPage>(CurrentPage(phone));
+            phone.Send("tap " + Number(phone, "Scan Boards"));
+            WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row"));
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "row").Number);
+            phone.Send("tap " + Number(phone, "Start configuration"));
             CloseHeader(phone);
             Assert.IsType<Lorlatra.DK50018.Views.MainPage>(CurrentPage(phone));
             Assert.Empty(phone.Errors);
@@ -491,6 +504,8 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Exactly(phone, "Cancel"));
             Assert.Equal(14, Light());
             Assert.IsType<Lorlatra.DK50018.Views.PresetListPage>(CurrentPage(phone));
+            // Back on the list, the board's preset is read again and can be adjusted.
+            Assert.Contains(phone.Items, i => i.Text.StartsWith("Adjust CVs"));
 
             phone.Send("tap " + Tile(phone, "Basic preset 2"));
             phone.Send("tap " + Number(phone, "Adjust CVs"));
@@ -530,6 +545,8 @@ namespace Lorlatra.Tests
             Assert.NotEmpty(Saved(phone).Single().Signals);
             phone.Send("tap " + Exactly(phone, "Edit"));
             Assert.IsType<Lorlatra.DK50018.Views.SignalParametersPage>(CurrentPage(phone));
+            CloseHeader(phone);
+            Assert.IsType<Lorlatra.DK50018.Views.MainPage>(CurrentPage(phone));
             Assert.Empty(phone.Errors);
         }
 

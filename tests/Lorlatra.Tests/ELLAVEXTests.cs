@@ -271,6 +271,8 @@ namespace Lorlatra.Tests
             for (var i = 0; i < 11; i++)
                 phone.Send("tap " + Number(phone, "(plus.png)"));
             Assert.Contains("Actions 10/10", phone.Screen);
+            // A picked row goes first, then, with nothing picked, the last one.
+            phone.Send("tap " + phone.Items.First(i => i.Kind == "row").Number);
             phone.Send("tap " + Number(phone, "(minus.png)"));
             phone.Send("tap " + Number(phone, "(minus.png)"));
             Assert.Contains("Actions 8/10", phone.Screen);

@@ -260,9 +260,9 @@ namespace Lorlatra.Tests
         }
 
         /// <summary>
-        /// The header's close (X): on a board's page, its help and a page of its configuration it
+        /// The header's close (X): on a board's page, its help, its configuration and a page of it it
         /// leaves the board for the main page, disconnected; on a list of the configuration it goes
-        /// back a page; on the sign-up's name step it leaves the sign-up.
+        /// back a page; on the sign-up's name and email steps it leaves the sign-up.
         /// </summary>
         [Fact]
         public async Task HeaderCloseLeavesTheBoardOrGoesBackAPage()
@@ -270,7 +270,7 @@ namespace Lorlatra.Tests
             using var cloud = CloudServer.Start();
             using var phone = Phone.Start("Lorlatra", new PhoneOptions { Cloud = cloud.Address });
             await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Mine", BoardId = MockBoard, Type = BoardType.DK50018 });
-            foreach (var steps in new[] { new string[0], new[] { "Help" }, new[] { "Start configuration", "Load presets", "Board address" } })
+            foreach (var steps in new[] { new string[0], new[] { "Help" }, new[] { "Start configuration" }, new[] { "Start configuration", "Load presets", "Board address" } })
             {
                 OpenFromList(phone, "Mine");
                 phone.Send("wait 600"); // past the selection's connection retry
@@ -291,6 +291,12 @@ namespace Lorlatra.Tests
             phone.Send("back");
 
             Tap(phone, "button", Text(TextType.CreateAccount));
+            CloseHeader(phone);
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Pages.MainPage);
+            Tap(phone, "button", Text(TextType.CreateAccount));
+            phone.Send($"type {Nth(phone, "entry", 1)} Ann");
+            phone.Send($"type {Nth(phone, "entry", 2)} Smith");
+            Tap(phone, "button", Text(TextType.Next));
             CloseHeader(phone);
             WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Pages.MainPage);
             Assert.Empty(phone.Errors);
@@ -359,14 +365,6 @@ namespace Lorlatra.Tests
         {
             Device.BeginInvokeOnMainThread(action);
             phone.Send("wait 100");
-        }
-
-        /// <summary>A timer of LorlatraAppDispatcher's parts (the cloud keep-alive, the collections' pass).</summary>
-        static System.Timers.Timer Timer(object dispatcher, string part, string timer)
-        {
-            const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-            var owner = dispatcher.GetType().GetProperty(part, Private).GetValue(dispatcher);
-            return (System.Timers.Timer)owner.GetType().GetProperty(timer, Private).GetValue(owner);
         }
 
         static void SignInLocally(string token) =>

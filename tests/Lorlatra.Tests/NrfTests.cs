@@ -8,6 +8,7 @@ using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
 using Force.Crc32;
+using Lorlatra.Layout.Core;
 using Lorlatra.Nrf.NrfDfu;
 using Lorlatra.Nrf.NrfDfu.Application;
 using Lorlatra.Nrf.NrfDfu.Gatt;
@@ -53,6 +54,13 @@ namespace Lorlatra.Tests
             Assert.True(File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "firmware", firmware.Id.ToString(), firmware.FileName)));
             Assert.Contains(statuses, s => s.EndsWith("(1/2)"));
             Assert.Contains(statuses, s => s.EndsWith("(2/2)"));
+
+            // Sleep stops the cloud keep-alive and resume starts it again.
+            var keepAlive = Timer(Resolve<IAppDispatcher>(phone), "CloudDispatcher", "KeepConnection");
+            phone.Send("sleep");
+            Assert.False(keepAlive.Enabled);
+            phone.Send("resume");
+            Assert.True(keepAlive.Enabled);
             Assert.Empty(phone.Errors);
         }
 
@@ -170,7 +178,7 @@ namespace Lorlatra.Tests
         }
 
         /// <summary>The image (.bin) of a package that the app downloaded.</summary>
-        static byte[] Image(string package)
+        internal static byte[] Image(string package)
         {
             var path = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "firmware"), package, SearchOption.AllDirectories).First();
             using var zip = ZipFile.OpenRead(path);
@@ -194,7 +202,7 @@ namespace Lorlatra.Tests
         internal static int Submit(Phone phone, UpdateFirmwareViewModel vm) =>
             phone.Items.First(item => item.Target is Button button && button.Command == vm.SubmitCommand).Number;
 
-        private static byte[] Bytes(int length, int seed)
+        internal static byte[] Bytes(int length, int seed)
         {
             var bytes = new byte[length];
             new Random(seed).NextBytes(bytes);
@@ -213,7 +221,7 @@ namespace Lorlatra.Tests
             return stream.ToArray();
         }
 
-        private static string Package(byte[] dat, byte[] bin)
+        internal static string Package(byte[] dat, byte[] bin)
         {
             var path = Path.GetTempFileName();
             File.WriteAllBytes(path, Zip(("manifest.json", Manifest), ("app.dat", dat), ("app.bin", bin)));

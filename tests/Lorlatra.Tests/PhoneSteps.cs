@@ -60,6 +60,14 @@ namespace Lorlatra.Tests
             Assert.True(condition(), phone.Screen);
         }
 
+        /// <summary>A timer of an App dispatcher's parts (the cloud keep-alive, the collections' pass).</summary>
+        internal static System.Timers.Timer Timer(object dispatcher, string part, string timer)
+        {
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var owner = dispatcher.GetType().GetProperty(part, Private).GetValue(dispatcher);
+            return (System.Timers.Timer)owner.GetType().GetProperty(timer, Private).GetValue(owner);
+        }
+
         /// <summary>The lines the action prints (the launcher prints each link it opens).</summary>
         internal static List<string> Launched(Action action)
         {

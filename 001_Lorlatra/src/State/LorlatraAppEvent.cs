@@ -96,6 +96,8 @@ namespace Lorlatra.State
                     // ELLAVEX pages' reset, leave them for the root in the same way.
                     case AppEventType.Close:
                     case AppEventType.BoardClose:
+                    case AppEventType.Application:
+                    case AppEventType.RegistrationCanceled:
                     case AppEventType.ResetApp:
                         // Checks for null first, because this event can arrive with no board
                         // selected.

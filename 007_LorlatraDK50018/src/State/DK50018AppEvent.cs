@@ -79,6 +79,8 @@ namespace Lorlatra.DK50018.State {
                     // The header's close (X) on the board's pages leaves them for the App's first
                     // page, the board disconnected.
                     case AppEventType.Close:
+                    case AppEventType.BoardClose:
+                    case AppEventType.Application:
                         if (boardState.SelectedBoard != null && boardState.SelectedBoard.Device.Status == ConnectionStatus.Connected) {
                             boardState.SelectedBoard.Device.CancelConnection();
                         }

@@ -273,9 +273,9 @@ namespace Lorlatra.DK50018.ViewModels
         {
             base.OnNavigatedTo(parameters);
             // Re-reads the preset from the board every time the page appears, including when
-            // returning from another page.
-            GetCurrentPeset.Execute(null);
+            // returning from another page; the read sets IsEdit when the board holds a preset.
             IsEdit = false;
+            GetCurrentPeset.Execute(null);
         }
 
         void Init()

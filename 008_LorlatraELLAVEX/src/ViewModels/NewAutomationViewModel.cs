@@ -115,6 +115,7 @@ namespace Lorlatra.ELLAVEX.ViewModels
                         if (SelectedAction != null)
                         {
                             ListOfCommands.Remove(SelectedAction);
+                            SelectedAction = null;
                         }
                         else if (ListOfCommands.Count > 0)
                         {

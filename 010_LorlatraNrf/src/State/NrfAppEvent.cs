@@ -34,6 +34,7 @@ namespace Lorlatra.Nrf.State
                     case AppEventType.Initialize:
                         break;
                     case AppEventType.Start:
+                    case AppEventType.Resume:
                         // Synchronous and blocking, since the dispatcher waits for the cloud
                         // start.
                         appDispatcher.Start();
