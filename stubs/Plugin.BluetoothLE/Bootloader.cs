@@ -1,10 +1,11 @@
 // Stands in for a board's bootloader (Nordic secure DFU), which can't be had here. The radio stand-in finds it
-// as "NAME DFU" with the DFU service once the board has restarted into it. Its control point answers
-// select (0x06: the object's maximum size, offset and CRC-32 of what it holds), create (0x01: drops what was
-// not executed), set PRN (0x02), CRC (0x03: offset and CRC-32) and execute (0x04) with 0x60, the opcode and
-// 0x01 (success) as notifications; its packet characteristic keeps the bytes of the current object, for the
-// init packet (type 1) and the image (type 2). As Nordic's bootloader does, it starts the image a while after
-// the last command that executed image bytes: the board then advertises again and holds that image.
+// as "NAME DFU" with the DFU service, at the board's address plus one, once the board has restarted into it.
+// Its control point answers select (0x06: the object's maximum size, offset and CRC-32 of what it holds),
+// create (0x01: drops what was not executed), set PRN (0x02), CRC (0x03: offset and CRC-32) and execute
+// (0x04) with 0x60, the opcode and 0x01 (success) as notifications; its packet characteristic keeps the bytes
+// of the current object, for the init packet (type 1) and the image (type 2). As Nordic's bootloader does, it
+// starts the image a while after the last command that executed image bytes: the board then advertises again
+// and holds that image.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,8 +16,8 @@ namespace Plugin.BluetoothLE
 {
     public sealed class Bootloader : SimulatedDevice
     {
-        static readonly Guid ControlPoint = new Guid("8EC90001-F315-4F60-9FB8-838830DAEA50");
-        static readonly Guid Packet = new Guid("8EC90002-F315-4F60-9FB8-838830DAEA50");
+        public static readonly Guid ControlPoint = new Guid("8EC90001-F315-4F60-9FB8-838830DAEA50");
+        public static readonly Guid Packet = new Guid("8EC90002-F315-4F60-9FB8-838830DAEA50");
         const int MaxObjectSize = 4096;
         const int StartImageMs = 1000;
         readonly SimulatedBoard board;
@@ -25,13 +26,21 @@ namespace Plugin.BluetoothLE
         byte type = 1;
         int commands;
 
-        internal Bootloader(SimulatedBoard board) : base(board.Name + " DFU")
+        internal Bootloader(SimulatedBoard board) : base(board.Name + " DFU", AddressOf(board.Uuid))
         {
             this.board = board;
             AddService(SimulatedBoard.DfuService, ControlPoint, Packet);
         }
 
         protected override bool CanConnect => board.InBootloader;
+
+        /// <summary>The address the bootloader of the board at this address advertises with: the board's, plus one.</summary>
+        public static Guid AddressOf(Guid board)
+        {
+            var bytes = board.ToByteArray();
+            bytes[15]++;
+            return new Guid(bytes);
+        }
 
         protected override byte[] OnWrite(Guid characteristic, byte[] value)
         {

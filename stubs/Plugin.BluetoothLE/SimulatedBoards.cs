@@ -17,8 +17,8 @@ namespace Plugin.BluetoothLE
 {
     public class SimulatedBoard : SimulatedDevice
     {
-        internal static readonly Guid DfuService = new Guid("0000FE59-0000-1000-8000-00805F9B34FB");
-        static readonly Guid Buttonless = new Guid("8EC90003-F315-4F60-9FB8-838830DAEA50");
+        public static readonly Guid DfuService = new Guid("0000FE59-0000-1000-8000-00805F9B34FB");
+        public static readonly Guid Buttonless = new Guid("8EC90003-F315-4F60-9FB8-838830DAEA50");
         readonly byte type;
         readonly bool hasLock;
         readonly byte[] mac;

@@ -19,10 +19,14 @@ namespace Plugin.BluetoothLE
         readonly List<(Guid Characteristic, byte[] Value)> written = new List<(Guid, byte[])>();
         readonly Dictionary<Guid, int> failing = new Dictionary<Guid, int>();
 
-        protected SimulatedDevice(string name) => Name = name;
+        protected SimulatedDevice(string name, Guid uuid = default)
+        {
+            Name = name;
+            Uuid = uuid == Guid.Empty ? Guid.NewGuid() : uuid;
+        }
 
         public string Name { get; }
-        public Guid Uuid { get; } = Guid.NewGuid();
+        public Guid Uuid { get; }
         public int MtuSize => 23;
         public PairingStatus PairingStatus => PairingStatus.Unavailable;
         public ConnectionStatus Status => status.Value;

@@ -24,16 +24,16 @@ namespace Lorlatra.Tests
         [Fact]
         public async Task MDfuStartsTheDfuServiceAndOnlyItsLatestListenerRaisesTheUpdateEvents()
         {
-            var path = Path.GetTempFileName();
-            using (var zip = new ZipArchive(File.Create(path), ZipArchiveMode.Create))
-            using (var image = zip.CreateEntry("app.bin").Open())
-                image.Write(new byte[1000], 0, 1000);
+            var image = NrfTests.Bytes(1000, 1);
+            var path = NrfTests.Package(new byte[40], image);
             var (init, progress, complete) = (new List<int>(), new List<int>(), new List<int>());
             var dfu = new MDfu();
             dfu.OnInitChange += init.Add;
             dfu.OnProgressChanged += progress.Add;
             dfu.OnComplete += complete.Add;
-            var board = new BoardRadio().DR50215;
+            var radio = new BoardRadio();
+            CrossBleAdapter.Current = radio;
+            var board = radio.DR50215;
             board.Connect();
 
             // Started off the test's synchronization context, the listener hears the service on its thread, in order.
@@ -42,6 +42,8 @@ namespace Lorlatra.Tests
             Assert.Equal(ConnectionStatus.Disconnected, board.Status);
             Assert.Equal(new[] { 15, 30, 45, 57, 77, 85, 100 }, init);
             Assert.Equal(Enumerable.Range(1, 50).Select(i => 2 * i), progress); // 1000 bytes in 20-byte packets
+            Assert.True(SpinWait.SpinUntil(() => !board.InBootloader, 5000));
+            Assert.Equal(image, board.Firmware);
 
             Assert.True(await Task.Run(() => dfu.StartDFU(path, board)));
             Assert.True(SpinWait.SpinUntil(() => complete.Count >= 2, 5000));
@@ -64,9 +66,10 @@ namespace Lorlatra.Tests
         }
 
         /// <summary>
-        /// On a physical Android phone (Droid) the DR50215, opened from the board list, and the
-        /// DK50018, from its board page, twice, are updated through MDfu; each update leaves the
-        /// page as its completion handler says, the second like the first.
+        /// On a physical Android phone (Droid) the DR50215, opened from the board list, the DK50018,
+        /// from its board page, twice, and the ELLAVEX, from its overview, are updated through MDfu;
+        /// each board's bootloader receives the image whole, and each update leaves the page as its
+        /// completion handler says, the second like the first.
         /// </summary>
         [Fact]
         public void APhysicalAndroidPhoneUpdatesItsBoardsThroughMDfu()
@@ -75,11 +78,14 @@ namespace Lorlatra.Tests
             using var phone = Physical("Droid", cloud);
             Save(phone, phone.Radio.DR50215, "Gate");
             Save(phone, phone.Radio.DK50018, "Yard");
+            Save(phone, phone.Radio.ELLAVEX, "Hall");
             OpenFromList(phone, "Gate");
             var statuses = NrfTests.Flash(phone, "0.2.2", "0.2.1");
             Assert.Contains(statuses, s => s.EndsWith("(1/2)"));
             Assert.Contains(statuses, s => s.EndsWith("(2/2)"));
             Assert.IsType<Lorlatra.Pages.MainPage>(CurrentPage(phone));
+            WaitFor(phone, () => phone.Radio.DR50215.Firmware != null);
+            Assert.Equal(NrfTests.Image("DR50215_HW1_0.2.2.zip"), phone.Radio.DR50215.Firmware);
 
             for (var i = 0; i < 2; i++)
             {
@@ -89,6 +95,14 @@ namespace Lorlatra.Tests
                 Assert.IsType<Lorlatra.Board.Views.BoardsPage>(CurrentPage(phone));
                 WaitFor(phone, () => phone.Radio.DK50018.Status == ConnectionStatus.Disconnected);
             }
+            WaitFor(phone, () => phone.Radio.DK50018.Firmware != null);
+            Assert.Equal(NrfTests.Image("DK50018_HW1_0.1.12.zip"), phone.Radio.DK50018.Firmware);
+
+            OpenFromList(phone, "Hall");
+            phone.Send("tap " + Number(phone, "Update firmware"));
+            NrfTests.Flash(phone, "0.1.12", "0.1.11");
+            WaitFor(phone, () => phone.Radio.ELLAVEX.Firmware != null);
+            Assert.Equal(NrfTests.Image("ELLAVEXLN_HW1_0.1.12.zip"), phone.Radio.ELLAVEX.Firmware);
             Assert.Empty(phone.Errors);
         }
     }
