@@ -61,6 +61,7 @@ namespace NO.Nordicsemi.Android.Dfu
                 DfuServiceListenerHelper.Report(listener => listener.OnDfuProcessStarting(address));
                 DfuServiceListenerHelper.Report(listener => listener.OnEnablingDfuMode(address));
                 var buttonless = Characteristic(device, SimulatedBoard.Buttonless);
+                buttonless.EnableNotifications(true).Wait();
                 Command(buttonless, 0x20, 0x01);
                 device.WhenStatusChanged().FirstAsync(s => s == ConnectionStatus.Disconnected).Timeout(Timeout).Wait();
                 DfuServiceListenerHelper.Report(listener => listener.OnDeviceDisconnected(address));
@@ -69,6 +70,7 @@ namespace NO.Nordicsemi.Android.Dfu
                 var bootloader = adapter.Scan().FirstAsync(result => result.Device.Uuid == bootloaderId).Timeout(Timeout).Wait().Device;
                 Connect(address, bootloader);
                 var control = Characteristic(bootloader, Bootloader.ControlPoint);
+                control.EnableNotifications(true).Wait();
                 var packet = Characteristic(bootloader, Bootloader.Packet);
                 int packetSize = intent.GetIntExtra(Extra + "EXTRA_CURRENT_MTU", 23) - 3;
                 DfuServiceListenerHelper.Report(listener => listener.OnFirmwareValidating(address));
@@ -128,17 +130,16 @@ namespace NO.Nordicsemi.Android.Dfu
         private static IGattCharacteristic Characteristic(IDevice device, Guid id) =>
             device.GetKnownService(SimulatedBoard.DfuService).Timeout(Timeout).Wait().GetKnownCharacteristics(id).Wait();
 
-        /// <summary>Sends the command (opcode and parameters) and gives the device's answer: opcode, status, values.</summary>
+        /// <summary>Sends the command (opcode and parameters) and gives the device's answer, a notification: response, opcode, status, values.</summary>
         private static byte[] Command(IGattCharacteristic characteristic, byte response, params byte[] command)
         {
             var answer = characteristic.WhenNotificationReceived().Select(n => n.Data).FirstAsync().Timeout(Timeout).ToTask();
-            characteristic.EnableNotifications(true).Wait();
             characteristic.Write(command).Wait();
             var data = answer.GetAwaiter().GetResult();
             if (data.Length < 3 || data[0] != response || data[1] != command[0])
                 throw new DfuException(ErrorRemote, ErrorTypeRemote, "Unexpected answer " + BitConverter.ToString(data));
             if (data[2] != 0x01)
-                throw new DfuException(ErrorRemote | data[2] << 8, ErrorTypeRemote, $"The device answered {command[0]:X2} with error {data[2]:X2}");
+                throw new DfuException(ErrorRemote, ErrorTypeRemote, $"The device answered {command[0]:X2} with error {data[2]:X2}");
             return data;
         }
 
