@@ -286,9 +286,7 @@ namespace Lorlatra.Tests
             Assert.Equal(4, opened.Count(line => line.StartsWith("Launcher: https://")));
             CloseHeader(phone);
             Assert.IsType<Lorlatra.DK50018.Views.MainPage>(CurrentPage(phone));
-            phone.Send("tap " + Number(phone, "Scan Boards"));
-            WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row"));
-            phone.Send("tap " + phone.Items.First(i => i.Kind == "row").Number);
+            OpenScanned(phone);
             phone.Send("tap " + Number(phone, "Start configuration"));
             CloseHeader(phone);
             Assert.IsType<Lorlatra.DK50018.Views.MainPage>(CurrentPage(phone));
@@ -608,11 +606,17 @@ namespace Lorlatra.Tests
         static Phone OpenBoard(CloudServerInstance cloud)
         {
             var phone = Phone.Start("DK50018", new PhoneOptions { Cloud = cloud.Address });
+            OpenScanned(phone);
+            return phone;
+        }
+
+        /// <summary>From the App's first page: Scan Boards, then the first simulated board, whose page opens.</summary>
+        static void OpenScanned(Phone phone)
+        {
             phone.Send("tap " + Number(phone, "Scan Boards"));
             WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row"));
             phone.Send("tap " + phone.Items.First(i => i.Kind == "row").Number);
             Assert.IsType<Lorlatra.DK50018.Views.DK50018Page>(CurrentPage(phone));
-            return phone;
         }
 
         static void OpenPresetList(Phone phone)
