@@ -128,12 +128,13 @@ namespace Lorlatra.Tests
             phone.Send("back");
 
             phone.Send("tap " + Number(phone, "Switchboard"));
-            List<ScreenItem> buttons = null;
-            WaitFor(phone, () => (buttons = phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text.Split("  {")[0], out _)).ToList()).Count > 5);
+            // The page's busy indicator comes and goes while it reads the board: numbers are read after it settles.
+            List<ScreenItem> Buttons() => phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text.Split("  {")[0], out _)).ToList();
+            WaitFor(phone, () => Buttons().Count > 5);
             Idle(phone);
-            phone.Send("tap " + buttons[2].Number);
+            phone.Send("tap " + Buttons()[2].Number);
             Idle(phone);
-            phone.Send("tap " + buttons[5].Number);
+            phone.Send("tap " + Buttons()[5].Number);
             WaitFor(phone, () => device.Writes(GattConfiguration.SwitchChr).Count == 2);
             Assert.Equal(new[] { new byte[] { 3, 1 }, new byte[] { 6, 1 } }, device.Writes(GattConfiguration.SwitchChr));
             Assert.Equal(new[] { 2, 5 }, Board(phone).GetSwitchAddresses().Result.Select((c, i) => (c, i)).Where(a => a.c == AddressCommandType.Green).Select(a => a.i));
