@@ -129,12 +129,11 @@ namespace Lorlatra.Tests
 
             phone.Send("tap " + Number(phone, "Switchboard"));
             // The page's busy indicator comes and goes while it reads the board: numbers are read after it settles.
-            List<ScreenItem> Buttons() => phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text.Split("  {")[0], out _)).ToList();
-            WaitFor(phone, () => Buttons().Count > 5);
+            WaitFor(phone, () => SwitchButtons(phone).Count > 5);
             Idle(phone);
-            phone.Send("tap " + Buttons()[2].Number);
+            phone.Send("tap " + SwitchButtons(phone)[2].Number);
             Idle(phone);
-            phone.Send("tap " + Buttons()[5].Number);
+            phone.Send("tap " + SwitchButtons(phone)[5].Number);
             WaitFor(phone, () => device.Writes(GattConfiguration.SwitchChr).Count == 2);
             Assert.Equal(new[] { new byte[] { 3, 1 }, new byte[] { 6, 1 } }, device.Writes(GattConfiguration.SwitchChr));
             Assert.Equal(new[] { 2, 5 }, Board(phone).GetSwitchAddresses().Result.Select((c, i) => (c, i)).Where(a => a.c == AddressCommandType.Green).Select(a => a.i));
@@ -253,7 +252,7 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Number(phone, "Switchboard"));
             var addresses = ((SwitchBoardViewModel)CurrentPage(phone).BindingContext).Addresses;
             Assert.Equal(Enumerable.Range(2040, 16).Select(a => (a.ToString(), a <= 2048)), addresses.Select(a => (a.Name, a.Enabled)));
-            var buttons = phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text.Split("  {")[0], out _) && !i.Text.EndsWith("(disabled)")).ToList();
+            var buttons = SwitchButtons(phone).Where(i => !i.Text.EndsWith("(disabled)")).ToList();
             Assert.Equal(9, buttons.Count);
 
             // The output's button looks on while the output is on (its style's trigger).
@@ -671,6 +670,9 @@ namespace Lorlatra.Tests
         static void Idle(Phone phone) => WaitFor(phone, () => CurrentPage(phone).BindingContext is ViewModel vm && !vm.IsBusy);
 
         static IList<PresetListItemViewModel> Items(Phone phone) => ((PresetListViewModel)CurrentPage(phone).BindingContext).Items;
+
+        /// <summary>The switch board's output buttons on the screen, named by their addresses.</summary>
+        static List<ScreenItem> SwitchButtons(Phone phone) => phone.Items.Where(i => i.Kind == "button" && int.TryParse(i.Text.Split("  {")[0], out _)).ToList();
 
         static int Tile(Phone phone, string name) => phone.Items.First(i => i.Kind == "tap" && i.Text.EndsWith(name)).Number;
     }
