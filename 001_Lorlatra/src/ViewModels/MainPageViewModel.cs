@@ -42,6 +42,7 @@ namespace Lorlatra.ViewModels
         {
             _settings = settings;
             _appEvent = appEvent;
+            LanguageProvider.OnChange += SetText;
 
             UseCommand = ReactiveCommand.Create(async () => {
                 await navigationService.NavigateAsync(BoardViewType.Boards);
@@ -86,8 +87,8 @@ namespace Lorlatra.ViewModels
 
         /// <summary>
         /// Refreshes every label from the current language, so switching language and returning to
-        /// this page shows the new texts. The sender and EventArgs parameters let it also serve as
-        /// an event handler; called directly here with nulls.
+        /// this page shows the new texts. Also joined to LanguageProvider.OnChange, so texts that
+        /// come after the page is shown (the App's start synchronizes them) reach it too.
         /// </summary>
         private void SetText(object sender, System.EventArgs e)
         {
