@@ -167,8 +167,9 @@ namespace Lorlatra.Tests
             await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Mine", BoardId = MockBoard, Type = BoardType.DK50018 });
             phone.Send("tap " + Number(phone, "Board List"));
             var list = (BoardsViewModel)CurrentPage(phone).BindingContext;
-            WaitFor(phone, () => list.BoardGroups.Single().Items.Single().Online);
-            // The simulated board runs 0.1.11 and the cloud offers 0.1.12.
+            // The scan's thread marks the item online, then its firmware: the simulated board runs
+            // 0.1.11 and the cloud offers 0.1.12.
+            WaitFor(phone, () => list.BoardGroups.Single().Items.Single() is var item && item.Online && item.IsLastFirmware);
             Assert.True(list.BoardGroups.Single().Items.Single().IsLastFirmware);
 
             phone.Send("tap " + phone.Items.First(i => i.Kind == "tap" && i.Text.Contains("Mine")).Number);

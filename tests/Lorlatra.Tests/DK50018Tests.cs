@@ -113,6 +113,9 @@ namespace Lorlatra.Tests
             phone.Send("type " + Kind(phone, "entry") + " 1500");
             phone.Send("toggle " + Kind(phone, "checkbox"));
             phone.Send("tap " + Number(phone, "Configure"));
+            // The page goes back once it has written the board; the list then reads the board again.
+            WaitFor(phone, () => CurrentPage(phone) is Lorlatra.DK50018.Views.PresetListPage);
+            Idle(phone);
             Assert.Equal((1500, 1), ((device.CVs[106] << 8) + device.CVs[105], (int)device.CVs[48]));
             phone.Send("back");
             phone.Send("back");
@@ -143,6 +146,8 @@ namespace Lorlatra.Tests
             await Resolve<DK50018ConfigurationCollection>(phone).AddAsync(yard);
             phone.Send("tap " + Number(phone, "Start configuration"));
             phone.Send("tap " + Number(phone, "Saved configurations"));
+            // The list shows its rows once it has read the board's preset.
+            WaitFor(phone, () => phone.Items.Any(i => i.Kind == "row" && i.Text.StartsWith("Yard lights")));
             phone.Send("tap " + phone.Items.First(i => i.Kind == "row" && i.Text.StartsWith("Yard lights")).Number);
             phone.Send("tap " + Exactly(phone, "Start configuration"));
             WaitFor(phone, () => phone.Screen.Contains("Success"));
@@ -152,6 +157,7 @@ namespace Lorlatra.Tests
             phone.Send("back");
 
             phone.Send("tap " + Number(phone, "Reset to default"));
+            Idle(phone);
             Assert.Equal(new byte[205], device.CVs.Skip(49).Take(205));
             phone.Send("back");
             WaitFor(phone, () => device.Status == ConnectionStatus.Disconnected);
