@@ -52,30 +52,36 @@ namespace Lorlatra.Layout.Collections
             if (!IsBusy)
             {
                 IsBusy = true;
-                if (CloudHost.Status == Types.CloudStatusType.On && IsDirty)
+                try
                 {
-                    var result = await CloudHost.GetAsync<List<LanguageModificationModel>>(CloudConfiguration.LANGUAGE_MODIFICATIONS);
-
-                    if (result.Result == Types.RequestResultType.Success)
+                    if (CloudHost.Status == Types.CloudStatusType.On && IsDirty)
                     {
-                        // Old records are removed one by one before the new ones go in; if
-                        // insertion fails partway the store is left incomplete.
-                        IList<LanguageModificationModel> currentModifications = LocalHost.GetList<LanguageModificationModel>("Layout_LanguageModifications");
-                        foreach (LanguageModificationModel language in currentModifications)
+                        var result = await CloudHost.GetAsync<List<LanguageModificationModel>>(CloudConfiguration.LANGUAGE_MODIFICATIONS);
+
+                        if (result.Result == Types.RequestResultType.Success)
                         {
-                            LocalHost.Remove<LanguageModificationModel>(language.Id, "Layout_LanguageModifications");
+                            // Old records are removed one by one before the new ones go in; if
+                            // insertion fails partway the store is left incomplete.
+                            IList<LanguageModificationModel> currentModifications = LocalHost.GetList<LanguageModificationModel>("Layout_LanguageModifications");
+                            foreach (LanguageModificationModel language in currentModifications)
+                            {
+                                LocalHost.Remove<LanguageModificationModel>(language.Id, "Layout_LanguageModifications");
+                            }
+
+                            foreach (LanguageModificationModel language in result.Value)
+                            {
+                                LocalHost.Insert(language, "Layout_LanguageModifications");
+                            }
+                            // Never set back to true here, so later syncs skip the download.
+                            IsDirty = false;
                         }
 
-                        foreach (LanguageModificationModel language in result.Value)
-                        {
-                            LocalHost.Insert(language, "Layout_LanguageModifications");
-                        }
-                        // Never set back to true here, so later syncs skip the download.
-                        IsDirty = false;
                     }
-
                 }
-                IsBusy = false;
+                finally
+                {
+                    IsBusy = false;
+                }
             }
             return !IsDirty;
         }

@@ -32,22 +32,20 @@ namespace Lorlatra.Layout.Extentions
                 return true;
             }
 
-            // Status is read before the iOS pause, so that decision uses the value from before the
-            // sleep.
             var status = adapter.Status;
 
             if (Device.RuntimePlatform == "iOS")
             {
                 // Blocks the calling thread for 1.5 s; if it runs on the UI thread, the UI freezes
-                // for that time.
+                // for that time. The status is read again after the pause.
                 Thread.Sleep(1500);
+                status = adapter.Status;
             }
 
             if (status != AdapterStatus.PoweredOn)
             {
                 // Where the app can switch the adapter itself, it asks the user and turns it on.
-                // Declining only shows a notice, and the method carries on without returning
-                // false.
+                // Declining shows a notice and stops the scan.
                 if (adapter.CanControlAdapterState())
                 {
                     if (await dialogs.ConfirmAsync(LanguageProvider.Get(TextType.EnableBluetooth), LanguageProvider.Get(TextType.BluetoothIsOff)))
@@ -57,6 +55,7 @@ namespace Lorlatra.Layout.Extentions
                     else
                     {
                         await dialogs.AlertAsync(LanguageProvider.Get(TextType.LorlatraRequiresBluetooth), LanguageProvider.Get(TextType.BluetoothIsOff));
+                        return false;
                     }
                 }
                 else

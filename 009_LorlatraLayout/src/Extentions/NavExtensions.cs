@@ -38,10 +38,10 @@ namespace Lorlatra.Layout.Extentions
         }
         /// <summary>
         /// Resets the stack to the navigation page with the given Layout page as root, for example
-        /// "Layout.Navigation/Layout.Main".
+        /// "/Layout.Navigation/Layout.Main".
         /// </summary>
         internal static Task NavigateRootAsync(this INavigationService navigator, LayoutViewType view)
-            => navigator.NavigateAsync($"{ModuleType.Layout}.{LayoutViewType.Navigation}/{ModuleType.Layout}.{view}");
+            => navigator.NavigateAsync($"/{ModuleType.Layout}.{LayoutViewType.Navigation}/{ModuleType.Layout}.{view}");
 
     }
 }

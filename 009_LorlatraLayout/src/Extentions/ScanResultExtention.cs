@@ -37,8 +37,8 @@ namespace Lorlatra.Layout.Extentions
             }
 
             byte[] data = adv.ManufacturerData;
-            // Needs at least two bytes, or the index throws.
-            if (data != null && data[0] == LORLATRA && data[1] == LORLATRA)
+            // Shorter data (a foreign device's) is not a Lorlatra board.
+            if (data != null && data.Length > 1 && data[0] == LORLATRA && data[1] == LORLATRA)
             {
                 if (data.Length == MANUFACTURER_LENGTH_LOCK || data.Length == MANUFACTURER_LENGTH_WO_LOCK)
                 {
@@ -73,7 +73,7 @@ namespace Lorlatra.Layout.Extentions
             }
 
             byte[] data = adv.ManufacturerData;
-            if (data != null && data[0] == LORLATRA && data[1] == LORLATRA)
+            if (data != null && data.Length > 1 && data[0] == LORLATRA && data[1] == LORLATRA)
             {
                 if (data.Length == MANUFACTURER_LENGTH_LOCK || data.Length == MANUFACTURER_LENGTH_WO_LOCK)
                 {

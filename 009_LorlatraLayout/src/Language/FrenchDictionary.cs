@@ -165,10 +165,10 @@ namespace Lorlatra.Layout.Language
             Add(TextType.SaveUp, "ENREGISTRER");
             Add(TextType.SavedConfigurationsUp, "CONFIGURATIONS ENREGISTRÉES");            
             Add(TextType.SavedConfigurations, "Configurations enregistrées");
-            Add(TextType.SelectAddress, "Chercher les appareils");
-            Add(TextType.SelectOutput, "Sélectionnez l’adresse");
-            Add(TextType.SetConfiguration, "Sélectionnez la sortie");
-            Add(TextType.SetPreset, "Définir la configuration");
+            Add(TextType.SelectAddress, "Sélectionnez l’adresse");
+            Add(TextType.SelectOutput, "Sélectionnez la sortie");
+            Add(TextType.SetConfiguration, "Définir la configuration");
+            Add(TextType.SetPreset, "Définir le préréglage");
             Add(TextType.Settings, "Réglages");
             Add(TextType.SignalConfiguration, "Configuration du signal");
             Add(TextType.SignalParameters, "Paramètres du signal");

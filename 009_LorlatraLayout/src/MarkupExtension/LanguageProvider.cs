@@ -50,8 +50,9 @@ namespace Lorlatra.Layout.MarkupExtension
             }
             else
             {
-                // On other platforms only the language is set, and no texts are loaded.
+                // On other platforms the language is not stored: the English texts are loaded.
                 Current = LanguageType.EN;
+                Values = GetValues();
             }
         }
 

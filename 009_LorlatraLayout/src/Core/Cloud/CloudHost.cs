@@ -112,10 +112,10 @@ namespace Lorlatra.Layout.Core.Cloud
         }
         private async Task<string> GetJsonAsync(string url, CancellationToken token)
         {
-            HttpClient client = new HttpClient();
-            HttpResponseMessage response = await client.GetAsync(url, token);
-            // The token covers only the request itself; reading the body is not cancellable here.
-            return response.Content.ReadAsStringAsync().Result;
+            using (HttpClient client = new HttpClient())
+            using (HttpResponseMessage response = await client.GetAsync(url, token))
+                // The token covers only the request itself; reading the body is not cancellable here.
+                return response.Content.ReadAsStringAsync().Result;
         }
         #endregion
 
@@ -176,11 +176,10 @@ namespace Lorlatra.Layout.Core.Cloud
         }
         private async Task<string> PostJsonAsync(string url, string json, CancellationToken token)
         {
-            HttpClient client = new HttpClient();
-            StringContent content = new StringContent(json, Encoding.UTF8, "application/json");
-            HttpResponseMessage response = await client.PostAsync(url, content, token);
-
-            return response.Content.ReadAsStringAsync().Result;
+            using (HttpClient client = new HttpClient())
+            using (StringContent content = new StringContent(json, Encoding.UTF8, "application/json"))
+            using (HttpResponseMessage response = await client.PostAsync(url, content, token))
+                return response.Content.ReadAsStringAsync().Result;
         }
         #endregion
 
@@ -244,11 +243,11 @@ namespace Lorlatra.Layout.Core.Cloud
         }
         private async Task DownloadFileAsync(string url, string filePath, CancellationToken token)
         {
-            HttpClient client = new HttpClient();
-            HttpResponseMessage response = await client.GetAsync(url , token);
-            // The response status is not checked; whatever body comes back is written to filePath,
-            // and File.Create overwrites an existing file.
-            using (System.IO.Stream stream = await response.Content.ReadAsStreamAsync())
+            using (HttpClient client = new HttpClient())
+            using (HttpResponseMessage response = await client.GetAsync(url , token))
+            // An error status throws before the file is touched; otherwise File.Create overwrites
+            // an existing file with the body.
+            using (System.IO.Stream stream = await response.EnsureSuccessStatusCode().Content.ReadAsStreamAsync())
             using (System.IO.FileStream fs = System.IO.File.Create(filePath))
                  stream.CopyTo(fs);
         }
