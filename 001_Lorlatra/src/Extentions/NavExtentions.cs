@@ -29,7 +29,7 @@ namespace Lorlatra.Extentions
         /// </summary>
         internal static Task NavigateRootAsync(this INavigationService navigator, LorlatraViewType view)
         {
-            return navigator.NavigateAsync($"{Module}.{LorlatraViewType.Navigation}/{Module}.{view}");
+            return navigator.NavigateAsync($"/{Module}.{LorlatraViewType.Navigation}/{Module}.{view}");
         }
     }
 }

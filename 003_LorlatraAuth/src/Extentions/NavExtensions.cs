@@ -20,12 +20,12 @@ namespace Lorlatra.Auth.Extentions
         }
 
         /// <summary>
-        /// Builds an absolute path, e.g. "Auth.Navigation/Auth.SignIn", which places the view
+        /// Builds an absolute path, e.g. "/Auth.Navigation/Auth.SignIn", which places the view
         /// inside a fresh navigation page.
         /// </summary>
         internal static Task NavigateRootAsync(this INavigationService navigator, AuthViewType view)
         {
-            return navigator.NavigateAsync($"{ModuleType.Auth}.{AuthViewType.Navigation}/{ModuleType.Auth}.{view}");
+            return navigator.NavigateAsync($"/{ModuleType.Auth}.{AuthViewType.Navigation}/{ModuleType.Auth}.{view}");
         }
     }
 }

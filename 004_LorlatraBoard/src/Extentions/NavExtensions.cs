@@ -53,9 +53,9 @@ namespace Lorlatra.Board.Extentions
 
         internal static Task NavigateRootAsync(this INavigationService navigator,BoardViewType view)
         {
-            // Builds a two-segment path, e.g. "Board.Navigation/Board.Boards", so the target page
-            // opens inside the registered NavigationPage.
-            return navigator.NavigateAsync($"{Module}.{BoardViewType.Navigation}/{Module}.{view}");
+            // Builds an absolute two-segment path, e.g. "/Board.Navigation/Board.Boards", so the
+            // target page opens inside the registered NavigationPage as the new root.
+            return navigator.NavigateAsync($"/{Module}.{BoardViewType.Navigation}/{Module}.{view}");
         }
 
 

@@ -28,9 +28,9 @@ namespace Lorlatra.ELLAVEX.Extentions
 
         internal static Task NavigateRootAsync(this INavigationService navigator, ELLAVEXViewType view)
         {
-            // Builds a two-level path, the module's NavigationPage with the view on top, for
-            // example "ELLAVEX.Navigation/ELLAVEX.Settings".
-            return navigator.NavigateAsync(string.Format("{0}.{1}/{2}.{3}", Module, ELLAVEXViewType.Navigation, Module, view));
+            // Builds an absolute two-level path, the module's NavigationPage with the view on top,
+            // for example "/ELLAVEX.Navigation/ELLAVEX.Settings".
+            return navigator.NavigateAsync(string.Format("/{0}.{1}/{2}.{3}", Module, ELLAVEXViewType.Navigation, Module, view));
         }
     }
 }
