@@ -112,6 +112,12 @@ namespace Lorlatra.Tests
             Assert.Empty(board.Writes(Inputs));
             var saved = new Lorlatra.ELLAVEX.Settings.ELLAVEXSettings();
             Assert.Equal((300, 20, 8), (saved.Address, saved.Sensitivity, saved.Output));
+
+            // The next save compares with what the board now holds: back to 100 is a change.
+            phone.Send("type " + Kind(phone, "entry") + " 100");
+            phone.Send("tap " + Number(phone, "Save"));
+            Assert.Equal(new byte[] { 0x64, 0x00 }, board.Values[Address]);
+            Assert.Equal(100, new Lorlatra.ELLAVEX.Settings.ELLAVEXSettings().Address);
             Assert.Empty(phone.Errors);
         }
 

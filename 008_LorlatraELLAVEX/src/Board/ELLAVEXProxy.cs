@@ -509,6 +509,9 @@ namespace Lorlatra.ELLAVEX.Board
                 // are delivered.
                 await this.MacrosCharacteristic.EnableNotifications(true);
 
+                // Two Init runs at once (the constructor's and a method's) both get here: the
+                // later subscription replaces the earlier one.
+                this.NotifyService?.Dispose();
                 this.NotifyService = this.MacrosCharacteristic.WhenNotificationReceived().Subscribe((x) =>
                     {
                         // The first notification after a reset fills readResult and ends the

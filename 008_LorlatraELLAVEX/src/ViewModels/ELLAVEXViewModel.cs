@@ -85,12 +85,16 @@ namespace Lorlatra.ELLAVEX.ViewModels
                 if (IsBusy == false)
                 {
                     // IsBusy stays true for the whole reset, blocking the other commands on this
-                    // screen until the board answers.
+                    // screen until the board answers or the reset fails.
                     IsBusy = true;
-
-                    await ellaVexState.Board.Reset();
-
-                    IsBusy = false;
+                    try
+                    {
+                        await ellaVexState.Board.Reset();
+                    }
+                    finally
+                    {
+                        IsBusy = false;
+                    }
                 }
             });
 

@@ -212,8 +212,7 @@ namespace Lorlatra.ELLAVEX.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        // ShowText is not set here, so an exception only shows its status if an
-                        // earlier save attempt already made the text visible.
+                        this.ShowText = true;
                         this.Status = LanguageProvider.Get(TextType.New_Automation_Error);
                         IsBusy = false;
                     }
