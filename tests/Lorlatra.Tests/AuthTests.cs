@@ -106,6 +106,10 @@ namespace Lorlatra.Tests
             Assert.Contains(Text(TextType.EmailsMustBeSame), phone.Screen);
             Enter(2, "new@example.com");
             WaitUntil(() => Enabled(Text(TextType.Next)));
+            Enter(1, "");
+            Assert.False(Enabled(Text(TextType.Next)));
+            Enter(1, "new@example.com");
+            WaitUntil(() => Enabled(Text(TextType.Next)));
             Assert.True(Enabled(Text(TextType.Next)));
             Tap("button", Text(TextType.Next));
 
@@ -118,6 +122,9 @@ namespace Lorlatra.Tests
             Enter(1, "Secret12");
             Enter(2, "Secret13");
             Assert.False(Enabled(Text(TextType.Next)));
+            Enter(1, "Secret13");
+            Assert.True(Enabled(Text(TextType.Next)));
+            Enter(1, "Secret12");
             Enter(2, "Secret12");
             Tap("button", Text(TextType.Next));
             Assert.Contains(Text(TextType.VeryfyMessage), Shown(Text(TextType.VeryfyMessage)));
@@ -143,10 +150,24 @@ namespace Lorlatra.Tests
             }
 
             Reset("nobody@example.com", TextType.EmailNotFound);
+            Reset("nobody@example.info", TextType.EmailNotFound);
             Reset("ann@example.com", TextType.YouWillReceiveAnEmailToChangeYourPassword);
             Reset("ann@example.com", TextType.Toomanyrequests);
             Assert.Contains($"to ann@example.com, language {(int)LanguageType.EN}", cloudLog.ToString());
             Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void AReplyForAnEditedEmailLeavesTheNewEmailsFlags()
+        {
+            var viewModel = Resolve<UserEmailViewModel>(phone);
+            viewModel.Email = "new@example.com";
+            viewModel.EmailChangedCommand.Execute(null);
+            viewModel.Email = "new@example";
+            viewModel.EmailChangedCommand.Execute(null);
+            WaitUntil(() => cloudLog.ToString().Contains("GET /signup/try/new@example.com"));
+            phone.Send("wait 200");
+            Assert.False(viewModel.EmailValid);
         }
 
         [Fact]

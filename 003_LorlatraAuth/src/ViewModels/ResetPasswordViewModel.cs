@@ -20,7 +20,7 @@ namespace Lorlatra.Auth.ViewModels
 {
     public class ResetPasswordViewModel : Layout.ViewModels.ViewModel
     {
-        Regex emailRegex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+        Regex emailRegex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,4})+)$");
 
         [Reactive]
         public string Email { get; set; }

@@ -70,17 +70,21 @@ namespace Lorlatra.Auth.ViewModels
             EmailChangedCommand = ReactiveCommand.Create(() =>
             {
                 // Editing the first email after the confirmation is filled marks the confirmation
-                // as mismatched, but it is never marked valid again here; that is left to
-                // ConfirmEmailChangedCommand.
+                // as mismatched, or valid again once the two match.
                 if (!string.IsNullOrEmpty(EmailConfirm) && EmailConfirm.Length > 0 && Email != EmailConfirm)
                 {
                     EmailConfirmValid = false;
                     EmailConfirmError = true;
                     EmailConfirmErrorMessage = LanguageProvider.Get(TextType.EmailsMustBeSame);
                 }
+                else if (!string.IsNullOrEmpty(EmailConfirm))
+                {
+                    EmailConfirmValid = emailRegex.IsMatch(EmailConfirm);
+                    EmailConfirmError = false;
+                }
 
-                // Only a non-empty email that fails the pattern is flagged; an empty one falls
-                // through both branches and keeps its previous flags.
+                // Only a non-empty email that fails the pattern is flagged as an error; an empty
+                // one is marked invalid.
                 if (!(!string.IsNullOrEmpty(Email) && emailRegex.IsMatch(Email)) &&
                     !string.IsNullOrEmpty(Email) && Email.Length > 0)
                 {
@@ -93,16 +97,17 @@ namespace Lorlatra.Auth.ViewModels
                 }
                 else if (!string.IsNullOrEmpty(Email))
                 {
-                    // The server check runs off the UI thread without being awaited, so replies
-                    // from quick successive edits can finish out of order and the last one sets
-                    // the flags.
+                    // The server check runs off the UI thread without being awaited; a reply for
+                    // an email that has been edited since is dropped.
+                    var email = Email;
                     Task.Run(async () => {
-                        var x = await authService.CheckExist(Email);
+                        var x = await authService.CheckExist(email);
+                        if (email != Email) return;
 
                         // The address counts as valid only when the server says it is not yet
                         // registered.
                         if (x.Result == RequestResultType.Success && 
-                            x.Value.Exist == false)
+                            x.Value?.Exist == false)
                         {
                             EmailValid = true;
                             EmailError = false;
@@ -128,6 +133,11 @@ namespace Lorlatra.Auth.ViewModels
 
                         FormValid = EmailValid && EmailConfirmValid;
                     });
+                }
+                else
+                {
+                    EmailValid = false;
+                    FormValid = false;
                 }
             });
 

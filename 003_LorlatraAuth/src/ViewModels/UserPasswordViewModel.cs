@@ -121,6 +121,11 @@ namespace Lorlatra.Auth.ViewModels
                         PasswordConfirmError = true;
                         PasswordConfirmErrorMessage = LanguageProvider.Get(TextType.PasswordsDoNotMatch);
                     }
+                    else
+                    {
+                        PasswordConfirmValid = true;
+                        PasswordConfirmError = false;
+                    }
                 }
                 // Length alone sets validity first; the rule checks below can only lower it.
                 PasswordValid = !string.IsNullOrEmpty(Password) && Password.Length >= MIN_LENGTH;
