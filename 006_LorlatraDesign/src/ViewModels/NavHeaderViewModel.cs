@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Prism.Navigation;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
 
 namespace Lorlatra.Design.ViewModels
 {
@@ -12,7 +11,6 @@ namespace Lorlatra.Design.ViewModels
     public class NavHeaderViewModel : ViewModelBase
     {
         private string title;
-        [Reactive]
         public string Title
         {
             get => title;
@@ -30,7 +28,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private bool canBack;
-        [Reactive]
         public bool CanBack
         {
             get => canBack;
@@ -47,7 +44,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private bool canSettings;
-        [Reactive]
         public bool CanSettings
         {
             get => canSettings;
@@ -64,7 +60,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private bool canClose;
-        [Reactive]
         public bool CanClose
         {
             get => canClose;
@@ -89,7 +84,7 @@ namespace Lorlatra.Design.ViewModels
             CanSettings = false;
 
             // Only the back command is assigned; SettingsCommand and CloseCommand stay null here.
-            BackCommand = ReactiveCommand.Create(async () =>
+            BackCommand = ReactiveCommand.CreateFromTask(async () =>
             {
                 await navigationService.GoBackAsync();
             });

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Prism.Navigation;
 
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
 
 namespace Lorlatra.Design.ViewModels
 {
@@ -16,7 +15,6 @@ namespace Lorlatra.Design.ViewModels
     public class SelectAddressesViewModel : ViewModelBase
     {
         private bool useLongAddress;
-        [Reactive]
         public bool UseLongAddress
         {
             get => useLongAddress;
@@ -33,7 +31,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private int maxAddress;
-        [Reactive]
         public int MaxAddress
         {
             get => maxAddress;
@@ -50,7 +47,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private int startAddress;
-        [Reactive]
         public int StartAddress
         {
             get => startAddress;
@@ -67,7 +63,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private string addressPlaceholder;
-        [Reactive]
         public string AddressPlaceholder
         {
             get => addressPlaceholder;
@@ -174,7 +169,6 @@ namespace Lorlatra.Design.ViewModels
     public class ListItemViewModel : ReactiveObject
     {
         private string name;
-        [Reactive]
         public string Name
         {
             get => name;
@@ -194,7 +188,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private bool isSelected;
-        [Reactive]
         public bool IsSelected
         {
             get => isSelected;
@@ -211,7 +204,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private bool isEnabled;
-        [Reactive]
         public bool IsEnabled
         {
             get => isEnabled;
@@ -228,7 +220,6 @@ namespace Lorlatra.Design.ViewModels
         }
 
         private bool isVisible;
-        [Reactive]
         public bool IsVisible
         {
             get => isVisible;

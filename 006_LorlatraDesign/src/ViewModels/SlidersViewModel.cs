@@ -1,7 +1,5 @@
 using Prism.Navigation;
 
-using ReactiveUI.Fody.Helpers;
-
 namespace Lorlatra.Design.ViewModels
 {
     /// <summary>
@@ -10,7 +8,6 @@ namespace Lorlatra.Design.ViewModels
     public class SlidersViewModel : ViewModelBase
     {
         private double sliderValue;
-        [Reactive]
         public double SliderValue
         {
             get => sliderValue;
