@@ -12,6 +12,8 @@ using Lorlatra.Layout.Core;
 using Lorlatra.Nrf.NrfDfu;
 using Lorlatra.Nrf.NrfDfu.Application;
 using Lorlatra.Nrf.NrfDfu.Gatt;
+using Lorlatra.Nrf.NrfDfu.Parsers;
+using Lorlatra.Nrf.NrfDfu.Types;
 using Lorlatra.Nrf.ViewModels;
 using Lorlatra.Stubs;
 using PhoneHost;
@@ -86,8 +88,9 @@ namespace Lorlatra.Tests
         /// <summary>
         /// PortedDfu on a physical phone of another platform (UWP) drives the ported secure DFU against
         /// the radio's DR50215: enter, find the bootloader, send the init packet and the image (a packet
-        /// write that fails once is sent again). The board starts the image whole; the events come on
-        /// the main thread, completion once, after the last execute.
+        /// write that fails once is sent again) in packets that fit the MTU of 180 less its 3-byte
+        /// header. The board starts the image whole; the events come on the main thread, completion
+        /// once, after the last execute. A second update whose control point write fails gives an error.
         /// </summary>
         [Fact]
         public void PortedDfuSendsTheWholeImageToTheBoardsBootloader()
@@ -112,6 +115,16 @@ namespace Lorlatra.Tests
             Assert.Equal((100, 100), (init.Last(), progress.Last()));
             Assert.Equal(new[] { 100 }, complete);
             Assert.Empty(offMainThread);
+            Assert.All(board.Bootloader.Writes(DfuGatt.SecureDFUPacketCharacteristic), w => Assert.InRange(w.Length, 1, 177));
+            Assert.Equal(DfuResultType.Success, new PrnParser().Unpack(new byte[] { 0x60, 0x02, 0x01 })?.DfuResult);
+
+            var errors = new List<string>();
+            dfu.OnError += errors.Add;
+            board.Bootloader.FailWrites(DfuGatt.SecureDFUControlPointCharacteristic, 1);
+            board.Connect();
+            Device.BeginInvokeOnMainThread(() => dfu.StartDFU(package, board));
+            WaitFor(phone, () => errors.Count > 0, tries: 120);
+            Assert.Single(complete);
         }
 
         [Fact]

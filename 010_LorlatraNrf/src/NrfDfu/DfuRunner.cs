@@ -43,7 +43,7 @@ namespace Lorlatra.Nrf.NrfDfu
 
         private Boolean IsSubscribed { get; set; }
 
-        private static String Last { get; set; }
+        private String Last { get; set; }
 
         /// <summary>
         /// Subscribe restarts at the first schedule, but the notification handler and the enable
@@ -74,8 +74,8 @@ namespace Lorlatra.Nrf.NrfDfu
                     }
 
                     package = BitConverter.ToString(x.Data);
-                    // A notification whose bytes match the previous one is dropped, so a repeated
-                    // response never advances the schedule twice.
+                    // A notification whose bytes match the previous one of this update is dropped,
+                    // so a repeated response never advances the schedule twice.
                     if (Last != package)
                     {
                         NotificationReceived = true;
@@ -122,7 +122,7 @@ namespace Lorlatra.Nrf.NrfDfu
 
         /// <summary>
         /// Control writes expect a response; on success the error count is reset and the schedule
-        /// picks the next packet.
+        /// picks the next packet, and a failed write is reported to the observer.
         /// </summary>
         private void SendControl(DfuPacket packet)
         {
@@ -139,6 +139,7 @@ namespace Lorlatra.Nrf.NrfDfu
                 }
             }, ex =>
             {
+                this.Messenger.OnError(new DfuException("DFU Control Point Write Error", ex));
             });
         }
 
@@ -187,8 +188,8 @@ namespace Lorlatra.Nrf.NrfDfu
 
             this.Schedules = new List<DfuSchedule>()
                 {
-                    new DfuSchedule(DfuFileType.InitFile, file.InitData),
-                    new DfuSchedule(DfuFileType.Firmware, file.Firmware)
+                    new DfuSchedule(DfuFileType.InitFile, file.InitData) { MTU = points.Mtu },
+                    new DfuSchedule(DfuFileType.Firmware, file.Firmware) { MTU = points.Mtu }
                 };
 
             this.Control = points.Control;

@@ -8,13 +8,13 @@ namespace Lorlatra.Nrf.NrfDfu
 {
     /// <summary>
     /// The emulator's IDfu: there is no board to flash, so StartDFU unpacks the package and, on a
-    /// main-thread timer, reports its init packet and then its firmware as sent in 180-byte packets
-    /// every 10 ms (as DfuSchedule and DfuRunner send them), then completes with 100. A package
-    /// DfuArchive cannot read raises OnError and returns false.
+    /// main-thread timer, reports its init packet and then its firmware as sent in 177-byte packets
+    /// every 10 ms (as DfuSchedule and DfuRunner send them at an MTU of 180), then completes with
+    /// 100. A package DfuArchive cannot read raises OnError and returns false.
     /// </summary>
     public class VirtualDfu : IDfu
     {
-        private const Int32 PACKET = 180;
+        private const Int32 PACKET = 177;
 
         public event OnChange2 OnProgressChanged;
 

@@ -26,8 +26,8 @@ namespace Lorlatra.Nrf.NrfDfu.Dfu
             {
                 if (d == ConnectionStatus.Connected)
                 {
-                    // Asks for an MTU of 180, which matches the 180-byte chunk size DfuSchedule
-                    // uses for data writes.
+                    // Asks for an MTU of 180; the MTU granted goes with the points, and DfuSchedule
+                    // sends data in packets that fit it.
                     Device.RequestMtu(180).Subscribe(mtu =>
                     {
                         Device.GetKnownService(DfuGatt.DfuService).Subscribe(s =>
@@ -36,7 +36,7 @@ namespace Lorlatra.Nrf.NrfDfu.Dfu
                             {
                                 s.GetKnownCharacteristics(DfuGatt.SecureDFUPacketCharacteristic).Subscribe(p =>
                                 {
-                                    observer.OnNext(new DfuPoints(c, p));
+                                    observer.OnNext(new DfuPoints(c, p) { Mtu = mtu });
                                     observer.OnCompleted();
                                 }, ex =>
                                 {

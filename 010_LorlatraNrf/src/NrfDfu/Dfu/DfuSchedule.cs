@@ -17,9 +17,10 @@ namespace Lorlatra.Nrf.NrfDfu.Dfu
         private Byte[] lastData;
         private const Byte HEADER = 0x60;
         /// <summary>
-        /// Maximum bytes per data packet, kept in step with the MTU requested in DfuDiscover.
+        /// The MTU granted to DfuDiscover's request (180 unless set); a data packet carries at most
+        /// MTU - 3 bytes, the rest being the ATT header.
         /// </summary>
-        private const Int32 MTU = 180;
+        internal Int32 MTU { get; set; } = 180;
 
         private DfuFileType Type { get; set; }
 
@@ -234,9 +235,9 @@ namespace Lorlatra.Nrf.NrfDfu.Dfu
 
         private Byte[] GetFromData()
         {
-            // Chunk = bytes remaining in the object or the file, capped at MTU and floored at 0.
-            // Example: Offset 0, MaxSize 4096, Index 4000, length 9000 gives min(96, 180) = 96.
-            var size = Math.Max(0, Math.Min(Math.Min(this.Data.Length, this.Offset + this.MaxSize) - this.Index, MTU));
+            // Chunk = bytes remaining in the object or the file, capped at MTU - 3 and floored at 0.
+            // Example: Offset 0, MaxSize 4096, Index 4000, length 9000 gives min(96, 177) = 96.
+            var size = Math.Max(0, Math.Min(Math.Min(this.Data.Length, this.Offset + this.MaxSize) - this.Index, MTU - 3));
             var bytes = new Byte[size];
             Array.Copy(this.Data, this.Index, bytes, 0, size);
 

@@ -18,6 +18,11 @@ namespace Lorlatra.Nrf.NrfDfu.Gatt
         /// </summary>
         public IGattCharacteristic Data { get; set; }
 
+        /// <summary>
+        /// The MTU the device granted
+        /// </summary>
+        public int Mtu { get; set; }
+
         public DfuPoints() { }
 
         public DfuPoints(IGattCharacteristic control, IGattCharacteristic data)

@@ -37,16 +37,13 @@ namespace Lorlatra.Nrf.NrfDfu.Parsers
         /// <returns>Umbral de agrupación de paquetes desencapsulado</returns>
         public PrnResponse Unpack(byte[] packet)
         {
-            // Expects the same 11-byte layout as the CRC response: result, offset at byte 3, CRC
-            // at byte 7.
-            if (packet == null || packet.Length < 11 || packet[0] != HEADER || packet[1] != (byte)DfuCommandType.PRN)
+            // A set-PRN response carries only header, opcode and result, so 3 bytes are enough.
+            if (packet == null || packet.Length < 3 || packet[0] != HEADER || packet[1] != (byte)DfuCommandType.PRN)
                 return null;
 
             return new PrnResponse
             {
                 DfuResult = (DfuResultType)packet[2],
-                Offset = packet.ToInt(3),
-                Crc32 = packet.ToUInt(7)
             };
         }
     }
