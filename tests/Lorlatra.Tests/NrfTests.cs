@@ -128,6 +128,20 @@ namespace Lorlatra.Tests
         }
 
         [Fact]
+        public void ASecondTapOnUpdateWhileTheFirmwareDownloadsStartsNoSecondUpdate()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Nrf", new PhoneOptions { Cloud = cloud.Address });
+            var vm = OpenUpdatePage(phone);
+            var inProgress = new List<bool>();
+            vm.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(vm.InProgress)) inProgress.Add(vm.InProgress); };
+            phone.Send($"pick {Kind(phone, "picker")} 0");
+            Device.BeginInvokeOnMainThread(() => { vm.SubmitCommand.Execute(null); vm.SubmitCommand.Execute(null); });
+            WaitFor(phone, () => !(CurrentPage(phone) is Lorlatra.Nrf.Views.UpdateFirmwarePage), tries: 120);
+            Assert.Equal(new[] { true, false }, inProgress);
+        }
+
+        [Fact]
         public void FirmwareVersionsOrderNumericallyAndBadPackagesAreRefused()
         {
             Assert.True(new VersionComparer().Compare("0.1.10", "0.1.9") > 0);

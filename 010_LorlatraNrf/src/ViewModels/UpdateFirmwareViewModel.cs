@@ -103,8 +103,8 @@ namespace Lorlatra.Nrf.ViewModels
                 {
                     FirstLaunch = true;
 
-                    // Guards against a second flash while one runs; InProgress is set only after a
-                    // successful download.
+                    // Guards against a second download and flash while one runs; InProgress is set
+                    // before the download.
                     if (InProgress)
                     {
                         return;
@@ -113,6 +113,8 @@ namespace Lorlatra.Nrf.ViewModels
                     if ( SelectedFirmware != null )
                     {
                         Status = LanguageProvider.Get( TextType.DownloadingFirmware );
+                        InProgress = true;
+                        OutProgress = false;
 
                         // A false result means the file could not be fetched, so the user is asked
                         // to connect to the internet.
@@ -120,15 +122,19 @@ namespace Lorlatra.Nrf.ViewModels
 
                         if ( success ) 
                         {
-                            InProgress = true;
-                            OutProgress = false;
-
                             String byteCode = _firmwareCollection.GetPath( SelectedFirmware );
 
-                            dfu.StartDFU( byteCode, _state.SelectedBoard.Device);
+                            // A flash that does not start leaves the view idle again.
+                            if ( !dfu.StartDFU( byteCode, _state.SelectedBoard.Device) )
+                            {
+                                InProgress = false;
+                                OutProgress = true;
+                            }
                         }
                         else
                         {
+                            InProgress = false;
+                            OutProgress = true;
                             dialogs.Alert( LanguageProvider.Get( TextType.ConnectInternet ) );
                         }
                         // Runs right after StartDFU is called, before the flash finishes; the
