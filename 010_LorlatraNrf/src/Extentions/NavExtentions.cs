@@ -27,9 +27,9 @@ namespace Lorlatra.Nrf.Extentions
 
         internal static Task NavigateRootAsync(this INavigationService navigator, NrfViewType view)
 		{
-			// Builds an absolute path such as "NRF.Navigation/NRF.Main" so the view becomes the
+			// Builds an absolute path such as "/Nrf.Navigation/Nrf.Main" so the view becomes the
 			// root inside a navigation page.
-			return navigator.NavigateAsync($"{Module}.{NrfViewType.Navigation}/{Module}.{view}");
+			return navigator.NavigateAsync($"/{Module}.{NrfViewType.Navigation}/{Module}.{view}");
 		}
 		#endregion
 	}
