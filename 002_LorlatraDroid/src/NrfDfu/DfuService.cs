@@ -4,7 +4,7 @@ using NO.Nordicsemi.Android.Dfu;
 
 namespace Lorlatra.Droid.NrfDfu
 {
-    [Service(Exported = true, Name = "no.nordicsemi.android.nrftoolbox.dfu.DfuService", Label = "nRF Toolbox DFU Proxy")]
+    [Service(Exported = false, Name = "no.nordicsemi.android.nrftoolbox.dfu.DfuService", Label = "nRF Toolbox DFU Proxy")]
     [IntentFilter(new[] { "no.nordicsemi.android.action.DFU_UPLOAD" }, Categories = new[] { "android.intent.category.DEFAULT" })]
     public class DfuService : DfuBaseService
     {

@@ -182,7 +182,8 @@ namespace Lorlatra.Droid.NrfDfu
             }
             catch (Exception e)
             {
-                
+                OnError?.Invoke(e.Message);
+                throw;
             }
 
             return null;
