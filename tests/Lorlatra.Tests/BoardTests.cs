@@ -10,6 +10,7 @@ using Lorlatra.Board.Mock;
 using Lorlatra.Board.Models;
 using Lorlatra.Board.State;
 using Lorlatra.Board.ViewModels;
+using Lorlatra.Common.Models;
 using Lorlatra.Common.Types;
 using Lorlatra.Layout.Board;
 using Lorlatra.Layout.Core;
@@ -46,6 +47,9 @@ namespace Lorlatra.Tests
         {
             using var cloud = CloudServer.Start();
             using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            // The simulated boards come and go on the main thread, where the pages read the list.
+            var offMain = false;
+            Resolve<IBoardHost>(phone).ScanResults.CollectionChanged += (s, e) => offMain |= Device.IsInvokeRequired;
             phone.Send("tap " + Number(phone, "Scan Boards"));
             WaitFor(phone, () => Rows(phone) == 3);
             Assert.Contains(phone.Items, i => i.Kind == "busy");
@@ -58,6 +62,7 @@ namespace Lorlatra.Tests
             Assert.Contains(phone.Items, i => i.Kind == "busy");
             phone.Send("toggle " + phone.Items.First(i => i.Kind == "checkbox").Number);
             Assert.False(Resolve<IBoardHost>(phone).ShowMyDevices);
+            Assert.False(offMain);
             Assert.Empty(phone.Errors);
         }
 
@@ -145,6 +150,8 @@ namespace Lorlatra.Tests
             phone.Send("tap " + Number(phone, "edit.png"));
             var edit = (EditBoardViewModel)CurrentPage(phone).BindingContext;
             phone.Send("tap " + RowButton(phone, "Plain", edit.EditCommand));
+            // The rename runs until its sync has ended, and its buttons wait for it.
+            Assert.False(edit.EditCommand.CanExecute(null));
             phone.Send("ok Renamed");
             WaitFor(phone, () => CurrentPage(phone) is Lorlatra.Board.Views.MainPage);
             phone.Send("back");
@@ -167,7 +174,7 @@ namespace Lorlatra.Tests
             await Resolve<BoardInfoCollection>(phone).AddAsync(new BoardInfoModel { Name = "Mine", BoardId = MockBoard, Type = BoardType.DK50018 });
             phone.Send("tap " + Number(phone, "Board List"));
             var list = (BoardsViewModel)CurrentPage(phone).BindingContext;
-            // The scan's thread marks the item online, then its firmware: the simulated board runs
+            // The scan marks the item online, then its firmware: the simulated board runs
             // 0.1.11 and the cloud offers 0.1.12.
             WaitFor(phone, () => list.BoardGroups.Single().Items.Single() is var item && item.Online && item.IsLastFirmware);
             Assert.True(list.BoardGroups.Single().Items.Single().IsLastFirmware);
@@ -176,6 +183,8 @@ namespace Lorlatra.Tests
             var state = Resolve<IBoardState>(phone);
             Assert.True(state.SelectedBoard.IsConnected);
             Assert.Equal("Mine", state.BoardInfo.Name);
+            // A firmware list without the board's firmware offers nothing newer.
+            Assert.False(Resolve<BoardInfoCollection>(phone).isLastFirmware(new List<FirmwareModel>(), state.SelectedBoard));
             Assert.IsType<Lorlatra.Board.Views.MainPage>(CurrentPage(phone));
 
             // The selection retries its connection once, 500 ms after the tap, if it is not
@@ -207,6 +216,36 @@ namespace Lorlatra.Tests
             await boards.AddAsync(new BoardInfoModel { Name = "Guest" });
             Assert.True(await boards.Synchronize());
             Assert.Equal("Guest", boards.GetList().Single().Name);
+
+            // A firmware fetch that fails leaves the collection marked for its next sync.
+            cloud.Stop();
+            Assert.Null(await boards.SynchronizeCollection());
+            Assert.True(boards.IsDirty);
+        }
+
+        /// <summary>With the cloud down the board list retries the firmware list without holding up the screen.</summary>
+        [Fact]
+        public void TheBoardListAnswersWhileItRetriesTheFirmwareList()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            cloud.Stop();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            phone.Send("tap " + Number(phone, "Board List"));
+            phone.Send("back");
+            Assert.True(watch.ElapsedMilliseconds < 4000, watch.ElapsedMilliseconds + " ms");
+            Assert.IsType<Lorlatra.Board.Views.MainPage>(CurrentPage(phone));
+        }
+
+        /// <summary>A Bluetooth scan that fails (the emulator's radio is off) ends, so a later start is not turned away.</summary>
+        [Fact]
+        public async Task AFailedBluetoothScanEnds()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Phone.Start("Board", new PhoneOptions { Cloud = cloud.Address });
+            var host = Resolve<BluetoothBoardHost>(phone);
+            await host.StartScan();
+            WaitFor(phone, () => !host.IsScanning);
         }
 
         /// <summary>

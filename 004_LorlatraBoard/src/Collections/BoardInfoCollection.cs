@@ -10,7 +10,6 @@ using Prism.Ioc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace Lorlatra.Board.Collections
@@ -23,8 +22,7 @@ namespace Lorlatra.Board.Collections
     public class BoardInfoCollection : IModelCollection<BoardInfoModel>, ISyncCollection
     {
 	    /// <summary>
-	    /// Static, so the retry count is shared by every instance and never reset, which means
-	    /// after the first few failures later firmware fetches get no retries.
+	    /// Static, so the retry count is shared by every instance; each firmware fetch resets it.
 	    /// </summary>
 	    private static int NumOfTries;
 
@@ -305,12 +303,14 @@ namespace Lorlatra.Board.Collections
 
 		public async Task<List<FirmwareModel>> SynchronizeCollection()
 		{
+			NumOfTries = 0;
 			return await TrySynchronizeCollection();
 		}
 
 		/// <summary>
-		/// On failure it waits 1.5 s and retries while the shared counter is at most 3, so up to
-		/// four retries happen; it returns null when busy or out of tries.
+		/// On failure it waits 1.5 s and retries while the counter is at most 3, so up to four
+		/// retries happen; it returns null when busy or out of tries, and a failed fetch leaves the
+		/// collection dirty.
 		/// </summary>
 		private async Task<List<FirmwareModel>> TrySynchronizeCollection()
 		{
@@ -335,15 +335,14 @@ namespace Lorlatra.Board.Collections
 					{
 						IsBusy = false;
 						NumOfTries++;
-						// Blocks the calling thread rather than awaiting a delay.
-						Thread.Sleep(1500);
+						await Task.Delay(1500);
 						return await TrySynchronizeCollection();
 					}
 				}
 
+				IsDirty = true;
+				IsBusy = false;
 			}
-			IsDirty = false;
-			IsBusy = false;
 			return null;
 		}
 
@@ -359,12 +358,12 @@ namespace Lorlatra.Board.Collections
             {
                 BoardInfo info = scanResult.BoardInfo;
                 // Picks the highest version for the scanned board type and hardware major version;
-                // throws if no firmware matches.
+                // a board with no matching firmware has nothing newer.
                 var firm = firmwareList
                     .Where(x => x.BoardType == info.Board && x.HardwareVersionMajor == info.Hardware.Major)
-                    .OrderByDescending(x => x.Version, new VersionComparer()).ToList()[0];
+                    .OrderByDescending(x => x.Version, new VersionComparer()).FirstOrDefault();
                 // Plain string equality, so "1.2" and "1.2.0" count as different versions.
-                lastFirmware = firm.Version.Equals(scanResult.BoardInfo.Firmware.ToString());
+                lastFirmware = firm == null || firm.Version.Equals(scanResult.BoardInfo.Firmware.ToString());
             }
 
             return !lastFirmware;

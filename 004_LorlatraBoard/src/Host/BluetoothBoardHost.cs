@@ -135,7 +135,7 @@ namespace Lorlatra.Board.Host
                    // Runs after every batch, in both modes.
                    ScanResults.RemoveOffline();
                },
-               ex => { },
+               ex => IsScanning = false,
                () => IsScanning = false
            );
             }else
@@ -184,7 +184,7 @@ namespace Lorlatra.Board.Host
 
                    ScanResults.RemoveOffline();
                },
-               ex => { },
+               ex => IsScanning = false,
                () => IsScanning = false
            );
             }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
+using Xamarin.Forms;
 
 namespace Lorlatra.Board.Host
 {
@@ -25,9 +26,10 @@ namespace Lorlatra.Board.Host
         public MockBoardHost()
         {
             ScanResults = new ObservableCollection<ScanResultViewModel>();
-            // Ticks every two seconds once StartScan is called.
+            // Ticks every two seconds once StartScan is called; the list bound to the pages changes
+            // on the main thread.
             Timer = new Timers.Timer(2000);
-            Timer.Elapsed += Timer_Elapsed;
+            Timer.Elapsed += (s, e) => Device.BeginInvokeOnMainThread(() => Timer_Elapsed(s, e));
 
             // The three sample boards share a name and differ only by UUID.
             AddScanResult("DK50018", "0f8fad5b-d9cb-469f-a165-70867728950e");

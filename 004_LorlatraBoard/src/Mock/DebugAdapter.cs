@@ -1,4 +1,5 @@
 using Plugin.BluetoothLE.Server;
+using System.Reactive.Disposables;
 using System.Threading;
 
 namespace Lorlatra.Board.Mock;
@@ -25,10 +26,12 @@ public class DebugAdapter : IAdapter
             try { worker.Dispose(); } catch { }
         }
 
-        // Emits a fake scan result every second for as long as the loop runs.
-        worker = Task.Run(() =>
+        // Emits a fake scan result every second until the subscription is disposed.
+        var stop = new CancellationDisposable();
+        worker = stop;
+        Task.Run(() =>
         {
-            while (true)
+            while (!stop.Token.IsCancellationRequested)
             {
                 // Throws if the device collection holds no devices, because Next divides by its
                 // count.

@@ -15,7 +15,7 @@ public class EditBoardViewModel : Layout.ViewModels.ViewModel
         CanBack = true;
         _boardsCollection = boardsCollection;
 
-        EditCommand = ReactiveCommand.Create<BoardInfoModel>(async (x) =>
+        EditCommand = ReactiveCommand.CreateFromTask<BoardInfoModel>(async (x) =>
         {
             var result = await dialogs.PromptAsync(new PromptConfig
             {
@@ -44,7 +44,7 @@ public class EditBoardViewModel : Layout.ViewModels.ViewModel
             }
         });
 
-        RemoveCommand = ReactiveCommand.Create<BoardInfoModel>(async (x) =>
+        RemoveCommand = ReactiveCommand.CreateFromTask<BoardInfoModel>(async (x) =>
         {
             var confirm = false;
             // A board counts as locked only when it has a lock and that lock is engaged; such a
