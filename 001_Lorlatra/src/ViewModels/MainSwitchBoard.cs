@@ -68,9 +68,16 @@ namespace Lorlatra.ViewModels
                     Addresses[i].IsSelected = !Addresses[i].IsSelected;
                     Addresses[i].CommandType = Addresses[i].IsSelected ? AddressCommandType.Green : AddressCommandType.Red;
                     AddressType addressType = (AddressType)i;
-                    // If this call throws, IsBusy stays true and every later tap is ignored; the
-                    // flag is already inverted locally at that point.
-                    await _dK50018State.Board.SetAddress(addressType, Addresses[i].CommandType);
+                    try
+                    {
+                        await _dK50018State.Board.SetAddress(addressType, Addresses[i].CommandType);
+                    }
+                    catch (Exception)
+                    {
+                        // A command the board did not take leaves the address as it was.
+                        Addresses[i].IsSelected = !Addresses[i].IsSelected;
+                        Addresses[i].CommandType = Addresses[i].IsSelected ? AddressCommandType.Green : AddressCommandType.Red;
+                    }
                     IsBusy = false;
                 }
             });
@@ -87,15 +94,14 @@ namespace Lorlatra.ViewModels
                     }
                 }
                 await Task.Delay(1000);
-                // The board is looked up among the current scan results by Uuid; if it has left
-                // the scan, item is null.
+                // The board is looked up among the current scan results by Uuid; a board that has
+                // left the scan between listing and tapping is not switched to.
                 Layout.ViewModels.ScanResultViewModel item = _boardHost.ScanResults.FirstOrDefault(r => r.Uuid == x.Uuid);
-                if (item != null)
+                if (item == null)
                 {
-                    boardState.SelectedBoard = item;
+                    return;
                 }
-                // Runs even when item is null, so a board that vanished between listing and
-                // tapping fails here.
+                boardState.SelectedBoard = item;
                 dK50018State.Board = DK50018BoardFactory.Get(item.Device);
                 // Gives the new board time before its addresses and base address are read.
                 await Task.Delay(1200);
