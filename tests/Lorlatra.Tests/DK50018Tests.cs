@@ -276,6 +276,68 @@ namespace Lorlatra.Tests
         }
 
         [Fact]
+        public void BoardCallsThatThrowOrFailAreShownAndLeaveThePagesUsable()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = OpenBoard(cloud);
+            var state = Resolve<IDK50018State>(phone);
+            var board = state.Board;
+            void Failing(string call, object answer = null) =>
+                state.Board = BoardWith.Around(board, call, _ => answer ?? throw new TimeoutException("connection lost"));
+            var failure = LanguageProvider.Get(TextType.Bcu_BoardSendFailure);
+
+            Failing(nameof(IDK50018Board.Reset));
+            phone.Send("tap " + Number(phone, "Reset to default"));
+            Assert.Contains(failure, phone.Screen);
+            state.Board = board;
+            board.SetPreset(PresetType.Preset3).Wait();
+            phone.Send("tap " + Number(phone, "Reset to default"));
+            Assert.Equal(PresetType.Preset0, board.GetCurrentPreset().Result.Value);
+
+            Failing(nameof(IDK50018Board.GetDecoderAddress));
+            phone.Send("tap " + Number(phone, "Decoder address"));
+            Assert.Contains(LanguageProvider.Get(TextType.DigtalDecoderNotFound), phone.Screen);
+            phone.Send("back");
+
+            Failing(nameof(IDK50018Board.GetSwitchAddresses), Task.FromResult<AddressCommandType[]>(null));
+            phone.Send("tap " + Number(phone, "Switchboard"));
+            Assert.Contains(failure, phone.Screen);
+            phone.Send("back");
+            Failing(nameof(IDK50018Board.SetAddress));
+            phone.Send("tap " + Number(phone, "Switchboard"));
+            phone.Send("tap " + SwitchButtons(phone)[2].Number);
+            Assert.Contains(failure, phone.Screen);
+            state.Board = board;
+            phone.Send("tap " + SwitchButtons(phone)[3].Number);
+            Assert.Equal(AddressCommandType.Green, board.GetSwitchAddresses().Result[3]);
+            phone.Send("back");
+
+            Failing(nameof(IDK50018Board.GetCurrentPreset));
+            OpenPresetList(phone);
+            Assert.Contains(LanguageProvider.Get(TextType.AppCloud_UploadError), phone.Screen);
+            Failing(nameof(IDK50018Board.GetBoardAddress), Task.FromResult<BoardAddress>(null));
+            phone.Send("tap " + Number(phone, "Board address"));
+            Assert.Contains(failure, phone.Screen);
+            phone.Send("type " + Kind(phone, "entry") + " 300");
+            phone.Send("back");
+            phone.Send("tap " + Tile(phone, "Basic preset 2"));
+            Assert.Contains(LanguageProvider.Get(TextType.AppCloud_UploadError), phone.Screen);
+            state.Board = board;
+            phone.Send("tap " + Tile(phone, "Basic preset 1"));
+            Assert.Equal(PresetType.Preset1, board.GetCurrentPreset().Result.Value);
+
+            Failing(nameof(IDK50018Board.GetDecoderAddress), Task.FromResult<DecoderAddress>(null));
+            phone.Send("tap " + Number(phone, "Adjust CVs"));
+            Assert.IsType<Lorlatra.DK50018.Views.OutputConfigurationPage>(CurrentPage(phone));
+            phone.Send("back");
+            phone.Send("back");
+            state.Board = BoardWith.Around(state.Board, nameof(IDK50018Board.GetBoardAddress), _ => Task.FromResult<BoardAddress>(null));
+            phone.Send("tap " + Number(phone, "Preset configuration"));
+            Assert.IsType<Lorlatra.DK50018.Views.PresetConfigurationPage>(CurrentPage(phone));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
         public void UpdateFirmwareOpensTheNrfPageHelpLinksOpenInTheLauncherAndCloseLeavesTheBoard()
         {
             using var cloud = CloudServer.Start();
@@ -359,7 +421,7 @@ namespace Lorlatra.Tests
         }
 
         [Fact]
-        public void FailedWritesAreReportedAsErrors()
+        public void FailedWritesAndReadsAreReportedAsErrors()
         {
             using var phone = Phone.Start("DK50018");
             var device = new BoardRadio().DK50018;
@@ -369,6 +431,13 @@ namespace Lorlatra.Tests
             Assert.Equal(CvResultType.Error, board.Reset().Result.Result);
             Assert.Equal(CvResultType.Error, board.SetPreset(PresetType.Preset1).Result.Result);
             Assert.False(board.SetCVValue(new CvValue { Address = 255, Value = 1 }).Result);
+
+            // A read whose command fails gives null (no answer) rather than an exception or zeros.
+            device.FailWrites(GattConfiguration.CmdChr);
+            Assert.Null(board.GetSwitchAddresses().Result);
+            Assert.Null(board.GetBoardAddress().Result);
+            device.FailWrites(GattConfiguration.CmdChr, 1);
+            Assert.Null(board.getTempPresetAsync().Result);
         }
 
         // 007 part 2 (J16-J19): build, save, apply, edit and remove configurations.
@@ -410,6 +479,20 @@ namespace Lorlatra.Tests
             phone.Send("tap " + phone.Items.First(i => i.Kind == "tap" && i.Text.EndsWith("NMBS")).Number);
             phone.Send("tap " + Exactly(phone, "Remove from group"));
             Assert.Empty(Edited(phone).Signals);
+
+            phone.Send("tap " + NewItem(phone, "Basic preset 0"));
+            phone.Send("toggle " + Kind(phone, "checkbox"));
+            phone.Send("tap " + Exactly(phone, "Save"));
+            Assert.Equal(new[] { AddressType.Address1, AddressType.Address3 }, viewModel.ConfigItems.Select(i => i.AddressType));
+
+            // The protocol toggled while the address is still being written is written after it.
+            var board = Board(phone);
+            Resolve<IDK50018State>(phone).Board = BoardWith.Around(board, nameof(IDK50018Board.SetBoardAddress),
+                args => Task.Delay(1000).ContinueWith(_ => board.SetBoardAddress((BoardAddress)args[0])).Unwrap());
+            phone.Send("type " + Kind(phone, "entry") + " 250");
+            phone.Send("toggle " + Kind(phone, "checkbox"));
+            WaitFor(phone, () => board.GetBoardAddress().Result.LongAddress == 250 && board.GetProtocolType().Result.Value);
+            Assert.Equal(1, Edited(phone).IsBaseAddressZ21Roco);
             Assert.Empty(phone.Errors);
         }
 
@@ -440,7 +523,7 @@ namespace Lorlatra.Tests
             Assert.Equal(new[] { "Yard" }, (await CloudList(cloud, "dk50018", token)).Select(c => (string)c["Name"]));
             Assert.Equal(saved.ToByteArrayWOAddress(), Board(phone).getTempPresetAsync().Result);
 
-            Resolve<IDK50018State>(phone).Board = FailingBoard.Around(Board(phone));
+            Resolve<IDK50018State>(phone).Board = BoardWith.Around(Board(phone), nameof(IDK50018Board.SetConfiguration), _ => Task.FromResult(false));
             phone.Send("tap " + Exactly(phone, "Edit"));
             phone.Send("tap " + Number(phone, "Save and configure"));
             WaitFor(phone, () => phone.DialogOpen);
@@ -567,6 +650,18 @@ namespace Lorlatra.Tests
             WaitFor(phone, () => Saved(phone).Count == 2);
             Assert.Equal(new[] { "Cloud", "Local" }, (await CloudList(cloud, "dk50018", token)).Select(c => (string)c["Name"]).OrderBy(n => n));
 
+            // An edit and a removal that the cloud refuses (an expired token) reach it on the next pass.
+            var collection = Resolve<DK50018ConfigurationCollection>(phone);
+            var local = Saved(phone).Single(c => c.Name == "Local");
+            local.Name = "Yard";
+            new GadgetSettings().UserToken = "expired";
+            await collection.UpdateAsync(local);
+            await collection.DeleteAsync(Saved(phone).Single(c => c.Name == "Cloud"));
+            new GadgetSettings().UserToken = token;
+            WaitFor(phone, () => collection.Synchronize().Result && Saved(phone).Count == 1);
+            Assert.Equal("Yard", Saved(phone).Single().Name);
+            Assert.Equal(new[] { "Yard" }, (await CloudList(cloud, "dk50018", token)).Select(c => (string)c["Name"]));
+
             new GadgetSettings().SignOut();
             Device.BeginInvokeOnMainThread(() => Resolve<IAppEvent>(phone).OnEvent.Execute(AppEventType.AccountSignOut));
             WaitFor(phone, () => Saved(phone).Count == 0);
@@ -601,12 +696,17 @@ namespace Lorlatra.Tests
             foreach (var cv in new[] { CvType.OutputFadeSpeed1, CvType.OutputFlashingSpeed1, CvType.DarkTime, CvType.NightModeDimming })
                 cvs.Add(cv, 5);
             Assert.Equal(new[] { (49, 2), (107, 2) }, cvs.ToCvList().Select(p => ((int)p.StartAddress, p.Values.Length)));
+            cvs.Add(CvType.OutputFadeSpeed2, 5);
+            Assert.Equal(new[] { 49, 107, 51 }, cvs.ToCvList().Select(p => (int)p.StartAddress));
+            var live = new CvLiveConfiguration(-1) { { CvType.OutputConfiguration2, 1 }, { CvType.OutputConfiguration1, 2 } };
+            Assert.Equal(new[] { 114, 113 }, live.ToCvList().Select(p => (int)p.StartAddress));
 
             var full = ConfigurationFactory.CreatePreset().ToCvPacks();
             Assert.All(full, p => Assert.InRange(p.Values.Length, 1, 16));
             Assert.Equal(16, full.Single(p => p.StartAddress == 111).Values.Length);
             Assert.Equal(127, full.SkipWhile(p => p.StartAddress != 111).ElementAt(1).StartAddress);
         }
+
 
         /// <summary>The App on the board page of the first simulated board of the scan.</summary>
         static Phone OpenBoard(CloudServerInstance cloud)
@@ -656,20 +756,24 @@ namespace Lorlatra.Tests
             return config;
         }
 
-        /// <summary>The simulated board, except that writing a configuration to it fails.</summary>
-        public class FailingBoard : DispatchProxy
+        /// <summary>The simulated board, except that the named call answers as given (a failure, a throw, a delay).</summary>
+        public class BoardWith : DispatchProxy
         {
             IDK50018Board inner;
+            string call;
+            Func<object[], object> answer;
 
-            public static IDK50018Board Around(IDK50018Board board)
+            public static IDK50018Board Around(IDK50018Board board, string call, Func<object[], object> answer)
             {
-                var proxy = Create<IDK50018Board, FailingBoard>();
-                ((FailingBoard)(object)proxy).inner = board;
+                var proxy = Create<IDK50018Board, BoardWith>();
+                ((BoardWith)(object)proxy).inner = board;
+                ((BoardWith)(object)proxy).call = call;
+                ((BoardWith)(object)proxy).answer = answer;
                 return proxy;
             }
 
             protected override object Invoke(MethodInfo method, object[] args) =>
-                method.Name == nameof(IDK50018Board.SetConfiguration) ? Task.FromResult(false) : method.Invoke(inner, args);
+                method.Name == call ? answer(args) : method.Invoke(inner, args);
         }
 
         /// <summary>Waits until the current page's view model has done its work (read or written the board).</summary>

@@ -79,7 +79,8 @@ namespace Lorlatra.DK50018.Board
             }
             catch (Exception e1)
             {
-
+                // A chunk that failed, or came back null or short, fails the whole read.
+                return null;
             }
 
             return my_mas;
@@ -100,6 +101,10 @@ namespace Lorlatra.DK50018.Board
                 if (activePreset[0] == 0)
                 {
                     byte[] result = await readDevicePreset();
+                    if (result == null)
+                    {
+                        return new CvResult<PresetType?>() { Result = Layout.Models.CvResultType.Error };
+                    }
                     mas = result;
 
                     var firstPart = new byte[56];
@@ -143,6 +148,11 @@ namespace Lorlatra.DK50018.Board
         {
             var result = new AddressCommandType[16];
             byte[] data = await Proxy.ReadAsync(SWITCH_ADDRESSES_BASE, 0x10);
+            // A failed read gives null, as from the address reads.
+            if (data == null)
+            {
+                return null;
+            }
             for (int i = 0; i < 16; i++)
             {
                 result[i] = (AddressCommandType)data[i];
@@ -155,15 +165,28 @@ namespace Lorlatra.DK50018.Board
         {
             var result = new BoardAddress();
             byte[] data = await Proxy.ReadAsync(1, 0x10);
+            // A failed read gives null, which the callers take as the failure.
+            if (data == null)
+            {
+                return null;
+            }
             result.ShortAddress = data[0];
             // The pause between reads gives the decoder time to respond. This blocks the calling
             // thread.
             System.Threading.Thread.Sleep(250);
             data = await Proxy.ReadAsync(105, 0x10);
+            if (data == null)
+            {
+                return null;
+            }
             // Little-endian: the low byte is at CV 105 and the high byte at CV 106.
             result.LongAddress = ((int)data[1] << 8) + data[0];
             System.Threading.Thread.Sleep(250);
             data = await Proxy.ReadAsync(29, 0x10);
+            if (data == null)
+            {
+                return null;
+            }
             ConfigurationData config = (ConfigurationData)data[0];
             result.AddressType = config.AddressType;
 
@@ -174,9 +197,18 @@ namespace Lorlatra.DK50018.Board
         {
             var result = new DecoderAddress();
             byte[] data = await Proxy.ReadAsync(1, 0x10);
+            // A failed read gives null, which the callers take as the failure.
+            if (data == null)
+            {
+                return null;
+            }
             result.ShortAddress = data[0];
             System.Threading.Thread.Sleep(250);
             data = await Proxy.ReadAsync(17, 0x10);
+            if (data == null)
+            {
+                return null;
+            }
             result.LongAddress = ((int)data[1] << 8) + data[0];
             // Note: Low is taken from CV 18 and Hight from CV 17, the opposite of what the names
             // suggest. SetDecoderAddress writes them back the same way, so a read followed by a
@@ -185,6 +217,10 @@ namespace Lorlatra.DK50018.Board
             result.LongAddressHight = data[0];
             System.Threading.Thread.Sleep(250);
             data = await Proxy.ReadAsync(29, 0x10);
+            if (data == null)
+            {
+                return null;
+            }
             ConfigurationData config = (ConfigurationData)data[0];
             result.AddressType = config.AddressType;
 
@@ -195,6 +231,10 @@ namespace Lorlatra.DK50018.Board
         {
             var result = new CvResult<int>();
             byte[] data = await Proxy.ReadAsync(9, 0x10);
+            if (data == null)
+            {
+                return new CvResult<int>() { Result = Layout.Models.CvResultType.Error };
+            }
             // CV 9 holds the low byte and CV 10 the high byte. For example, 0x34 and 0x12 give
             // 4660. Result is left at its default.
             result.Value = (int)data[0] + ((int)data[1] << 8);

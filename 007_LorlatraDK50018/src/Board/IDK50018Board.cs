@@ -54,7 +54,7 @@ namespace Lorlatra.DK50018.Board
         Task<CvResult<Boolean>> GetProtocolType();
 
         /// <summary>
-        /// Returns the raw bytes of the temporary preset.
+        /// Returns the raw bytes of the temporary preset, or null when the read fails.
         /// </summary>
         Task<byte[]> getTempPresetAsync();
     }

@@ -78,7 +78,8 @@ namespace Lorlatra.DK50018.Collections
         public async Task<ConfigurationModel> FindSelectedConfig()
         {
             // Matching compares the raw preset bytes read from the board with each config's bytes
-            // minus the address. Only an exact, byte-for-byte sequence counts as a match.
+            // minus the address. Only an exact, byte-for-byte sequence counts as a match, and a
+            // failed read (null) matches none.
             byte[] result = await State.Board.getTempPresetAsync();
 
             IList<ConfigurationModel> localConfigs = LocalHost.GetList<ConfigurationModel>("DK50018_Configurations");
@@ -87,7 +88,7 @@ namespace Lorlatra.DK50018.Collections
             {
                 byte[] configToCompare = cfg.ToByteArrayWOAddress();
 
-                if (configToCompare.SequenceEqual(result))
+                if (result != null && configToCompare.SequenceEqual(result))
                 {
                     return cfg;
                 }
@@ -114,11 +115,17 @@ namespace Lorlatra.DK50018.Collections
                     else
                     {
                         IsDirty = true;
+                        // Without a CloudId the next Synchronize sends the edit again; the cloud
+                        // keeps it under the config's Id.
+                        model.CloudId = Guid.Empty;
+                        LocalHost.Update(model, "DK50018_Configurations");
                     }
                 }
                 else
                 {
                     IsDirty = true;
+                    model.CloudId = Guid.Empty;
+                    LocalHost.Update(model, "DK50018_Configurations");
                 }
             }
 
@@ -128,7 +135,7 @@ namespace Lorlatra.DK50018.Collections
         public async Task<bool> DeleteAsync(ConfigurationModel model)
         {
             // The local removal happens whether or not the cloud call succeeds. If the cloud call
-            // fails, only IsDirty records that the cloud still holds the item.
+            // fails, IsDirty and the removed table record that the cloud still holds the item.
             var removed = LocalHost.Remove<ConfigurationModel>(model.Id, "DK50018_Configurations");
             if (Settings.Authenticated)
             {
@@ -139,11 +146,14 @@ namespace Lorlatra.DK50018.Collections
                     if (result.Result != RequestResultType.Success)
                     {
                         IsDirty = true;
+                        // Kept until the next Synchronize sends the removal.
+                        LocalHost.Insert(model, "DK50018_RemovedConfigurations");
                     }
                 }
                 else
                 {
                     IsDirty = true;
+                    LocalHost.Insert(model, "DK50018_RemovedConfigurations");
                 }
             }
 
@@ -170,7 +180,7 @@ namespace Lorlatra.DK50018.Collections
             {
                 byte[] localConfigCvValues = localConfig.ToByteArrayWOAddress();
 
-                if (localConfigCvValues.SequenceEqual(result))
+                if (result != null && localConfigCvValues.SequenceEqual(result))
                 {
                     // This looks up the same instance that localConfig already holds.
                     ConfigurationModel displayedConfig = localConfigs.Where(i => i.Id == localConfig.Id).FirstOrDefault();
@@ -187,7 +197,8 @@ namespace Lorlatra.DK50018.Collections
         /// <summary>
         /// The steps run in order: push, then pull, then remove, and each one runs only if the one
         /// before succeeded. Pushing first gives new local items a CloudId, so the removal step
-        /// won't delete them.
+        /// won't delete them, and sends the removals the cloud missed, so the pull won't bring
+        /// them back.
         /// </summary>
         public async Task<bool> Synchronize()
         {
@@ -252,6 +263,17 @@ namespace Lorlatra.DK50018.Collections
 
         private async Task<bool> PushNewToCloud(IList<ConfigurationModel> localConfigs, List<ConfigurationModel> cloudConfigs)
         {
+            foreach (var removedConfig in LocalHost.GetList<ConfigurationModel>("DK50018_RemovedConfigurations"))
+            {
+                var result = await CloudHost.PostAsync(removedConfig, $"dk50018/remove?userToken=" + Settings.UserToken);
+                if (result.Result != RequestResultType.Success)
+                {
+                    return false;
+                }
+                LocalHost.Remove<ConfigurationModel>(removedConfig.Id, "DK50018_RemovedConfigurations");
+                cloudConfigs.RemoveAll(x => x.Id == removedConfig.Id);
+            }
+
             var pushed = true;
             foreach (var localConfig in localConfigs)
             {

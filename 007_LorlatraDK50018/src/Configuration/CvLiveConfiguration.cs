@@ -187,7 +187,7 @@ namespace Lorlatra.DK50018.Configuration
         {
           values.Add(new List<KeyValuePair<CvType, byte>>());
         }
-        else if (list[i].Key - list[i - 1].Key > 1 || values[values.Count-1].Count == GROUP_SIZE)
+        else if (list[i].Key - list[i - 1].Key != 1 || values[values.Count-1].Count == GROUP_SIZE)
         {
           values.Add(new List<KeyValuePair<CvType, byte>>());
         }

@@ -335,8 +335,6 @@ namespace Lorlatra.DK50018.Extentions
             // beside the new ones.
             configItems.Clear();
 
-            var presetItems = PresetFactory.DefaultItems;
-
             var addressOutputs = new List<AddressOutputModel>();
 
             foreach (var addressOutput in config.AddressOutputs)
@@ -347,7 +345,8 @@ namespace Lorlatra.DK50018.Extentions
                 if (!addressOutputs.Contains(addressOutput))
                 {
                     //Overwrite the address number with the config..
-                    var items = presetItems.FirstOrDefault(x => x.ItemType == addressOutput.PresetItem);
+                    // A fresh item each time, so two addresses with the same preset keep their own.
+                    var items = PresetFactory.DefaultItems.FirstOrDefault(x => x.ItemType == addressOutput.PresetItem);
 
                     items.AddressType = addressOutput.Address;
 
@@ -369,7 +368,7 @@ namespace Lorlatra.DK50018.Extentions
                 if (!signals.Contains(signal))
                 {
                     //Overwrite the address group number with the config group..
-                    var items = presetItems.FirstOrDefault(x => x.ItemType == signal.PresetItem);
+                    var items = PresetFactory.DefaultItems.FirstOrDefault(x => x.ItemType == signal.PresetItem);
 
                     items.AddressGroupType = signal.AddressGroup;
 
@@ -541,8 +540,6 @@ namespace Lorlatra.DK50018.Extentions
         {
             var configItems = new List<PresetItemViewModel>();
 
-            var presetItems = PresetFactory.DefaultItems;
-
             var addressOutputs = new List<AddressOutputModel>();
 
             foreach (var addressOutput in config.AddressOutputs)
@@ -552,7 +549,8 @@ namespace Lorlatra.DK50018.Extentions
                 if (!addressOutputs.Contains(addressOutput))
                 {
                     //Overwrite the address number with the config..
-                    var items = presetItems.FirstOrDefault(x => x.ItemType == addressOutput.PresetItem);
+                    // A fresh item each time, so two addresses with the same preset keep their own.
+                    var items = PresetFactory.DefaultItems.FirstOrDefault(x => x.ItemType == addressOutput.PresetItem);
                     items.AddressType = addressOutput.Address;
 
                     items.IsSelected = true;
@@ -574,7 +572,7 @@ namespace Lorlatra.DK50018.Extentions
                 if (!signals.Contains(signal))
                 {
                     //Overwrite the address group number with the config group..
-                    var items1 = presetItems.FirstOrDefault(x => x.ItemType == signal.PresetItem);
+                    var items1 = PresetFactory.DefaultItems.FirstOrDefault(x => x.ItemType == signal.PresetItem);
                     // Signal items take the first address of their group, so the final sort places
                     // them among single addresses. Group2 sorts at Address5.
                     items1.AddressType = StartAddressGroups[signal.AddressGroup];

@@ -28,12 +28,12 @@ namespace Lorlatra.DK50018.Extentions
         }
 
         /// <summary>
-        /// Builds an absolute path "DK50018.Navigation/DK50018.&lt;view&gt;", which resets the
+        /// Builds an absolute path "/DK50018.Navigation/DK50018.&lt;view&gt;", which resets the
         /// stack to a navigation page holding the given view.
         /// </summary>
         internal static Task NavigateRootAsync(this INavigationService navigator, DK50018ViewType view)
         {
-            return navigator.NavigateAsync($"{Module}.{DK50018ViewType.Navigation}/{Module}.{view}");
+            return navigator.NavigateAsync($"/{Module}.{DK50018ViewType.Navigation}/{Module}.{view}");
         }
     }
 }

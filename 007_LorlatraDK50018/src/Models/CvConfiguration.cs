@@ -200,11 +200,12 @@ namespace Lorlatra.DK50018.Models
                 {
                     addressGroups.Add(new List<KeyValuePair<CvType, byte>>());
                 }
-                else if ((int)groups[i].Key - (int)groups[i - 1].Key > 1 ||
+                else if ((int)groups[i].Key - (int)groups[i - 1].Key != 1 ||
                     (addressGroups[addressGroups.Count - 1].Count == GROUP_SIZE))
                 {
-                    // A gap in the keys ends the pack. A sequential write would otherwise also
-                    // overwrite the CVs lying between the two keys.
+                    // A gap in the keys, or a key lower than the one before, ends the pack. A
+                    // sequential write would otherwise also overwrite the CVs lying between the
+                    // two keys, or write the value to the wrong CV.
                     addressGroups.Add(new List<KeyValuePair<CvType, byte>>());
                 }
 

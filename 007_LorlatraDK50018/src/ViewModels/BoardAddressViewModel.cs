@@ -91,10 +91,10 @@ namespace Lorlatra.DK50018.ViewModels
             });
 
             // The board address is only modified after navigation, so the value set while the
-            // board is being read does not mark it as edited.
+            // board is being read does not mark it as edited; a failed read leaves none to modify.
             this.WhenAnyValue(x => x.StartAddress).Subscribe(address =>
             {
-                if (IsNavigated)
+                if (IsNavigated && _boardAddress != null)
                 {
                     // Addresses up to 240 are sent as short and anything above as long; both
                     // fields get the same value, and the type decides which one applies.

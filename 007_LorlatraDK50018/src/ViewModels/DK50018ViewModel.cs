@@ -88,14 +88,23 @@ namespace Lorlatra.DK50018.ViewModels
                 }
             });
 
-            // IsBusy blocks navigation during the reset. The reset result is not inspected, and an
-            // exception from Reset would leave IsBusy set.
+            // IsBusy blocks navigation during the reset. A reset that fails or throws is shown, and
+            // IsBusy is cleared either way.
             ResetDefault = ReactiveUI.ReactiveCommand.Create(async () =>
             {
                 if (!IsBusy)
                 {
                     IsBusy = true;
-                    var result = await dK50018State.Board.Reset();
+                    CvResult<bool> result;
+                    try
+                    {
+                        result = await dK50018State.Board.Reset();
+                    }
+                    catch
+                    {
+                        result = new CvResult<bool>() { Result = CvResultType.Error };
+                    }
+                    Status = result.Result == CvResultType.Success ? "" : LanguageProvider.Get(Layout.Types.TextType.Bcu_BoardSendFailure);
                     IsBusy = false;
                 }
             });

@@ -98,7 +98,7 @@ namespace Lorlatra.DK50018.ViewModels
 
         /// <summary>
         /// async void, since the navigation override returns void; an exception thrown by the board
-        /// call is not observed by the caller.
+        /// call is caught here, as the caller does not observe it.
         /// </summary>
         public override async void OnNavigatedTo(INavigationParameters parameters)
         {
@@ -112,10 +112,17 @@ namespace Lorlatra.DK50018.ViewModels
                 Status = "";
                 Action = LanguageProvider.Get(TextType.SearchForDigitalDecoders);
 
-                _decoderAddress = await _dK50018State.Board.GetDecoderAddress();
+                try
+                {
+                    _decoderAddress = await _dK50018State.Board.GetDecoderAddress();
+                }
+                catch
+                {
+                    _decoderAddress = null;
+                }
 
-                // A null result means no decoder answered; the address and entry text then keep
-                // their earlier values.
+                // A null result, or a read that throws, means no decoder answered; the address and
+                // entry text then keep their earlier values.
                 if (_decoderAddress != null)
                 {
                     DecoderAddress = _decoderAddress.Value;
@@ -127,8 +134,6 @@ namespace Lorlatra.DK50018.ViewModels
                     Status = LanguageProvider.Get(TextType.DigtalDecoderNotFound);
                 }
 
-                // IsBusy is cleared only on the normal path, so if the await throws it stays true,
-                // and later visits skip the read.
                 IsBusy = false;
             }
 

@@ -602,8 +602,8 @@ namespace Lorlatra.DK50018.ViewModels
 
         /// <summary>
         /// Leaving the page by any route, including Save and Cancel, runs this step. In per-output
-        /// mode it removes the outputs. With isEdit it adds every saved model without checking for
-        /// duplicates. The list is passed back to the previous page as "AdjustOutputs".
+        /// mode it removes the outputs. With isEdit it puts every saved model in place of the
+        /// output's entry. The list is passed back to the previous page as "AdjustOutputs".
         /// </summary>
         public override void OnNavigatedFrom(INavigationParameters parameters)
         {
@@ -621,7 +621,14 @@ namespace Lorlatra.DK50018.ViewModels
             if (isEditFromSwitchConfig)
             {
                 foreach (var savedOutput in savedOutputList)
-                {                   
+                {
+                    // The live updates already hold an entry for the output; it is replaced, not
+                    // added a second time.
+                    var AdressOutput = _dK50018State.EditConfiguration.GetByOutput((int)savedOutput.Output);
+                    if (AdressOutput != null)
+                    {
+                        _dK50018State.EditConfiguration.AddressOutputs.Remove(AdressOutput);
+                    }
                     _dK50018State.EditConfiguration.AddressOutputs.Add(savedOutput);
                 }
             }      
@@ -633,15 +640,19 @@ namespace Lorlatra.DK50018.ViewModels
 
         /// <summary>
         /// This is an async void method, so callers do not wait for it. Its writes to
-        /// EditConfiguration can land after the view is already shown. A protocol read that fails
-        /// leaves IsBaseAddressZ21Roco unchanged.
+        /// EditConfiguration can land after the view is already shown. A decoder address or protocol
+        /// read that fails leaves DecoderAddress or IsBaseAddressZ21Roco unchanged.
         /// </summary>
         private async void UpdateConfigInfo()
         {
             var decoderAddress = await _dK50018State.Board.GetDecoderAddress();
 
-            _dK50018State.EditConfiguration.DecoderAddress = decoderAddress.LongAddress;
-            _dK50018State.EditConfiguration.AddressType = decoderAddress.AddressType;
+            // A failed read (null) leaves the configuration's decoder address as it is.
+            if (decoderAddress != null)
+            {
+                _dK50018State.EditConfiguration.DecoderAddress = decoderAddress.LongAddress;
+                _dK50018State.EditConfiguration.AddressType = decoderAddress.AddressType;
+            }
 
 
             var protocolState = await _dK50018State.Board.GetProtocolType();

@@ -19,6 +19,7 @@ namespace Lorlatra.DK50018.ViewModels
   using ReactiveUI.Fody.Helpers;
   using System;
   using System.Collections.ObjectModel;
+  using System.Reactive.Linq;
   using System.Threading.Tasks;
   using System.Windows.Input;
 
@@ -181,9 +182,10 @@ namespace Lorlatra.DK50018.ViewModels
       {
         if(IsNavigated)
         {
-          // Stored before the IsBusy check, so a toggle made while another operation is running is
-          // remembered here but not written to the board or the configuration.
+          // A toggle made while another operation is running (the address write) is remembered
+          // here and written to the board and the configuration once that operation ends.
           isROCOProtocolChoose = isROCO;
+          await this.WhenAnyValue(x => x.IsBusy).FirstAsync(busy => !busy);
           if (IsBusy == false)
           {
             IsBusy = true;
@@ -228,18 +230,21 @@ namespace Lorlatra.DK50018.ViewModels
       else
       {
         // The start address is taken from the board address, while DecoderAddress is kept
-        // separately from GetDecoderAddress.
+        // separately from GetDecoderAddress. A failed read (null) leaves the configuration's value.
         var result = await _dK50018State.Board.GetBoardAddress();
-        _dK50018State.EditConfiguration.StartAddress = result.Value;
-        _dK50018State.EditConfiguration.AddressType = result.AddressType;
+        if (result != null)
+        {
+          _dK50018State.EditConfiguration.StartAddress = result.Value;
+          _dK50018State.EditConfiguration.AddressType = result.AddressType;
+        }
         StartAddress = _dK50018State.EditConfiguration.StartAddress;
 
         var decoderResult = await _dK50018State.Board.GetDecoderAddress();
-        if(decoderResult.AddressType == BoardAddressType.Long)
+        if(decoderResult?.AddressType == BoardAddressType.Long)
         {
           _dK50018State.EditConfiguration.DecoderAddress = decoderResult.LongAddress;
         }
-        else
+        else if (decoderResult != null)
         {
           _dK50018State.EditConfiguration.DecoderAddress = decoderResult.ShortAddress;
         }

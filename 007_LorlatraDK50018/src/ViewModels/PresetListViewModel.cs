@@ -94,6 +94,14 @@ namespace Lorlatra.DK50018.ViewModels
                     Action = $"{LanguageProvider.Get(TextType.SetPreset)} {item.Type.GetNumberOfThePreset()}";
 
                     var address = await dK50018State.Board.GetBoardAddress();
+                    // A failed read (null) is reported like a failed upload, and nothing is set.
+                    if (address == null)
+                    {
+                        Status = LanguageProvider.Get(TextType.AppCloud_UploadError);
+                        SetTimer(true, true);
+                        IsBusy = false;
+                        return;
+                    }
                     // Highest board address that still leaves room for every address the preset
                     // uses, within 2048. Example: a preset using 4 addresses gives 2048 - 4 + 1 =
                     // 2045, so addresses 2045 to 2048 are used.
@@ -165,7 +173,16 @@ namespace Lorlatra.DK50018.ViewModels
 
                     Status = "";
                     Action = LanguageProvider.Get(TextType.GetCurrentPreset);
-                    var result = await dK50018State.Board.GetCurrentPreset();
+                    CvResult<PresetType?> result;
+                    try
+                    {
+                        result = await dK50018State.Board.GetCurrentPreset();
+                    }
+                    catch
+                    {
+                        // A read that throws (the connection lost) is reported as a failed read.
+                        result = new CvResult<PresetType?>() { Result = CvResultType.Error };
+                    }
 
                     if (result.Result == CvResultType.Success)
                     {

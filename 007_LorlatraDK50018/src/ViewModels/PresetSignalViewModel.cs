@@ -95,6 +95,23 @@ namespace Lorlatra.DK50018.ViewModels
                         {
                             sig.AddressGroup = SelectedAddress.ToAddressGroup(sig.AddressGroup);
                             sig.OutputGroup = output.ToSignalGroup(sig.OutputGroup);
+
+                            // Once the parameters page has returned, the adjusted signals that
+                            // match on address and output group are stored instead of the fresh one.
+                            if (isPresetAdjusted)
+                            {
+                                foreach (var adjustSignal in adjustSignals)
+                                {
+                                    if (adjustSignal.AddressGroup == sig.AddressGroup &&
+                                        adjustSignal.OutputGroup == sig.OutputGroup)
+                                    {
+                                        _dK50018State.EditConfiguration.Signals.Add(adjustSignal);
+                                    }
+                                }
+
+                                continue;
+                            }
+
                             _dK50018State.EditConfiguration.Signals.Add(sig);
                         }
                     }

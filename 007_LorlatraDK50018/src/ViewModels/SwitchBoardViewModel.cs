@@ -28,6 +28,9 @@ namespace Lorlatra.DK50018.ViewModels
 
 		private IDK50018State _dK50018State;
 
+		[Reactive]
+		public string Status { get; set; }
+
 		public SwitchBoardViewModel(
 			INavigationService navigationService,
 			IAppEvent appEvent,
@@ -64,8 +67,16 @@ namespace Lorlatra.DK50018.ViewModels
 
 					AddressType addressType = (AddressType)i;
 
-					await _dK50018State.Board
-						.SetAddress(addressType, Addresses[i].CommandType);
+					try
+					{
+						await _dK50018State.Board
+							.SetAddress(addressType, Addresses[i].CommandType);
+					}
+					catch
+					{
+						// A write that throws is shown, and the next tap can try again.
+						Status = Get(Layout.Types.TextType.Bcu_BoardSendFailure);
+					}
 
 					IsBusy = false;
 				}
@@ -97,11 +108,18 @@ namespace Lorlatra.DK50018.ViewModels
 			BoardAddress boardAddress = await _dK50018State
 				.Board.GetBoardAddress();
 
+			// A failed read gives null: the placeholder names stay and the failure is shown.
+			if (values == null || boardAddress == null)
+			{
+				Status = Get(Layout.Types.TextType.Bcu_BoardSendFailure);
+				IsBusy = false;
+				return;
+			}
+
 			// Assumes the board returns at least sixteen switch values.
 			for (int i = 0; i < 16; i++)
 			{
-				// Selected means Green, which is the opposite of the value chosen when an address
-				// is toggled.
+				// Selected means Green, the value a toggle sends for a selected address.
 				Addresses[i].IsSelected = values[i] ==
 					AddressCommandType.Green;
 				Addresses[i].CommandType = values[i];
