@@ -108,6 +108,12 @@ namespace Lorlatra.ViewModels
                 IsBusy = true;
                 AddressCommandType[] values = await _dK50018State.Board.GetSwitchAddresses();
                 BoardAddress addr = await _dK50018State.Board.GetBoardAddress();
+                // A failed read gives null: the names stay and the next tap is taken.
+                if (values == null || addr == null)
+                {
+                    IsBusy = false;
+                    return;
+                }
 
                 // Maps the board's sixteen outputs onto consecutive addresses from its base. With
                 // a base of 2040, the names run 2040 to 2055, and only 2040 to 2048 are enabled,
