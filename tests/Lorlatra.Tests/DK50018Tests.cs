@@ -707,7 +707,6 @@ namespace Lorlatra.Tests
             Assert.Equal(127, full.SkipWhile(p => p.StartAddress != 111).ElementAt(1).StartAddress);
         }
 
-
         /// <summary>The App on the board page of the first simulated board of the scan.</summary>
         static Phone OpenBoard(CloudServerInstance cloud)
         {
