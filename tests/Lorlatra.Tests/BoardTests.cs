@@ -322,6 +322,23 @@ namespace Lorlatra.Tests
             Assert.False(radio.IsScanning);
         }
 
+        /// <summary>
+        /// The pages start and stop BluetoothBoardHost's scan from several threads (the board list
+        /// off the main thread, the next page's start and the list's stop at once): however the
+        /// calls meet, a stop leaves no scan of the radio running.
+        /// </summary>
+        [Fact]
+        public async Task ScanStartsAndStopsMeetingOnThreadsLeaveNoScanRunning()
+        {
+            using var cloud = CloudServer.Start();
+            using var phone = Physical("Board", cloud);
+            var host = Resolve<IBoardHost>(phone);
+            for (int i = 0; i < 200; i++)
+                await Task.WhenAll(Task.Run(host.StartScan), Task.Run(host.StartScan), Task.Run(host.StopScan));
+            host.StopScan();
+            Assert.False(phone.Radio.IsScanning);
+        }
+
         static void Write(IDevice device, Guid service, Guid characteristic, params byte[] value)
         {
             device.Connect();

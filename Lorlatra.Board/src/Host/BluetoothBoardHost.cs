@@ -32,6 +32,11 @@ namespace Lorlatra.Board.Host
         /// </summary>
         private const int SCAN_PERIOD = 1;
         private IDisposable scan;
+        /// <summary>
+        /// Held while a start or stop reads and sets IsScanning and scan: the pages call them from
+        /// several threads, and at most one scan subscription may run.
+        /// </summary>
+        private readonly object scanLock = new object();
         private IUserDialogs dialogs;
         private IList<BoardInfoModel> Boards;
 
@@ -80,125 +85,134 @@ namespace Lorlatra.Board.Host
                 return;
             }
 
-            ScanResults.Clear();
-            IsScanning = true;
-            // Android uses Scan; iOS and the other platforms (UWP, whose adapter check is skipped)
-            // use ScanExtra, which waits for the adapter to be on.
-            if (Device.RuntimePlatform == Device.Android)
+            lock (scanLock)
             {
-                scan = Adapter.Scan()
-           // filter out devices you don't want
-           .Where(x => x.IsLorlatra())
-           // buffer in a reasonable time amount for ui performance/usage
-           .Buffer(TimeSpan.FromSeconds(SCAN_PERIOD))
-           // marshall back to main thread
-           .ObserveOn(RxApp.MainThreadScheduler)
-           // start scan
-           .Subscribe(
-               results =>
-               {
-                // My devices mode keeps unlocked boards plus locked boards whose UUID is already
-                // in Boards.
-                if (ShowMyDevices)
+                // Another start may have begun the scan while the adapter was checked.
+                if (IsScanning)
+                    return;
+
+                ScanResults.Clear();
+                IsScanning = true;
+                // Android uses Scan; iOS and the other platforms (UWP, whose adapter check is skipped)
+                // use ScanExtra, which waits for the adapter to be on.
+                if (Device.RuntimePlatform == Device.Android)
                 {
-                    if (IsBusy) return;
-                    IsBusy = true;
+                    scan = Adapter.Scan()
+               // filter out devices you don't want
+               .Where(x => x.IsLorlatra())
+               // buffer in a reasonable time amount for ui performance/usage
+               .Buffer(TimeSpan.FromSeconds(SCAN_PERIOD))
+               // marshall back to main thread
+               .ObserveOn(RxApp.MainThreadScheduler)
+               // start scan
+               .Subscribe(
+                   results =>
+                   {
+                    // My devices mode keeps unlocked boards plus locked boards whose UUID is already
+                    // in Boards.
+                    if (ShowMyDevices)
+                    {
+                        if (IsBusy) return;
+                        IsBusy = true;
 
-                    //Remove double devices
-                    results = results.GroupBy(o => o.GetUuid())
-                        .Select(g => g.First()).ToList();
+                        //Remove double devices
+                        results = results.GroupBy(o => o.GetUuid())
+                            .Select(g => g.First()).ToList();
 
-                    //filter out not reristered devices
-                    var filtered = results.Where(i=>!i.ToBoardInfo().Locked || Boards.Any(a=>a.BoardId==i.GetUuid())).ToList();
-                    // The batch is deduplicated by UUID first, so a board heard several times in
-                    // one second is pushed once.
-                    ScanResults.TryPush(filtered);
-                    IsBusy = false;
+                        //filter out not reristered devices
+                        var filtered = results.Where(i=>!i.ToBoardInfo().Locked || Boards.Any(a=>a.BoardId==i.GetUuid())).ToList();
+                        // The batch is deduplicated by UUID first, so a board heard several times in
+                        // one second is pushed once.
+                        ScanResults.TryPush(filtered);
+                        IsBusy = false;
 
-                }
-                else {
-                    // New devices mode keeps only unlocked boards whose UUID is not in Boards.
-                    if (IsBusy) return;
-                    IsBusy = true;
+                    }
+                    else {
+                        // New devices mode keeps only unlocked boards whose UUID is not in Boards.
+                        if (IsBusy) return;
+                        IsBusy = true;
 
-                    //Remove double devices
-                    results = results.GroupBy(o => o.GetUuid())
-                        .Select(g => g.First()).ToList();
+                        //Remove double devices
+                        results = results.GroupBy(o => o.GetUuid())
+                            .Select(g => g.First()).ToList();
 
-                    //filter out registered devices
-                    var filtered = results.Where(i => !i.ToBoardInfo().Locked && !Boards.Any(a => a.BoardId == i.GetUuid())).ToList();
+                        //filter out registered devices
+                        var filtered = results.Where(i => !i.ToBoardInfo().Locked && !Boards.Any(a => a.BoardId == i.GetUuid())).ToList();
 
-                    ScanResults.TryPush(filtered);
-                    IsBusy = false;
-                }
+                        ScanResults.TryPush(filtered);
+                        IsBusy = false;
+                    }
                    
-                   // Runs after every batch, in both modes.
-                   ScanResults.RemoveOffline();
-               },
-               ex => IsScanning = false,
-               () => IsScanning = false
-           );
-            }else
-            {
-                scan = Adapter.ScanExtra()
-           // filter out devices you don't want
-           .Where(x => x.IsLorlatra())
-           // buffer in a reasonable time amount for ui performance/usage
-           .Buffer(TimeSpan.FromSeconds(SCAN_PERIOD))
-           // marshall back to main thread
-           .ObserveOn(RxApp.MainThreadScheduler)
-           // start scan
-           .Subscribe(
-               results =>
-               {
-                if (ShowMyDevices)
+                       // Runs after every batch, in both modes.
+                       ScanResults.RemoveOffline();
+                   },
+                   ex => IsScanning = false,
+                   () => IsScanning = false
+               );
+                }else
                 {
-                    if (IsBusy) return;
-                    IsBusy = true;
+                    scan = Adapter.ScanExtra()
+               // filter out devices you don't want
+               .Where(x => x.IsLorlatra())
+               // buffer in a reasonable time amount for ui performance/usage
+               .Buffer(TimeSpan.FromSeconds(SCAN_PERIOD))
+               // marshall back to main thread
+               .ObserveOn(RxApp.MainThreadScheduler)
+               // start scan
+               .Subscribe(
+                   results =>
+                   {
+                    if (ShowMyDevices)
+                    {
+                        if (IsBusy) return;
+                        IsBusy = true;
 
-                    //Remove double devices
-                    results = results.GroupBy(o => o.GetUuid())
-                        .Select(g => g.First()).ToList();
+                        //Remove double devices
+                        results = results.GroupBy(o => o.GetUuid())
+                            .Select(g => g.First()).ToList();
 
-                    //filter out not reristered devices
-                    var filtered = results.Where(i => !i.ToBoardInfo().Locked || Boards.Any(a => a.BoardId == i.GetUuid())).ToList();
-                    ScanResults.TryPush(filtered);
-                    IsBusy = false;
+                        //filter out not reristered devices
+                        var filtered = results.Where(i => !i.ToBoardInfo().Locked || Boards.Any(a => a.BoardId == i.GetUuid())).ToList();
+                        ScanResults.TryPush(filtered);
+                        IsBusy = false;
 
+                    }
+                    else
+                    {
+                        if (IsBusy) return;
+                        IsBusy = true;
+
+                        //Remove double devices
+                        results = results.GroupBy(o => o.GetUuid())
+                            .Select(g => g.First()).ToList();
+
+                        //filter out registered devices
+                        var filtered = results.Where(i => !i.ToBoardInfo().Locked && !Boards.Any(a => a.BoardId == i.GetUuid())).ToList();
+
+                        ScanResults.TryPush(filtered);
+                        IsBusy = false;
+                    }
+
+                       ScanResults.RemoveOffline();
+                   },
+                   ex => IsScanning = false,
+                   () => IsScanning = false
+               );
                 }
-                else
-                {
-                    if (IsBusy) return;
-                    IsBusy = true;
-
-                    //Remove double devices
-                    results = results.GroupBy(o => o.GetUuid())
-                        .Select(g => g.First()).ToList();
-
-                    //filter out registered devices
-                    var filtered = results.Where(i => !i.ToBoardInfo().Locked && !Boards.Any(a => a.BoardId == i.GetUuid())).ToList();
-
-                    ScanResults.TryPush(filtered);
-                    IsBusy = false;
-                }
-
-                   ScanResults.RemoveOffline();
-               },
-               ex => IsScanning = false,
-               () => IsScanning = false
-           );
             }
-            
         }
 
         public void StopScan()
         {
-            if (IsScanning)
+            lock (scanLock)
             {
-                // Disposing the subscription ends the scan; IsScanning is cleared here because the
-                // completion callback is not relied on after disposal.
-                scan?.Dispose();
-                this.IsScanning = false;
+                if (IsScanning)
+                {
+                    // Disposing the subscription ends the scan; IsScanning is cleared here because the
+                    // completion callback is not relied on after disposal.
+                    scan?.Dispose();
+                    this.IsScanning = false;
+                }
             }
         }
     }
