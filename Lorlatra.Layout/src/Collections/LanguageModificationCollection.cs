@@ -35,12 +35,12 @@ namespace Lorlatra.Layout.Collections
 
         public IList<LanguageModificationModel> GetList()
         {
-            return LocalHost.GetList<LanguageModificationModel>("Layout_LanguageModifications");
+            return LocalHost.GetList<LanguageModificationModel>(LocalConfiguration.LANGUAGE_TABLE);
         }
 
         public Task<IList<LanguageModificationModel>> GetListAsync()
         {
-            return Task.FromResult(LocalHost.GetList<LanguageModificationModel>("Layout_LanguageModifications"));
+            return Task.FromResult(LocalHost.GetList<LanguageModificationModel>(LocalConfiguration.LANGUAGE_TABLE));
         }
 
         /// <summary>
@@ -62,15 +62,15 @@ namespace Lorlatra.Layout.Collections
                         {
                             // Old records are removed one by one before the new ones go in; if
                             // insertion fails partway the store is left incomplete.
-                            IList<LanguageModificationModel> currentModifications = LocalHost.GetList<LanguageModificationModel>("Layout_LanguageModifications");
+                            IList<LanguageModificationModel> currentModifications = LocalHost.GetList<LanguageModificationModel>(LocalConfiguration.LANGUAGE_TABLE);
                             foreach (LanguageModificationModel language in currentModifications)
                             {
-                                LocalHost.Remove<LanguageModificationModel>(language.Id, "Layout_LanguageModifications");
+                                LocalHost.Remove<LanguageModificationModel>(language.Id, LocalConfiguration.LANGUAGE_TABLE);
                             }
 
                             foreach (LanguageModificationModel language in result.Value)
                             {
-                                LocalHost.Insert(language, "Layout_LanguageModifications");
+                                LocalHost.Insert(language, LocalConfiguration.LANGUAGE_TABLE);
                             }
                             // Never set back to true here, so later syncs skip the download.
                             IsDirty = false;
