@@ -14,7 +14,7 @@ namespace Lorlatra.Layout.CloudHost
         {
             CloudHost = cloudHost;
             // 60 000 ms, so one minute between refreshes; the timer is created stopped.
-            KeepConnection = new Timer(1000 * 60);
+            KeepConnection = new Timer(Configuration.CloudConfiguration.KEEP_ALIVE_TIMEOUT);
             KeepConnection.Elapsed += Timer_Elapsed;
         }
 

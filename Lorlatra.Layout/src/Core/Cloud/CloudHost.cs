@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using Lorlatra.Common.Models;
 using Lorlatra.Layout.Core.Cloud;
 using Lorlatra.Layout.CloudHost;
+using Lorlatra.Layout.Configuration;
 using Lorlatra.Layout.MarkupExtension;
 using Lorlatra.Layout.Types;
 using Newtonsoft.Json;
@@ -64,7 +65,7 @@ namespace Lorlatra.Layout.Core.Cloud
         public async Task<RequestResult<T>> GetAsync<T>(string path)
         {
             // Default timeout is 5000 ms.
-            return await GetAsync<T>(path, 5000);
+            return await GetAsync<T>(path, CloudConfiguration.JSON_TIMEOUT);
         }
 
         public async Task<RequestResult<T>> GetAsync<T>(string path, int timeout)
@@ -126,11 +127,11 @@ namespace Lorlatra.Layout.Core.Cloud
         /// </summary>
         public async Task<RequestResult<T2>> PostAsync<T1, T2>(T1 model, string path)
         {
-            return await PostAsync<T1, T2>(model, path, 5000);
+            return await PostAsync<T1, T2>(model, path, CloudConfiguration.JSON_TIMEOUT);
         }
         public async Task<RequestResult<T>> PostAsync<T>(T model, string path)
         {
-            return await PostAsync<T, T>(model, path, 5000);
+            return await PostAsync<T, T>(model, path, CloudConfiguration.JSON_TIMEOUT);
         }
         public async Task<RequestResult<T>> PostAsync<T>(T model, string path, int timeout)
         {
@@ -193,7 +194,7 @@ namespace Lorlatra.Layout.Core.Cloud
         }
         public async Task<RequestResult<VersionApiModel>> GetVersion()
         {
-            return await GetAsync<VersionApiModel>("api/version/", 5000);
+            return await GetAsync<VersionApiModel>(CloudConfiguration.PING, CloudConfiguration.JSON_TIMEOUT);
         }
 
         #region Download
@@ -205,7 +206,7 @@ namespace Lorlatra.Layout.Core.Cloud
         {
             RequestResultType result = RequestResultType.Unknown;
 
-            CancellationTokenSource source = new CancellationTokenSource(5000);
+            CancellationTokenSource source = new CancellationTokenSource(CloudConfiguration.FILE_TIMEOUT);
             try
             {
                 string url = GetUrl(path);
