@@ -91,7 +91,7 @@ namespace Lorlatra.Layout.Extentions
                 return true;
             }
 
-            var status2 = await CrossPermissions.Current.CheckPermissionStatusAsync<LocationPermission>();
+            var locationStatus = await CrossPermissions.Current.CheckPermissionStatusAsync<LocationPermission>();
             if (await CrossPermissions.Current.ShouldShowRequestPermissionRationaleAsync(Permission.Location))
             {
                 await dialogs.AlertAsync("Location permission is required", "Warning");
@@ -99,10 +99,10 @@ namespace Lorlatra.Layout.Extentions
 
             // The permission is requested even when it is already granted; the result replaces the
             // value from the check.
-            status2 = await CrossPermissions.Current.RequestPermissionAsync<LocationPermission>();
+            locationStatus = await CrossPermissions.Current.RequestPermissionAsync<LocationPermission>();
             // A refused permission is only reported here. The final result still comes from
-            // status2 at the end.
-            if (status2 != Plugin.Permissions.Abstractions.PermissionStatus.Granted)
+            // locationStatus at the end.
+            if (locationStatus != Plugin.Permissions.Abstractions.PermissionStatus.Granted)
             {
                 await dialogs.AlertAsync("No required permissions for scan", "Error");
             }
@@ -111,7 +111,7 @@ namespace Lorlatra.Layout.Extentions
             {
                 var request = new GeolocationRequest(GeolocationAccuracy.Lowest, TimeSpan.FromMilliseconds(1500));
                 // Only when there is no last known location is a fresh fix requested, with a 1.5 s
-                // timeout. Success then returns true without looking at status2.
+                // timeout. Success then returns true without looking at locationStatus.
                 if (await Geolocation.GetLastKnownLocationAsync() == null)
                 {
                     await Geolocation.GetLocationAsync(request);
@@ -139,7 +139,7 @@ namespace Lorlatra.Layout.Extentions
                 return false;
             }
             // Reached when a last known location exists or a PermissionException was caught.
-            return status2 == Plugin.Permissions.Abstractions.PermissionStatus.Granted;
+            return locationStatus == Plugin.Permissions.Abstractions.PermissionStatus.Granted;
         }
     }
 }
