@@ -84,8 +84,7 @@ namespace Lorlatra.Layout.Board
             // Size(16) must produce exactly 16 bytes, because the Guid constructor rejects any
             // other length.
             byte[] buffor = address.Value.Size(16);
-            Guid id = new Guid(buffor);
-            return id;
+            return new Guid(buffor);
         }
 
         public override string ToString()

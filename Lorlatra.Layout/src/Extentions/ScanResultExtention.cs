@@ -102,7 +102,7 @@ namespace Lorlatra.Layout.Extentions
 
             if (payload.Length == 11)
             {
-                byte[] temp = new byte[13];
+                byte[] temp = new byte[MANUFACTURER_LENGTH_LOCK];
                 temp[0] = LORLATRA;
                 temp[1] = LORLATRA;
                 payload.CopyTo(temp, 2);
