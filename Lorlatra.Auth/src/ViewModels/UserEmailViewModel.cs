@@ -101,26 +101,26 @@ namespace Lorlatra.Auth.ViewModels
                     // an email that has been edited since is dropped.
                     var email = Email;
                     Task.Run(async () => {
-                        var x = await authService.CheckExist(email);
+                        var result = await authService.CheckExist(email);
                         if (email != Email) return;
 
                         // The address counts as valid only when the server says it is not yet
                         // registered.
-                        if (x.Result == RequestResultType.Success && 
-                            x.Value?.Exist == false)
+                        if (result.Result == RequestResultType.Success && 
+                            result.Value?.Exist == false)
                         {
                             EmailValid = true;
                             EmailError = false;
                         }
-                        else if (x.Result != RequestResultType.Success &&
-                                 x.Value == null)
+                        else if (result.Result != RequestResultType.Success &&
+                                 result.Value == null)
                         {
                             // A failed request with no value shows the request error and puts its
                             // message under the field.
                             EmailValid = false;
                             EmailError = true;
-                            x.ShowErrorMessage(dialogs);
-                            EmailErrorMessage = x.Result.GetErrorMessage();
+                            result.ShowErrorMessage(dialogs);
+                            EmailErrorMessage = result.Result.GetErrorMessage();
                         }
                         else
                         {
