@@ -33,7 +33,7 @@ namespace Lorlatra.Design.Controls
 
         public SwitchButton()
         {
-            Clicked += CheckBoxButton_Clicked;
+            Clicked += SwitchButton_Clicked;
             // Application.Current must exist and hold a "SwitchButton" resource before any
             // instance is created, or this lookup fails.
             Style = (Style)Xamarin.Forms.Application.Current.Resources["SwitchButton"];
@@ -43,7 +43,7 @@ namespace Lorlatra.Design.Controls
 
         #region Private Helpers
 
-        private void CheckBoxButton_Clicked(object sender, EventArgs e)
+        private void SwitchButton_Clicked(object sender, EventArgs e)
         {
             // Each tap flips the state, going through the IsOn setter.
             IsOn = !IsOn;
