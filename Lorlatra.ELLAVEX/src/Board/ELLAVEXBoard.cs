@@ -111,10 +111,10 @@ namespace Lorlatra.ELLAVEX.Board
         public async Task<MacrosModel> ReadMacros(UInt16 Section, bool locomotiveEnters = true)
         {
             byte[] macroArray = new byte[3];
-            macroArray[0] = 0x02;
-            var section = MacrosHelper.GetCondition(Section, false);
-            macroArray[1] = section[1];
-            macroArray[2] = section[0];
+            macroArray[0] = (byte)BLEMacrosCommandEnum.MacrosBleRead;
+            var condition = MacrosHelper.GetCondition(Section, false);
+            macroArray[1] = condition[1];
+            macroArray[2] = condition[0];
 
             var ret = await this.ELLAVEXProxy.MacrosCharacteristicReadAsync(macroArray);
             return ret.ToMacrosModel();
@@ -124,11 +124,11 @@ namespace Lorlatra.ELLAVEX.Board
         {
             List<MacrosModel> macrosModels = new List<MacrosModel>();
             byte[] macroArray = new byte[3];
-            macroArray[0] = 0x02;
+            macroArray[0] = (byte)BLEMacrosCommandEnum.MacrosBleRead;
             // Requests the list with section 6553 as the condition, sent in little-endian order.
-            var section = MacrosHelper.GetCondition(6553);
-            macroArray[1] = section[0];
-            macroArray[2] = section[1];
+            var condition = MacrosHelper.GetCondition(6553);
+            macroArray[1] = condition[0];
+            macroArray[2] = condition[1];
 
             var ret = await this.ELLAVEXProxy.MacrosCharacteristicReadListAsync(macroArray);
             foreach (var item in ret)

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Lorlatra.ELLAVEX.Extentions;
 using Lorlatra.Layout.Models;
 using Lorlatra.Layout.Types;
+using Lorlatra.ELLAVEX.Types;
 
 using Plugin.BluetoothLE;
 
@@ -34,14 +35,14 @@ namespace Lorlatra.ELLAVEX.Board
         /// Milliseconds to wait while collecting a multi-part notification reply, which is 15
         /// seconds.
         /// </summary>
-        private const int TIMEOUT_2 = 15000;
+        private const int LIST_TIMEOUT = 15000;
 
         private const byte PACK_LENGTH = 16;
 
         /// <summary>
         /// One second, applied to the direct characteristic reads.
         /// </summary>
-        private readonly TimeSpan TIMEOUT_ = new TimeSpan(0, 0, 1);
+        private readonly TimeSpan READ_TIMEOUT = new TimeSpan(0, 0, 1);
 
         private IDevice Device { get; set; }
 
@@ -70,7 +71,7 @@ namespace Lorlatra.ELLAVEX.Board
         /// <summary>
         /// Collects later notifications for MacrosCharacteristicReadListAsync.
         /// </summary>
-        private List<byte[]> ReadResult;
+        private List<byte[]> readListResult;
 
         private IDisposable NotifyService { get; set; }
 
@@ -91,8 +92,8 @@ namespace Lorlatra.ELLAVEX.Board
             try
             {
                 // The ushort is decoded from the reply bytes by GetInt. If the read takes longer
-                // than TIMEOUT_, it throws and the catch returns Error.
-                var result = await this.AddressChasracteristic.Read().Timeout(TIMEOUT_).GetAwaiter();
+                // than READ_TIMEOUT, it throws and the catch returns Error.
+                var result = await this.AddressChasracteristic.Read().Timeout(READ_TIMEOUT).GetAwaiter();
                 if (result != null && result.Data != null && result.Data.Length > 0)
                 {
                     return new CvResult<ushort>()
@@ -144,7 +145,7 @@ namespace Lorlatra.ELLAVEX.Board
 
             try
             {
-                var result = await this.InputCountCharacteristic.Read().Timeout(TIMEOUT_).GetAwaiter();
+                var result = await this.InputCountCharacteristic.Read().Timeout(READ_TIMEOUT).GetAwaiter();
 
                 if (result != null&& result.Data != null && result.Data.Length > 0)
                 {
@@ -195,7 +196,7 @@ namespace Lorlatra.ELLAVEX.Board
 
             try
             {
-                var result = await this.ThresholdSetupCharacteristic.Read().Timeout(TIMEOUT_).GetAwaiter();
+                var result = await this.ThresholdSetupCharacteristic.Read().Timeout(READ_TIMEOUT).GetAwaiter();
                 if (result != null && result.Data != null && result.Data.Length > 0)
                 {
                     return new CvResult<byte>()
@@ -243,7 +244,7 @@ namespace Lorlatra.ELLAVEX.Board
             await this.Init();
             try
             {
-                var result = await this.LockCharacteristic.Read().Timeout(TIMEOUT_).GetAwaiter();
+                var result = await this.LockCharacteristic.Read().Timeout(READ_TIMEOUT).GetAwaiter();
 
                 // Data[0] is read without a length check, so an empty reply throws and the catch
                 // reports Error. Any nonzero first byte means locked.
@@ -325,15 +326,15 @@ namespace Lorlatra.ELLAVEX.Board
             // holds a value, so readResult is filled first: every reply then goes to the list
             // instead of ending the wait as the reply to a single read.
             this.readResult = new byte[0];
-            this.ReadResult = new List<byte[]>();
+            this.readListResult = new List<byte[]>();
             this.tokenSource = new CancellationTokenSource();
             var status = await this.MacrosCharacteristicWriteAsync(model);
             if (status)
             {
                 try
                 {
-                    // Waits the full TIMEOUT_2 unless the notification handler cancels the token.
-                    await Task.Delay(TIMEOUT_2, tokenSource.Token);
+                    // Waits the full LIST_TIMEOUT unless the notification handler cancels the token.
+                    await Task.Delay(LIST_TIMEOUT, tokenSource.Token);
                 }
                 catch (TaskCanceledException) when (tokenSource.Token.IsCancellationRequested)
                 {
@@ -342,7 +343,7 @@ namespace Lorlatra.ELLAVEX.Board
             }
 
             // Can be empty if the board sent no reply.
-            return this.ReadResult;
+            return this.readListResult;
         }
 
         public async Task<bool> MacrosCharacteristicWriteAsync(byte[] model)
@@ -373,7 +374,7 @@ namespace Lorlatra.ELLAVEX.Board
         /// A read request is written as a CvPack holding count zero bytes starting at startAddress.
         /// The reply comes back as a macros notification, as with MacrosCharacteristicReadAsync.
         /// </summary>
-        public async Task<byte[]> ReadAsync(byte startAddress, int count = 16)
+        public async Task<byte[]> ReadAsync(byte startAddress, int count = PACK_LENGTH)
         {
             // No Init call here: WriteAsync(CvPack) runs it before the write.
             this.readResult = null;
@@ -515,7 +516,7 @@ namespace Lorlatra.ELLAVEX.Board
                 this.NotifyService = this.MacrosCharacteristic.WhenNotificationReceived().Subscribe((x) =>
                     {
                         // The first notification after a reset fills readResult and ends the
-                        // current wait. Later ones go to ReadResult when a list request is active.
+                        // current wait. Later ones go to readListResult when a list request is active.
                         if (this.readResult == null)
                         {
                             this.readResult = x.Data;
@@ -523,11 +524,11 @@ namespace Lorlatra.ELLAVEX.Board
                             // each request replaces tokenSource.
                             this.tokenSource?.Cancel();
                         }
-                        else if (this.ReadResult != null)
+                        else if (this.readListResult != null)
                         {
-                            this.ReadResult.Add(x.Data);
+                            this.readListResult.Add(x.Data);
                             // A single packet-end byte (0) closes the list.
-                            if (x.Data != null && x.Data.Length == 1 && x.Data[0] == 0)
+                            if (x.Data != null && x.Data.Length == 1 && x.Data[0] == (byte)BLEMacrosCommandEnum.MacrosBlePacketEnd)
                             {
                                 this.tokenSource?.Cancel();
                             }

@@ -36,7 +36,7 @@ namespace Lorlatra.ELLAVEX.Helpers
             var byteArr = new byte[43];
 
             // Command code: 0x03
-            byteArr[0] = 0x03;
+            byteArr[0] = (byte)BLEMacrosCommandEnum.MacrosBleAdd;
             
             // Macros condition
             List<AutomationActionModel> actions;
@@ -66,30 +66,30 @@ namespace Lorlatra.ELLAVEX.Helpers
                 actions = macrosModel.Actions;
             }
             
-            var section = 3; // after command and condition
+            var offset = 3; // after command and condition
             // More than ten actions would run past the 43-byte array and throw.
             foreach (var action in actions)
             {
                 //uint16 address
                 byte[] addrBytes = BitConverter.GetBytes(action.Address);
-                byteArr[section] = addrBytes[0];
-                section++;
-                byteArr[section] = addrBytes[1];
-                section++;
+                byteArr[offset] = addrBytes[0];
+                offset++;
+                byteArr[offset] = addrBytes[1];
+                offset++;
 
                 // uint8_t value (0x00 || 0x80) as 128 (dec) = 1000 0000 (bin) = 0x80 (hex)
                 if (action.Value)
                 {
-                    byteArr[section] = ACTION_ON_BYTE;
+                    byteArr[offset] = ACTION_ON_BYTE;
                 }
                 else
                 {
-                    byteArr[section] = 0x00;
+                    byteArr[offset] = 0x00;
                 }
-                section++;
+                offset++;
                 // uint8_t state = MacrosTypeEnum
-                byteArr[section] = (byte)action.MacrosType;
-                section++;
+                byteArr[offset] = (byte)action.MacrosType;
+                offset++;
             }
 
             return byteArr;
