@@ -89,9 +89,9 @@ namespace Lorlatra.Droid.NrfDfu
             init = true;
         }
 
-        public void OnError(string p0, int p1, int p2, string p3)
+        public void OnError(string deviceAddress, int error, int errorType, string message)
         {
-            OnErrorHappened?.Invoke(p3);
+            OnErrorHappened?.Invoke(message);
         }
 
         public void OnFirmwareValidating(string p0)
@@ -100,9 +100,9 @@ namespace Lorlatra.Droid.NrfDfu
             NotificationChanged?.Invoke("Validating DFU...");
         }
 
-        public void OnProgressChanged(string p0, int p1, float p2, float p3, int p4, int p5)
+        public void OnProgressChanged(string deviceAddress, int percent, float speed, float avgSpeed, int currentPart, int partsTotal)
         {
-            OnprogressChanged?.Invoke(p1);
+            OnprogressChanged?.Invoke(percent);
         }
 
         public void SetJniIdentityHashCode(int value)

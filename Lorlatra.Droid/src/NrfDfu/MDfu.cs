@@ -155,7 +155,7 @@ namespace Lorlatra.Droid.NrfDfu
                 intent.PutExtra("no.nordicsemi.android.dfu.extra.EXTRA_PRN_VALUE", numberOfPackets);
 
 
-                if ((int) global::Android.OS.Build.VERSION.SdkInt >= 26 && startAsForegroundService)
+                if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.O && startAsForegroundService)
                 {
 
                     var channel = new NotificationChannel("dfu", "DFU", NotificationImportance.Default)
