@@ -16,13 +16,13 @@ namespace Lorlatra.DK50018.Configuration
     private const int OUTPUT_DEFAULT_VALUE = 0;
 
     /// <summary>
-    /// j picks the set of CVs: 0 for output configurations, 1 for fade and flashing speeds, 2 for
-    /// pulse times, and 3 for all three. Any other value leaves the map empty, so ToCvList returns
-    /// no packets.
+    /// configurationType picks the set of CVs: 0 for output configurations, 1 for fade and flashing
+    /// speeds, 2 for pulse times, and 3 for all three. Any other value leaves the map empty, so
+    /// ToCvList returns no packets.
     /// </summary>
-    public CvLiveConfiguration(int j)
+    public CvLiveConfiguration(int configurationType)
     {
-      if (j == 0)
+      if (configurationType == 0)
         {
           Add(CvType.OutputConfiguration1, OUTPUT_DEFAULT_VALUE);
           Add(CvType.OutputConfiguration2, OUTPUT_DEFAULT_VALUE);
@@ -41,7 +41,7 @@ namespace Lorlatra.DK50018.Configuration
           Add(CvType.OutputConfiguration15, OUTPUT_DEFAULT_VALUE);
           Add(CvType.OutputConfiguration16, OUTPUT_DEFAULT_VALUE);
         }
-        else if ( j == 1)
+        else if ( configurationType == 1)
         {
           Add(CvType.OutputFadeSpeed1, OUTPUT_DEFAULT_VALUE);
           Add(CvType.OutputFlashingSpeed1, OUTPUT_DEFAULT_VALUE);
@@ -76,7 +76,7 @@ namespace Lorlatra.DK50018.Configuration
           Add(CvType.OutputFadeSpeed16, OUTPUT_DEFAULT_VALUE);
           Add(CvType.OutputFlashingSpeed16, OUTPUT_DEFAULT_VALUE);
         }
-        else if (j == 2)
+        else if (configurationType == 2)
         {
           Add(CvType.PulseTime1, OUTPUT_DEFAULT_VALUE);
           Add(CvType.PulseTime2, OUTPUT_DEFAULT_VALUE);
@@ -95,7 +95,7 @@ namespace Lorlatra.DK50018.Configuration
           Add(CvType.PulseTime15, OUTPUT_DEFAULT_VALUE);
           Add(CvType.PulseTime16, OUTPUT_DEFAULT_VALUE);
         }
-        else if (j == 3)
+        else if (configurationType == 3)
         {
           // Speeds 1 to 8 come first, then the configurations, then speeds 9 to 16. Any group
           // whose enum values do not follow on from the previous key starts a new packet.
@@ -172,7 +172,7 @@ namespace Lorlatra.DK50018.Configuration
     /// <summary>
     /// Splits the entries, in the order they are enumerated, into runs of keys that follow each
     /// other, with at most GROUP_SIZE entries per run. Each run becomes one WriteCv packet. For
-    /// example, the 32 speed CVs for j 1 give two packets of 16 each, if their enum values follow
+    /// example, the 32 speed CVs for type 1 give two packets of 16 each, if their enum values follow
     /// each other.
     /// </summary>
     public IList<CvPack> ToCvList()

@@ -147,10 +147,10 @@ namespace Lorlatra.DK50018.Mock {
         }
 
         /// <summary>
-        /// Writes the CVs of the kind i picks, without a reset, as DK50018Board does.
+        /// Writes the CVs of the kind configurationType picks, without a reset, as DK50018Board does.
         /// </summary>
-        public Task<bool> SetLiveConfiguration (ConfigurationModel configuration, int i) {
-            foreach (var cv in configuration.ToCvConfigurationLive(i)) {
+        public Task<bool> SetLiveConfiguration (ConfigurationModel configuration, int configurationType) {
+            foreach (var cv in configuration.ToCvConfigurationLive(configurationType)) {
                 CVs[(int)cv.Key] = cv.Value;
             }
             this.Configuration = configuration;
