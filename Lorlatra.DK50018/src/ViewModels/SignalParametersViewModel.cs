@@ -90,7 +90,7 @@ namespace Lorlatra.DK50018.ViewModels
 
 			CloseCommand = ReactiveCommand.Create(() =>
 			{
-				appEvent.OnEvent.Execute((AppEventType)9);
+				appEvent.OnEvent.Execute(AppEventType.BoardClose);
 			});
 
 			TryCommand = ReactiveCommand.Create(async () =>

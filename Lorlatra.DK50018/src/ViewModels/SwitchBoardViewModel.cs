@@ -47,7 +47,7 @@ namespace Lorlatra.DK50018.ViewModels
 
 			CloseCommand = ReactiveCommand.Create(() =>
 			{
-				appEvent.OnEvent.Execute((AppEventType)9);
+				appEvent.OnEvent.Execute(AppEventType.BoardClose);
 			});
 
 			InitAddresses();
@@ -62,8 +62,8 @@ namespace Lorlatra.DK50018.ViewModels
 					// must stay in enum order.
 					Addresses[i].IsSelected = !Addresses[i].IsSelected;
 
-					// Deselected maps to command 0 and selected to 1.
-					Addresses[i].CommandType = (AddressCommandType)(Addresses[i].IsSelected == false ? 0 : 1);
+					// Deselected maps to Red and selected to Green.
+					Addresses[i].CommandType = Addresses[i].IsSelected ? AddressCommandType.Green : AddressCommandType.Red;
 
 					AddressType addressType = (AddressType)i;
 
