@@ -271,19 +271,19 @@ namespace Lorlatra.DK50018.Extentions
             CvType outputPulseCv = OutputPulseCVs[addressOutput.Output];
             configData.Add(outputPulseCv, addressOutput.OutputConfiguration.PulseSpeed);
 
-            var preci = new List<CvPack>();
+            var packs = new List<CvPack>();
             foreach (var cvPair in configData)
             {
                 // Each value becomes its own single-byte LR packet. The slot number is cast to a
                 // byte, so a slot above 255 would wrap.
-                preci.Add(new CvPack
+                packs.Add(new CvPack
                 {
                     ActionType = Layout.Types.CvActionType.LR,
                     StartAddress = (byte)cvPair.Key,
                     Values = new byte[] { cvPair.Value },
                 });
             }
-            return preci;
+            return packs;
         }
 
         /// <summary>

@@ -572,15 +572,15 @@ namespace Lorlatra.DK50018.Extentions
                 if (!signals.Contains(signal))
                 {
                     //Overwrite the address group number with the config group..
-                    var items1 = PresetFactory.DefaultItems.FirstOrDefault(x => x.ItemType == signal.PresetItem);
+                    var items = PresetFactory.DefaultItems.FirstOrDefault(x => x.ItemType == signal.PresetItem);
                     // Signal items take the first address of their group, so the final sort places
                     // them among single addresses. Group2 sorts at Address5.
-                    items1.AddressType = StartAddressGroups[signal.AddressGroup];
-                    items1.AddressGroupType = signal.AddressGroup;
+                    items.AddressType = StartAddressGroups[signal.AddressGroup];
+                    items.AddressGroupType = signal.AddressGroup;
 
-                    items1.IsSelected = true;
+                    items.IsSelected = true;
 
-                    configItems.Add(items1);
+                    configItems.Add(items);
 
                     signals.AddRange(from x in config.Signals
                                      where x.AddressGroup == signal.AddressGroup

@@ -904,10 +904,10 @@ namespace Lorlatra.DK50018.Models
         /// Full-decoder signal presets, one signal per address group, each tagged
         /// PresetItemType.Custom. Any value with no case returns an empty list.
         /// </summary>
-        public static IList<SignalModel> GetSignal(PresetType presetItem)
+        public static IList<SignalModel> GetSignal(PresetType presetType)
         {
             var signals = new List<SignalModel>();
-            switch (presetItem)
+            switch (presetType)
             {
                 case PresetType.Preset7:
                     // Output groups are taken as powers of two, 1, 2, 4 and 8, while address

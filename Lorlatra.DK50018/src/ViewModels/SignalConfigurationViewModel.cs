@@ -173,11 +173,11 @@ namespace Lorlatra.DK50018.ViewModels
         {
             // Refreshes all 16 output rows from the edit configuration for this signal, so rows
             // already taken show as selected or disabled.
-            for (int I = 0; I < 16; I++)
+            for (int i = 0; i < 16; i++)
             {
-                var signal = _dK50018State.EditConfiguration.FromSignalOutput(SignalId, I);
-                Outputs[I].IsSelected = signal.IsSelected;
-                Outputs[I].IsEnabled = signal.IsEnabled;
+                var signal = _dK50018State.EditConfiguration.FromSignalOutput(SignalId, i);
+                Outputs[i].IsSelected = signal.IsSelected;
+                Outputs[i].IsEnabled = signal.IsEnabled;
             }
         }
 
