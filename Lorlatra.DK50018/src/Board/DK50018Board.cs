@@ -140,8 +140,7 @@ namespace Lorlatra.DK50018.Board
 
         public async Task<byte[]> getTempPresetAsync()
         {
-            byte[] result = await readDevicePreset();
-            return result;
+            return await readDevicePreset();
         }
 
         public async Task<AddressCommandType[]> GetSwitchAddresses()

@@ -228,7 +228,7 @@ namespace Lorlatra.DK50018.Models
                     new CvPack
                     {
                         ActionType = CvActionType.Sequential,
-                        StartAddress = (byte)(int)addressGroups[i][0].Key,
+                        StartAddress = (byte)addressGroups[i][0].Key,
                         Values = valueOfPackage
                     });
             }

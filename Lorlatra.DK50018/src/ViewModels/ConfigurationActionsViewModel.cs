@@ -107,14 +107,14 @@ namespace Lorlatra.DK50018.ViewModels
             // Find out if we came here from the preset configuration page.
 
             // Get the stack 
-            var _links = ((Xamarin.Forms.NavigableElement)((Xamarin.Forms.Application)PrismApplicationBase.Current).MainPage).Navigation.NavigationStack;
+            var stack = PrismApplicationBase.Current.MainPage.Navigation.NavigationStack;
 
             // Assumes at least two pages on the stack; with only this page, the index is -1 and
             // the lookup throws.
-            if (_links[_links.Count - 2] is PresetConfigurationPage)
+            if (stack[stack.Count - 2] is PresetConfigurationPage)
             {
                 // Remove the preset configuration page from the stack
-                ((Xamarin.Forms.NavigableElement)((Xamarin.Forms.Application)PrismApplicationBase.Current).MainPage).Navigation.RemovePage(_links[_links.Count - 2]);
+                PrismApplicationBase.Current.MainPage.Navigation.RemovePage(stack[stack.Count - 2]);
 
                 // The preset page is already removed, so going back would skip it; the back button
                 // goes to the configure page instead.
