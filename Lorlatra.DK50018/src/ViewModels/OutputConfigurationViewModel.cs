@@ -48,7 +48,7 @@ namespace Lorlatra.DK50018.ViewModels
         private PresetType adjustPresetType;
         private IList<AddressOutputModel> savedOutputList;
         /// <summary>
-        /// This list is filled on navigation but never read in the code shown.
+        /// This list is set on navigation but never read.
         /// </summary>
         private IList<AddressOutputModel> savedOldConfigs;
         /// <summary>
@@ -486,7 +486,7 @@ namespace Lorlatra.DK50018.ViewModels
 
         /// <summary>
         /// Assigns the current values to outputs 0 to 15. The entries it builds have no Address,
-        /// Output or Type set. It is not called in the code shown.
+        /// Output or Type set. It is not called.
         /// </summary>
         private async Task<bool> ApplyEffectsValue() {
             if (isViewUpdated && !IsBusy)
