@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using Lorlatra.DK50018.Board;
 using Lorlatra.DK50018.Configuration;
 using Lorlatra.DK50018.Types;
 using ReactiveUI;
@@ -105,7 +106,7 @@ namespace Lorlatra.DK50018.ViewModels
                     // Highest board address that still leaves room for every address the preset
                     // uses, within 2048. Example: a preset using 4 addresses gives 2048 - 4 + 1 =
                     // 2045, so addresses 2045 to 2048 are used.
-                    var currentPresetMaxAddress = 2048 - item.Type.GetPresetAddressCount() + 1;
+                    var currentPresetMaxAddress = DK50018Board.MAX_ADDRESS - item.Type.GetPresetAddressCount() + 1;
 
                     // An address above the limit would push part of the preset past 2048, so the
                     // user must either accept a changed address or abandon the preset.

@@ -1,4 +1,5 @@
 using Acr.UserDialogs;
+using Lorlatra.DK50018.Board;
 using Lorlatra.DK50018.Configuration;
 using Lorlatra.DK50018.State;
 using Lorlatra.DK50018.Types;
@@ -125,7 +126,7 @@ namespace Lorlatra.DK50018.ViewModels
 				Addresses[i].CommandType = values[i];
 				// Addresses past 2048 are shown but disabled; for example with a board address of
 				// 2040 the last eight, 2049 to 2055, cannot be used.
-				Addresses[i].Enabled = boardAddress.Value + i <= 2048;
+				Addresses[i].Enabled = boardAddress.Value + i <= DK50018Board.MAX_ADDRESS;
 				Addresses[i].Name = (boardAddress.Value + i).ToString();
 			}
 
