@@ -1,4 +1,5 @@
 using Acr.UserDialogs;
+using Lorlatra.DK50018.Board;
 using Lorlatra.DK50018.Configuration;
 using Lorlatra.DK50018.State;
 using Lorlatra.DK50018.Types;
@@ -47,7 +48,7 @@ namespace Lorlatra.DK50018.ViewModels
 
 			CloseCommand = ReactiveCommand.Create(() =>
 			{
-				appEvent.OnEvent.Execute((AppEventType)9);
+				appEvent.OnEvent.Execute(AppEventType.BoardClose);
 			});
 
 			InitAddresses();
@@ -62,8 +63,8 @@ namespace Lorlatra.DK50018.ViewModels
 					// must stay in enum order.
 					Addresses[i].IsSelected = !Addresses[i].IsSelected;
 
-					// Deselected maps to command 0 and selected to 1.
-					Addresses[i].CommandType = (AddressCommandType)(Addresses[i].IsSelected == false ? 0 : 1);
+					// Deselected maps to Red and selected to Green.
+					Addresses[i].CommandType = Addresses[i].IsSelected ? AddressCommandType.Green : AddressCommandType.Red;
 
 					AddressType addressType = (AddressType)i;
 
@@ -125,7 +126,7 @@ namespace Lorlatra.DK50018.ViewModels
 				Addresses[i].CommandType = values[i];
 				// Addresses past 2048 are shown but disabled; for example with a board address of
 				// 2040 the last eight, 2049 to 2055, cannot be used.
-				Addresses[i].Enabled = boardAddress.Value + i <= 2048;
+				Addresses[i].Enabled = boardAddress.Value + i <= DK50018Board.MAX_ADDRESS;
 				Addresses[i].Name = (boardAddress.Value + i).ToString();
 			}
 
