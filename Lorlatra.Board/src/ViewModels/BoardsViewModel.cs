@@ -136,7 +136,7 @@ namespace Lorlatra.Board.ViewModels
                             {
                                 // On iOS only the started flag and toast are set here;
                                 // StartListening is called only on other platforms.
-                                if (Device.RuntimePlatform == "iOS")
+                                if (Device.RuntimePlatform == Device.iOS)
                                 {
                                     NfcIsStarted = true;
                                     dialogs.Toast(LanguageProvider.Get(TextType.PageBoardMessageNfcStart), TimeSpan.FromSeconds(1));
@@ -180,7 +180,7 @@ namespace Lorlatra.Board.ViewModels
                         {
                             await dialogs.AlertAsync(LanguageProvider.Get(TextType.PageBoardMessageNfcNotEnabled));
                         }
-                        if (Device.RuntimePlatform == "iOS")
+                        if (Device.RuntimePlatform == Device.iOS)
                         {
                             NfcIsStarted = false;
                             dialogs.Toast(LanguageProvider.Get(TextType.PageBoardMessageNfcStopped), TimeSpan.FromSeconds(1));
