@@ -184,7 +184,7 @@ namespace Lorlatra.Tests
             Assert.True(state.SelectedBoard.IsConnected);
             Assert.Equal("Mine", state.BoardInfo.Name);
             // A firmware list without the board's firmware offers nothing newer.
-            Assert.False(Resolve<BoardInfoCollection>(phone).isLastFirmware(new List<FirmwareModel>(), state.SelectedBoard));
+            Assert.False(Resolve<BoardInfoCollection>(phone).IsNotLastFirmware(new List<FirmwareModel>(), state.SelectedBoard));
             Assert.IsType<Lorlatra.Board.Views.MainPage>(CurrentPage(phone));
 
             // The selection retries its connection once, 500 ms after the tap, if it is not

@@ -348,10 +348,10 @@ namespace Lorlatra.Board.Collections
 
 
 		/// <summary>
-		/// Returns true when the board is NOT on the newest firmware, despite the name; a null list
+		/// Returns true when the board is NOT on the newest firmware; a null list
 		/// returns false.
 		/// </summary>
-		public bool isLastFirmware(List<FirmwareModel> firmwareList, ScanResultViewModel scanResult)
+		public bool IsNotLastFirmware(List<FirmwareModel> firmwareList, ScanResultViewModel scanResult)
 		{
             bool lastFirmware = true;
             if (firmwareList != null)

@@ -391,22 +391,22 @@ namespace Lorlatra.Board.ViewModels
                 {
                     foreach (var item in e.NewItems)
                     {
-                        var boardViewModel = item as ScanResultViewModel;
-                        if (boardViewModel != null)
+                        var scanResult = item as ScanResultViewModel;
+                        if (scanResult != null)
                         {                            
                             foreach (var group in this.BoardGroups)
                             {
-                                foreach (var item2 in group.Items)
+                                foreach (var board in group.Items)
                                 {                                    
-                                    if (item2.Uuid == boardViewModel.Uuid)
+                                    if (board.Uuid == scanResult.Uuid)
                                     {
-                                        item2.Online = true;
-                                        item2.Locked = boardViewModel.BoardInfo.Locked;
+                                        board.Online = true;
+                                        board.Locked = scanResult.BoardInfo.Locked;
 
-                                        item2.HasLock = boardViewModel.BoardInfo.HasLock;
+                                        board.HasLock = scanResult.BoardInfo.HasLock;
                                         // Reads the firmware list loaded in OnNavigatedTo; scan
                                         // events that arrive before it is loaded pass null here.
-                                        item2.IsLastFirmware = _boardsCollection.isLastFirmware(firmwareList, boardViewModel);
+                                        board.IsLastFirmware = _boardsCollection.IsNotLastFirmware(firmwareList, scanResult);
                                     }
                                 }
                             }
@@ -417,19 +417,19 @@ namespace Lorlatra.Board.ViewModels
                 {
                     foreach (var item in e.OldItems)
                     {
-                        var boardViewModel = item as ScanResultViewModel;
-                        if (boardViewModel != null)
+                        var scanResult = item as ScanResultViewModel;
+                        if (scanResult != null)
                         {
                             foreach (var group in this.BoardGroups)
                             {
-                                foreach (var item2 in group.Items)
+                                foreach (var board in group.Items)
                                 {
-                                    if (item2.Uuid == boardViewModel.Uuid)
+                                    if (board.Uuid == scanResult.Uuid)
                                     {                                        
-                                        item2.Online = false;
-                                        item2.Locked = boardViewModel.BoardInfo.Locked;
-                                        item2.HasLock = boardViewModel.BoardInfo.HasLock;
-                                        item2.IsLastFirmware = _boardsCollection.isLastFirmware(firmwareList, boardViewModel);
+                                        board.Online = false;
+                                        board.Locked = scanResult.BoardInfo.Locked;
+                                        board.HasLock = scanResult.BoardInfo.HasLock;
+                                        board.IsLastFirmware = _boardsCollection.IsNotLastFirmware(firmwareList, scanResult);
                                     }
                                 }
                             }
