@@ -314,7 +314,6 @@ namespace Lorlatra.Board.Collections
 		/// </summary>
 		private async Task<List<FirmwareModel>> TrySynchronizeCollection()
 		{
-			List<FirmwareModel> firmwareList;
 			if (!IsBusy)
 			{
 				IsBusy = true;
@@ -324,10 +323,9 @@ namespace Lorlatra.Board.Collections
 
 				if (result.Result == RequestResultType.Success)
 				{
-					firmwareList = result.Value;
 					IsBusy = false;
 					IsDirty = false;
-					return firmwareList;
+					return result.Value;
 				}
 				else
 				{

@@ -39,8 +39,7 @@ namespace Lorlatra.Board.Collections
 
                 if (result.Result == RequestResultType.Success)
                 {
-                    model = result.Value;
-                    return model;
+                    return result.Value;
                 }
             }
             // Null means the metadata was not stored.
