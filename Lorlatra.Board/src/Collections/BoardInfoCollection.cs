@@ -314,7 +314,6 @@ namespace Lorlatra.Board.Collections
 		/// </summary>
 		private async Task<List<FirmwareModel>> TrySynchronizeCollection()
 		{
-			List<FirmwareModel> firmwareList;
 			if (!IsBusy)
 			{
 				IsBusy = true;
@@ -324,10 +323,9 @@ namespace Lorlatra.Board.Collections
 
 				if (result.Result == RequestResultType.Success)
 				{
-					firmwareList = result.Value;
 					IsBusy = false;
 					IsDirty = false;
-					return firmwareList;
+					return result.Value;
 				}
 				else
 				{
@@ -348,10 +346,10 @@ namespace Lorlatra.Board.Collections
 
 
 		/// <summary>
-		/// Returns true when the board is NOT on the newest firmware, despite the name; a null list
+		/// Returns true when the board is NOT on the newest firmware; a null list
 		/// returns false.
 		/// </summary>
-		public bool isLastFirmware(List<FirmwareModel> firmwareList, ScanResultViewModel scanResult)
+		public bool IsNotLastFirmware(List<FirmwareModel> firmwareList, ScanResultViewModel scanResult)
 		{
             bool lastFirmware = true;
             if (firmwareList != null)
