@@ -66,7 +66,7 @@ namespace Lorlatra.Nrf
         {
             try
             {
-                (Current.Container.Resolve<IAppEvent>()).OnEvent.Execute(eventType);
+                Current.Container.Resolve<IAppEvent>().OnEvent.Execute(eventType);
             }
             catch
             {

@@ -11,7 +11,7 @@ namespace Lorlatra.Nrf.NrfDfu
 {
     /// <summary>
     /// Runs the project's own secure DFU (DfuUpdate: enter, search, discover, runner) on the
-    /// phone's adapter, as 002's DFUAndroid does: the schedules' init and progress come out as this
+    /// phone's adapter, as the Android app's DFUAndroid does: the schedules' init and progress come out as this
     /// IDfu's events, each step's name as OnNotify, a failed step as OnError and the runner's end,
     /// once the last object is executed, as OnComplete; all on the main thread.
     /// </summary>

@@ -84,10 +84,10 @@ namespace Lorlatra.Nrf.ViewModels
 
             // Handlers are attached per instance and taken off the singleton service when the
             // update ends or the page goes (Detach), so a later visit's update runs them once.
-            dfu.OnProgressChanged += Temp_ProgressChanged;
-            dfu.OnInitChange += Temp_InitChange;
-            dfu.OnError += Temp_OnError;
-            dfu.OnComplete += Temp_OnComplete;
+            dfu.OnProgressChanged += Dfu_ProgressChanged;
+            dfu.OnInitChange += Dfu_InitChange;
+            dfu.OnError += Dfu_OnError;
+            dfu.OnComplete += Dfu_OnComplete;
 
             // Connect is requested without auto-reconnect; the flash later needs the live device,
             // and completion cancels the connection.
@@ -122,10 +122,10 @@ namespace Lorlatra.Nrf.ViewModels
 
                         if ( success ) 
                         {
-                            String byteCode = _firmwareCollection.GetPath( SelectedFirmware );
+                            String firmwarePath = _firmwareCollection.GetPath( SelectedFirmware );
 
                             // A flash that does not start leaves the view idle again.
-                            if ( !dfu.StartDFU( byteCode, _state.SelectedBoard.Device) )
+                            if ( !dfu.StartDFU( firmwarePath, _state.SelectedBoard.Device) )
                             {
                                 InProgress = false;
                                 OutProgress = true;
@@ -200,7 +200,7 @@ namespace Lorlatra.Nrf.ViewModels
         /// <summary>
         /// On success the board is disconnected before navigating two levels back up the stack.
         /// </summary>
-        private async void Temp_OnComplete( Int32 a )
+        private async void Dfu_OnComplete( Int32 a )
         {
             Detach();
             Status = LanguageProvider.Get( TextType.UpdateFirmwareDone );
@@ -215,7 +215,7 @@ namespace Lorlatra.Nrf.ViewModels
             await _navigationService.NavigateAsync("../../");
         }
 
-        private async void Temp_OnError(String a)
+        private async void Dfu_OnError(String a)
         {
             Detach();
             Status = LanguageProvider.Get( TextType.UpdateFirmwareFail );
@@ -228,7 +228,7 @@ namespace Lorlatra.Nrf.ViewModels
         /// <summary>
         /// Stage 1 of 2; the integer percent is scaled to 0..1, so 45 gives a progress of 0.45.
         /// </summary>
-        private void Temp_InitChange(Int32 a)
+        private void Dfu_InitChange(Int32 a)
         {
             Status = LanguageProvider.Get( TextType.UpdateFirmwareInstall ) + "(1/2)";
             Progress = 0.01 * a;
@@ -237,7 +237,7 @@ namespace Lorlatra.Nrf.ViewModels
         /// <summary>
         /// Stage 2 of 2 uses the same 0..1 scale and restarts from the init stage's value.
         /// </summary>
-        private void Temp_ProgressChanged(Int32 a)
+        private void Dfu_ProgressChanged(Int32 a)
         {
             Status = LanguageProvider.Get( TextType.UpdateFirmwareInstall ) + "(2/2)";
             Progress = 0.01 * a;
@@ -264,10 +264,10 @@ namespace Lorlatra.Nrf.ViewModels
 
         private void Detach()
         {
-            _dfu.OnProgressChanged -= Temp_ProgressChanged;
-            _dfu.OnInitChange -= Temp_InitChange;
-            _dfu.OnError -= Temp_OnError;
-            _dfu.OnComplete -= Temp_OnComplete;
+            _dfu.OnProgressChanged -= Dfu_ProgressChanged;
+            _dfu.OnInitChange -= Dfu_InitChange;
+            _dfu.OnError -= Dfu_OnError;
+            _dfu.OnComplete -= Dfu_OnComplete;
         }
 
         private void UpdateBoardInfo()
@@ -291,8 +291,6 @@ namespace Lorlatra.Nrf.ViewModels
 
             Firmwares = response.Where( (x)=>x.BoardType == info.Board && x.HardwareVersionMajor == info.Hardware.Major )
                 .OrderByDescending( x => x.Version, new VersionComparer() ).ToList();
-
-            Int32 count = Firmwares.Count;
         }
     }
     /// <summary>

@@ -118,7 +118,7 @@ namespace Lorlatra.Nrf.NrfDfu.Dfu
                 return null;
 
             // A response identical to the last one is ignored as a repeat.
-            if (this.AreErual(data, this.lastData))
+            if (this.AreEqual(data, this.lastData))
                 return null;
 
             lastData = data;
@@ -250,7 +250,7 @@ namespace Lorlatra.Nrf.NrfDfu.Dfu
             return Math.Min(this.MaxSize, this.Data.Length - this.Offset);
         }
 
-        private Boolean AreErual(Byte[] data, Byte[] lastData)
+        private Boolean AreEqual(Byte[] data, Byte[] lastData)
         {
             if (data == null && lastData == null) return true;
             if (data == null || lastData == null) return false;

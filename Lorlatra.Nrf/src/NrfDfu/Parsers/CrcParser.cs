@@ -1,4 +1,3 @@
-using System.Data.SqlTypes;
 using Lorlatra.Layout.Extentions;
 using Lorlatra.Nrf.NrfDfu.Commands;
 using Lorlatra.Nrf.NrfDfu.Types;
