@@ -26,14 +26,14 @@ namespace Lorlatra.Extentions
 
         internal static void RegisterLorlatra(this IContainerRegistry containerRegistry)
         {
-            IContainerRegistryExtensions.RegisterSingleton<LanguageModificationCollection>(containerRegistry);
-            IContainerRegistryExtensions.RegisterSingleton<LanguageDispatcher>(containerRegistry);
+            containerRegistry.RegisterSingleton<LanguageModificationCollection>();
+            containerRegistry.RegisterSingleton<LanguageDispatcher>();
             // Singletons share one instance across pages, so the language collection and
             // dispatcher keep state between pages.
-            IContainerRegistryExtensions.RegisterSingleton<ILorlatraState, LorlatraState>(containerRegistry);
+            containerRegistry.RegisterSingleton<ILorlatraState, LorlatraState>();
             // Popup navigation is registered here, so pages that open popups need this module
             // registered.
-            PopupRegistrationExtensions.RegisterPopupNavigationService(containerRegistry);
+            containerRegistry.RegisterPopupNavigationService();
             RegisterForNavigation<SettingsPage, SettingsViewModel>(containerRegistry, LorlatraViewType.Settings);
             RegisterForNavigation<MainSwitchBoardPage, MainSwitchBoard>(containerRegistry, LorlatraViewType.MainSwitchBoard);
         }

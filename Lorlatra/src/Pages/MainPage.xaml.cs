@@ -18,7 +18,7 @@ namespace Lorlatra.Pages
             // holds two stacked copies.
             if (backGround.Children.Count == 0)
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     // On Android the GIF is played through FFImageLoading, showing the first-frame
                     // still until it loads and keeping nothing in its cache.

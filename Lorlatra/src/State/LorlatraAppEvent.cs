@@ -69,7 +69,7 @@ namespace Lorlatra.State
                                 dK50018State.Board = DK50018BoardFactory.Get(boardState.SelectedBoard.Device);
                                 return navigationService.NavigateAsync(DK50018ViewType.DK50018);
                             case BoardType.ELLAVEXLN: case BoardType.ELLAVEXRB:
-                                ellaVexState.Board = (IELLAVEXBoard)new ELLAVEXBoard(boardState.SelectedBoard.Device);
+                                ellaVexState.Board = new ELLAVEXBoard(boardState.SelectedBoard.Device);
                                 return navigationService.NavigateAsync(ELLAVEXViewType.ELLAVEX);
                             default:
                                 // Any board type not listed here opens the firmware update page.

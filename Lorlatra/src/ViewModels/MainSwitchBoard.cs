@@ -175,12 +175,10 @@ namespace Lorlatra.ViewModels
         {
             base.OnNavigatedTo(parameters);
             await InitBoardGroups();
-            foreach (var i in _boardHost.ScanResults)
+            foreach (var item in _boardHost.ScanResults)
             {
-                if (i != null)
+                if (item != null)
                 {
-                    ScanResultViewModel item = i;
-
                     foreach (var j in BoardGroups)
                     {
                         foreach (var x in j.Items)
@@ -361,10 +359,8 @@ namespace Lorlatra.ViewModels
         {
             BoardGroups.Clear();
 
-            foreach (var i in await _boardsCollection.GetListAsync())
+            foreach (var info in await _boardsCollection.GetListAsync())
             {
-                BoardInfoModel info = i;
-
                 BoardGroupViewModel groupVM = BoardGroups.FirstOrDefault(x => x.BoardType == info.Type);
 
                 if (groupVM == null)
