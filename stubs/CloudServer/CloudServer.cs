@@ -1,5 +1,5 @@
-// Stands in for the app's cloud web service: the paths of 009 Configuration/CloudConfiguration.cs,
-// answered as 009 Core/Cloud/CloudHost.cs and its callers read them. CloudHost parses every body
+// Stands in for the app's cloud web service: the paths of Lorlatra.Layout/src/Configuration/CloudConfiguration.cs,
+// answered as Lorlatra.Layout/src/Core/Cloud/CloudHost.cs and its callers read them. CloudHost parses every body
 // as JSON whatever the HTTP status, so a refusal (unknown userToken, unknown item, bad request) is
 // a short text body, "Error 401: ...", which fails to parse and reaches the caller as
 // RequestResultType.Internal: the answer every caller treats as failed.
