@@ -495,7 +495,7 @@ namespace Lorlatra.Board.ViewModels
 
         /// <summary>
         /// Rebuilds groups from the saved list, one group per board type in the order types first
-        /// appear. Every item starts offline and not on the latest firmware until a scan event
+        /// appear. Every item starts offline and without the new-firmware mark until a scan event
         /// updates it.
         /// </summary>
         async Task InitBoardGroups()
